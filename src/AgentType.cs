@@ -1,0 +1,8 @@
+/// <summary>
+/// Tells whether an agent is the goose or a person.
+/// </summary>
+public enum AgentType
+{
+    Goose,
+    Human,
+}

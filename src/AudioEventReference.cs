@@ -1,0 +1,8 @@
+/// <summary>
+/// Wraps an FMOD event path so it gets the FMOD event picker in the Inspector.
+/// </summary>
+public struct AudioEventReference
+{
+    [FMODUnity.EventRef]
+    public string eventName;
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class CameraBoundsColliders : MonoBehaviour
+{
+	/// <summary>
+	/// Works in edit mode too. Inactive children are included so OnDisable removes exactly the same
+	/// set.
+	/// </summary>
+	public void OnEnable()
+	{
+		Collider[] componentsInChildren = GetComponentsInChildren<Collider>(includeInactive: true);
+		// Enabling twice without disabling adds duplicates; Remove takes out only one copy each
+		// time.
+		CameraBounds.colliders.AddRange(componentsInChildren);
+	}
+
+	public void OnDisable()
+	{
+		Collider[] componentsInChildren = GetComponentsInChildren<Collider>(includeInactive: true);
+		foreach (Collider item in componentsInChildren)
+		{
+			CameraBounds.colliders.Remove(item);
+		}
+	}
+}

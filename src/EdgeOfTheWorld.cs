@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class EdgeOfTheWorld : MonoBehaviour
+{
+	private void OnCollisionEnter(Collision col)
+	{
+		// Only colliders with a Rigidbody are expected here; props are returned to their reset
+		// position and anything else is ignored.
+		var prop = col.rigidbody.GetComponent<Prop>();
+		if (prop)
+		{
+			prop.ResetPosition();
+		}
+	}
+}

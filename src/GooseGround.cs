@@ -1,0 +1,204 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Ground state for dragging: counts static contacts and tracks touched props to decide whether the
+/// goose may move.
+/// </summary>
+[System.Serializable]
+public struct GooseGround
+{
+	public LayerMask groundLayers;
+
+	public LayerMask staticGroundLayers;
+
+	public LayerMask propLayers;
+
+	public Transform[] castPoints;
+
+	public float rayDistance;
+
+	private RaycastHit hit;
+
+	[Header("0 is dont move, 1 is move")]
+	public AnimationCurve curve;
+
+	public float radius;
+
+	public bool showGizmos;
+
+	public bool alwaysGrounded;
+
+	[Header("read only")]
+	public int staticCollisionCount;
+
+	public List<Prop> propCollisions;
+
+	private Goose goose;
+
+	[Header("dampening")]
+	public float smoothTime;
+
+	private float dampedDragMoveScalar;
+
+	private float dragMoveScalarVelocity;
+
+	public void Initialize(Goose goose)
+	{
+		this.goose = goose;
+		propCollisions = new List<Prop>();
+		staticCollisionCount = 0;
+		// Damping restarts at 1 on every drag, so movement begins free and then eases toward the
+		// raw value.
+		goose.dragger.onStartDrag += ResetDampening;
+	}
+
+	public void ResetDampening(Goose goose)
+	{
+		dampedDragMoveScalar = 1f;
+		dragMoveScalarVelocity = 0f;
+	}
+
+	public float AmountICanMoveDuringDrag()
+	{
+		float target = RawAmountICanMoveDuringDrag();
+		dampedDragMoveScalar = Mathf.SmoothDamp(dampedDragMoveScalar, target, ref dragMoveScalarVelocity, smoothTime);
+		return dampedDragMoveScalar;
+	}
+
+	/// <summary>
+	/// Returns 1 if the goose touches static ground or any prop other than the one being dragged,
+	/// else 0, so standing only on the dragged prop blocks movement.
+	/// </summary>
+	public float RawAmountICanMoveDuringDrag()
+	{
+		if (alwaysGrounded)
+		{
+			return 1f;
+		}
+		if (staticCollisionCount > 0)
+		{
+			return 1f;
+		}
+		foreach (Prop propCollision in propCollisions)
+		{
+			if (goose.dragger.holdable != propCollision)
+			{
+				return 1f;
+			}
+		}
+		return 0f;
+	}
+
+	public float NormalizedHitDistance()
+	{
+		float num = rayDistance;
+		Transform[] array = castPoints;
+		foreach (Transform transform in array)
+		{
+			// The hit result is not checked; a miss leaves distance 0, or a stale value, in hit.
+			Physics.SphereCast(transform.position, radius, Vector3.down, out hit, rayDistance, groundLayers, QueryTriggerInteraction.Ignore);
+			num = Mathf.Min(hit.distance, num);
+		}
+		// The result is 0 to 1, for example a closest hit at 0.3 with rayDistance 0.6 gives 0.5.
+		return num / rayDistance;
+	}
+
+	public bool IsInLayerMask(LayerMask layerMask, int layer)
+	{
+		// True when the layer's bit is already set in the mask.
+		return layerMask == (layerMask | (1 << layer));
+	}
+
+	public Prop GetPropOnConnectedGameObject(GameObject go)
+	{
+		Rigidbody componentInParent = go.GetComponentInParent<Rigidbody>();
+		if (componentInParent == null)
+		{
+			Debug.LogWarning("error: this collider doesn't seem to be part of a prop?: " + go);
+			return null;
+		}
+		BeakHandle componentInChildren = componentInParent.GetComponentInChildren<BeakHandle>();
+		if (componentInChildren == null)
+		{
+			Debug.LogWarning(this + " collider doesn't seem to have a beak handle: " + componentInParent);
+			return null;
+		}
+		return componentInChildren.prop;
+	}
+
+	public void OnCollisionEnter(Collision col)
+	{
+		if (col.collider.isTrigger)
+		{
+			return;
+		}
+		if (IsInLayerMask(staticGroundLayers, col.collider.gameObject.layer))
+		{
+			staticCollisionCount++;
+		}
+		else
+		{
+			if (!IsInLayerMask(propLayers, col.collider.gameObject.layer))
+			{
+				return;
+			}
+			Prop componentInParent = col.collider.GetComponentInParent<Prop>();
+			if (componentInParent == null)
+			{
+				componentInParent = GetPropOnConnectedGameObject(col.collider.gameObject);
+			}
+			if (componentInParent == null)
+			{
+				Debug.LogWarning("Couldn't find connected prop: " + col.collider);
+			}
+			else
+			{
+				// A prop touched through several colliders is added once per collider, and each
+				// exit removes one entry.
+				propCollisions.Add(componentInParent);
+			}
+		}
+	}
+
+	public void OnCollisionExit(Collision col)
+	{
+		if (col.collider.isTrigger)
+		{
+			return;
+		}
+		if (IsInLayerMask(staticGroundLayers, col.collider.gameObject.layer))
+		{
+			staticCollisionCount--;
+			return;
+		}
+		if (IsInLayerMask(propLayers, col.collider.gameObject.layer))
+		{
+			Prop componentInParent = col.collider.GetComponentInParent<Prop>();
+			if (componentInParent == null)
+			{
+				componentInParent = GetPropOnConnectedGameObject(col.collider.gameObject);
+			}
+			if (componentInParent != null)
+			{
+				propCollisions.Remove(componentInParent);
+			}
+		}
+	}
+
+	public void OnDrawGizmosSelected()
+	{
+		if (!showGizmos)
+		{
+			return;
+		}
+		Gizmos.color = Color.grey;
+		Transform[] array = castPoints;
+		foreach (Transform transform in array)
+		{
+			Gizmos.DrawRay(transform.position, Vector3.down * rayDistance);
+			Gizmos.DrawWireSphere(transform.position, radius);
+			Gizmos.DrawWireSphere(transform.position + Vector3.down * rayDistance, radius);
+		}
+	}
+}

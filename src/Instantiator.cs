@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+
+public class Instantiator : MonoBehaviour
+{
+	private void Awake()
+	{
+		// Runs in Awake so the child exists before sibling Start methods run. Without the
+		// override, the child keeps the prefab's own position as a local offset, because
+		// Instantiate with a parent keeps local values.
+		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.prefab, base.transform);
+		if (this.overridePosition)
+		{
+			gameObject.transform.localPosition = this.position;
+		}
+	}
+
+	public GameObject prefab;
+
+	[Header("Positioning")]
+	public bool overridePosition;
+
+	public Vector3 position;
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+[System.Serializable]
+public class SingleEmoter
+{
+    public bool active;
+    public ParticleSystem system;
+
+	public void SetEnabled(bool a)
+	{
+		// Play or Stop is called only on a change of state, so repeated calls don't restart the
+		// system.
+		if(system != null && a != active)
+		{
+			active = a;
+			if(active)
+			{
+                system.Play();
+			}
+			else
+			{
+                system.Stop();
+			}
+		}
+	}
+}
