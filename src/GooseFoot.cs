@@ -107,7 +107,7 @@ public class GooseFoot : MonoBehaviour
 		if (string.IsNullOrEmpty(@event))
 		{
 			// This only warns; the empty event is still passed on to be triggered.
-			Debug.LogWarning(footstepSoundEvents?.ToString() + " has missing sound for " + surface?.ToString() + " " + type, this);
+			Debug.LogWarning(footstepSoundEvents?.ToString() + " has missing sound for " + surface.ToString() + " " + type, this);
 		}
 		AudioManager.TriggerOneShotEvent(@event, base.transform);
 	}

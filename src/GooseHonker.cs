@@ -108,7 +108,7 @@ public class GooseHonker
 				{
 					muffledHonkParticleSystem.Play();
 				}
-				justMuffledQuacked.request(value: true);
+				justMuffledQuacked.request(newValue: true);
 				BeakHandle beakHandle;
 				if ((bool)goose.holder.holding)
 				{

@@ -1,0 +1,137 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Rewired;
+using UnityEngine;
+
+/// <summary>
+/// Reads input lines as the player's controller: actions pressed, held or released by name (through
+/// the key bound to them now), keys, the move stick, frames to run, a pad plugged in or out, and
+/// what the screen would show of a named object.
+/// </summary>
+public class HostConsole
+{
+    readonly Scene scene;
+    readonly TextWriter output;
+    Joystick pad;
+
+    public HostConsole(Scene scene, TextWriter output)
+    {
+        this.scene = scene;
+        this.output = output;
+    }
+
+    /// <summary>Runs one command; false once the command is quit.</summary>
+    public bool Execute(string line)
+    {
+        var words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#"))
+        {
+            return true;
+        }
+        switch (words[0])
+        {
+            case "quit":
+                return false;
+            case "frames":
+                EngineLoop.RunFrames(int.Parse(words[1]));
+                break;
+            case "press":
+                SetAction(words[1], true);
+                EngineLoop.RunFrame();
+                SetAction(words[1], false);
+                EngineLoop.RunFrame();
+                break;
+            case "hold":
+                SetAction(words[1], true);
+                break;
+            case "release":
+                SetAction(words[1], false);
+                break;
+            case "key":
+                var key = (KeyboardKeyCode)Enum.Parse(typeof(KeyboardKeyCode), words[1], true);
+                ReInput.controllers.Keyboard.SetKey(key, true);
+                EngineLoop.RunFrame();
+                ReInput.controllers.Keyboard.SetKey(key, false);
+                EngineLoop.RunFrame();
+                break;
+            case "stick":
+                float x = float.Parse(words[1], CultureInfo.InvariantCulture), y = float.Parse(words[2], CultureInfo.InvariantCulture);
+                if (pad != null)
+                {
+                    pad.SetAxis(0, x);
+                    pad.SetAxis(1, y);
+                }
+                else
+                {
+                    var keyboard = ReInput.controllers.Keyboard;
+                    keyboard.SetKey(KeyboardKeyCode.D, x > 0.5f);
+                    keyboard.SetKey(KeyboardKeyCode.A, x < -0.5f);
+                    keyboard.SetKey(KeyboardKeyCode.W, y > 0.5f);
+                    keyboard.SetKey(KeyboardKeyCode.S, y < -0.5f);
+                }
+                break;
+            case "pad":
+                if (words[1] == "in" && pad == null)
+                {
+                    pad = ReInput.ConnectJoystick("Pad", new Guid("d74a350e-fe8b-4e9e-bbcd-efff16d34115"));
+                }
+                else if (words[1] == "out" && pad != null)
+                {
+                    ReInput.DisconnectJoystick(pad.id);
+                    pad = null;
+                }
+                EngineLoop.RunFrame();
+                break;
+            case "show":
+                Show(words[1]);
+                break;
+            default:
+                output.WriteLine("unknown command: " + line);
+                break;
+        }
+        return true;
+    }
+
+    /// <summary>Presses or lets go of what is bound to the action now: on the pad when one is in, else on the keyboard.</summary>
+    void SetAction(string name, bool down)
+    {
+        int action = InputSetup.actions[name];
+        var player = ReInput.players.GetPlayer(action == 34 ? "SYSTEM" : "Player0");
+        Controller controller = pad != null && action != 34 ? (Controller)pad : ReInput.controllers.Keyboard;
+        var bound = player.controllers.maps.GetMaps(controller).SelectMany(m => m.AllMaps).FirstOrDefault(m => m.actionId == action);
+        if (bound == null)
+        {
+            output.WriteLine("nothing is bound to " + name);
+        }
+        else if (pad != null && controller == pad)
+        {
+            pad.SetButton(bound.elementIdentifierId, down);
+        }
+        else
+        {
+            ReInput.controllers.Keyboard.SetKey(bound.keyboardKeyCode, down);
+        }
+    }
+
+    void Show(string name)
+    {
+        if (!scene.named.TryGetValue(name, out var go) || !go)
+        {
+            output.WriteLine("no object named " + name);
+            return;
+        }
+        output.WriteLine(name + ": position " + go.transform.position.ToString("F2") + ", active " + go.activeInHierarchy);
+        foreach (var c in go.GetComponents<MonoBehaviour>())
+        {
+            output.WriteLine("  " + c.GetType().Name + (c.enabled ? "" : " (disabled)"));
+        }
+        if (scene.goose && go == scene.goose.gameObject)
+        {
+            var g = scene.goose;
+            output.WriteLine("  state " + g.currentState + ", running " + g.isRunning + ", sneaking " + g.isSneaking + ", swimming " + g.isSwimming
+                + ", flapping " + g.gooseWings.isFlapping + ", holding " + (g.holder.holding ? g.holder.holding.name : "nothing"));
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The start: builds the scene, then reads the player's controller from standard input, one line
+/// a command (see README), running the engine's frame loop.
+/// </summary>
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        Application.persistentDataPath = System.IO.Path.Combine(Environment.CurrentDirectory, "Data");
+        var scene = Scene.Build();
+        var console = new HostConsole(scene, Console.Out);
+        string line;
+        while ((line = Console.ReadLine()) != null && console.Execute(line))
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// The people of the village; none means nobody.
+/// </summary>
+public enum Folk
+{
+    none,
+    gardener,
+    shopkeeper,
+    boy,
+    neighbour,
+    publican
+}

@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Named events that switches, zones and goals fire and listen for, such as "enterAreaGarden".
+/// </summary>
+public static class SwitchEventManager
+{
+    private static Dictionary<string, SwitchEvent> listeners = new Dictionary<string, SwitchEvent>();
+
+    public static void AddListener(string eventName, SwitchEvent listener)
+    {
+        SwitchEvent existing;
+        listeners.TryGetValue(eventName, out existing);
+        listeners[eventName] = existing + listener;
+    }
+
+    /// <summary>
+    /// Calls every listener of eventName; a name nobody listens for does nothing.
+    /// </summary>
+    public static void TriggerEvent(string eventName)
+    {
+        SwitchEvent listener;
+        if (eventName != null && listeners.TryGetValue(eventName, out listener) && listener != null)
+        {
+            listener();
+        }
+    }
+}

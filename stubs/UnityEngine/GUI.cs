@@ -1,0 +1,63 @@
+// Stand-in for the UnityEngine engine API (not the real engine): immediate-mode GUI. Plain: draws nothing, but
+// records the text of every label drawn this frame in GUI.labels.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+
+    public class GUIStyleState
+    {
+        public Color textColor = Color.black;
+    }
+
+    public class GUIStyle
+    {
+        public TextAnchor alignment;
+        public int fontSize;
+        public bool wordWrap;
+        public GUIStyleState normal = new GUIStyleState();
+
+        public GUIStyle() { }
+        public GUIStyle(GUIStyle other)
+        {
+            alignment = other.alignment; fontSize = other.fontSize; wordWrap = other.wordWrap;
+            normal = new GUIStyleState { textColor = other.normal.textColor };
+        }
+    }
+
+    public class GUISkin : Object
+    {
+        public GUIStyle label = new GUIStyle();
+    }
+
+    public sealed class GUILayoutOption { }
+
+    public static class GUI
+    {
+        /// <summary>Texts of the labels drawn (GUI.Label and GUILayout.Label) since the frame began.</summary>
+        public static List<string> labels = new List<string>();
+        static int labelsFrame = -1;
+        public static Color color = Color.white;
+        public static Color contentColor = Color.white;
+        public static Color backgroundColor = Color.white;
+        public static GUISkin skin = new GUISkin();
+
+        public static void ClearLabels() => labels.Clear();
+
+        internal static void Record(string text)
+        {
+            if (Time.frameCount != labelsFrame) { labels.Clear(); labelsFrame = Time.frameCount; }
+            labels.Add(text);
+        }
+
+        public static void Label(Rect position, string text) => Record(text);
+        public static void Label(Rect position, string text, GUIStyle style) => Record(text);
+    }
+
+    public static class GUILayout
+    {
+        public static void Label(string text, params GUILayoutOption[] options) => GUI.Record(text);
+        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) => GUI.Record(text);
+    }
+}

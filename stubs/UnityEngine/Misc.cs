@@ -1,0 +1,169 @@
+// Stand-in for the UnityEngine engine API (not the real engine): ScriptableObject, Random, Input, Cursor, Screen, and the small sub-namespaces.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    /// <summary>A data object not attached to a GameObject.</summary>
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
+
+        /// <summary>Creates the object and sends it Awake and OnEnable.</summary>
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            EngineLoop.Send(so, "Awake", null, false);
+            EngineLoop.Send(so, "OnEnable", null, false);
+            return so;
+        }
+    }
+
+    /// <summary>Seedable xorshift128 generator (the same kind the engine uses), seeded with 0 at start.</summary>
+    public static class Random
+    {
+        [Serializable]
+        public struct State { internal uint s0, s1, s2, s3; }
+
+        static State current;
+
+        static Random() { InitState(0); }
+
+        public static State state { get { return current; } set { current = value; } }
+
+        public static void InitState(int seed)
+        {
+            current.s0 = (uint)seed;
+            current.s1 = current.s0 * 1812433253u + 1u;
+            current.s2 = current.s1 * 1812433253u + 1u;
+            current.s3 = current.s2 * 1812433253u + 1u;
+        }
+
+        static uint Next()
+        {
+            uint t = current.s0 ^ (current.s0 << 11);
+            current.s0 = current.s1;
+            current.s1 = current.s2;
+            current.s2 = current.s3;
+            current.s3 = current.s3 ^ (current.s3 >> 19) ^ t ^ (t >> 8);
+            return current.s3;
+        }
+
+        /// <summary>A float in [0, 1].</summary>
+        public static float value => (Next() & 0x7FFFFF) / 8388607f;
+
+        /// <summary>A float in [min, max].</summary>
+        public static float Range(float min, float max) => min + (max - min) * value;
+
+        /// <summary>An int in [min, max) (min when max &lt;= min).</summary>
+        public static int Range(int min, int max) => max <= min ? min : min + (int)(Next() % (uint)(max - min));
+    }
+
+    /// <summary>Mouse position in pixels; the host sets it.</summary>
+    public static class Input
+    {
+        public static Vector3 mousePosition { get; set; }
+    }
+
+    public enum CursorMode { Auto, ForceSoftware }
+
+    public enum CursorLockMode { None, Locked, Confined }
+
+    /// <summary>Keeps what is set.</summary>
+    public static class Cursor
+    {
+        public static bool visible { get; set; } = true;
+        public static CursorLockMode lockState { get; set; }
+        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
+    }
+
+    public struct Resolution
+    {
+        public int width { get; set; }
+        public int height { get; set; }
+    }
+
+    /// <summary>A 1920x1080 screen that keeps what is set.</summary>
+    public static class Screen
+    {
+        public static int width { get; private set; } = 1920;
+        public static int height { get; private set; } = 1080;
+        public static bool fullScreen { get; set; } = true;
+
+        /// <summary>The resolutions on offer, lowest first.</summary>
+        public static Resolution[] resolutions => new[]
+        {
+            new Resolution { width = 1280, height = 720 },
+            new Resolution { width = 1600, height = 900 },
+            new Resolution { width = 1920, height = 1080 },
+        };
+
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            Screen.width = width;
+            Screen.height = height;
+            fullScreen = fullscreen;
+        }
+    }
+}
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    /// <summary>A list of listeners called in order by Invoke.</summary>
+    [Serializable]
+    public class UnityEvent
+    {
+        readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) => listeners.Add(call);
+        public void RemoveListener(UnityAction call) => listeners.Remove(call);
+        public void Invoke() { foreach (var call in listeners.ToArray()) call(); }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    /// <summary>A scene known by its path; valid while loaded.</summary>
+    public struct Scene
+    {
+        public string path { get; internal set; }
+        public string name => path == null ? null : System.IO.Path.GetFileNameWithoutExtension(path);
+        public bool IsValid() => path != null;
+    }
+
+    /// <summary>Records which scenes are loaded; loading builds nothing (the host builds the scene in code).</summary>
+    public static class SceneManager
+    {
+        internal static readonly List<string> loaded = new List<string>();
+
+        public static void LoadScene(string scenePath, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            if (mode == LoadSceneMode.Single) loaded.Clear();
+            if (!loaded.Contains(scenePath)) loaded.Add(scenePath);
+        }
+
+        public static Scene GetSceneByPath(string scenePath) => new Scene { path = loaded.Contains(scenePath) ? scenePath : null };
+    }
+}
+
+namespace UnityEngine.Assertions
+{
+    /// <summary>Throws when an assertion fails.</summary>
+    public static class Assert
+    {
+        public static void IsTrue(bool condition, string message = null)
+        {
+            if (!condition) throw new Exception("Assertion failed. " + message);
+        }
+    }
+}
+
+namespace UnityEngine.Scripting
+{
+    /// <summary>Marks code that stripping must keep (no effect here).</summary>
+    [AttributeUsage(AttributeTargets.All)]
+    public sealed class PreserveAttribute : Attribute { }
+}

@@ -1,0 +1,184 @@
+// Stand-in for the UnityEngine engine API (not the real engine): Physics — rigidbodies move by their velocity,
+// trigger/collision enter and exit messages when collider shapes start and stop overlapping, ray and sphere casts.
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine
+{
+    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+
+    public static class Physics
+    {
+        public const int IgnoreRaycastLayer = 1 << 2, DefaultRaycastLayers = ~IgnoreRaycastLayer, AllLayers = ~0;
+        public static bool reuseCollisionCallbacks { get; set; }
+
+        // Overlapping collider pairs of the last step; the value is true for a trigger pair.
+        static Dictionary<KeyValuePair<Collider, Collider>, bool> pairs = new Dictionary<KeyValuePair<Collider, Collider>, bool>(new PairComparer());
+
+        /// <summary>One fixed step: moves rigidbodies, holds jointed bodies within their limit, sends enter/exit messages.</summary>
+        public static void Simulate(float step)
+        {
+            foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>())
+                if (rb.gameObject.activeInHierarchy) rb.Step(step);
+            foreach (ConfigurableJoint j in Object.FindObjectsOfType<ConfigurableJoint>())
+                if (j.gameObject.activeInHierarchy) j.Hold();
+
+            var cols = new List<Collider>();
+            foreach (Collider c in Object.FindObjectsOfType<Collider>())
+                if (c.enabled && c.gameObject.activeInHierarchy) cols.Add(c);
+            var shapes = new Collider.Shape[cols.Count];
+            var bodies = new Rigidbody[cols.Count];
+            for (int i = 0; i < cols.Count; i++) { shapes[i] = cols[i].GetShape(); bodies[i] = cols[i].attachedRigidbody; }
+            var now = new Dictionary<KeyValuePair<Collider, Collider>, bool>(new PairComparer());
+            var messages = new List<System.Action>();
+            for (int i = 0; i < cols.Count; i++)
+                for (int k = i + 1; k < cols.Count; k++)
+                {
+                    Collider a = cols[i], b = cols[k];
+                    Rigidbody ra = bodies[i], rb = bodies[k];
+                    if ((ra == null && rb == null) || ra == rb) continue;
+                    bool trigger = a.isTrigger || b.isTrigger;
+                    if (!trigger && (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic)) continue;
+                    if (!Collider.Overlap(shapes[i], shapes[k])) continue;
+                    var key = new KeyValuePair<Collider, Collider>(a, b);
+                    now[key] = trigger;
+                    if (!pairs.ContainsKey(key)) messages.Add(() => Send(a, b, trigger, "Enter"));
+                }
+            foreach (var old in pairs)
+            {
+                Collider a = old.Key.Key, b = old.Key.Value;
+                bool trigger = old.Value;
+                // A destroyed, disabled or deactivated collider leaves silently, as in the engine.
+                if (!now.ContainsKey(old.Key) && Alive(a) && Alive(b))
+                    messages.Add(() => Send(a, b, trigger, "Exit"));
+            }
+            pairs = now;
+            foreach (var m in messages) m();
+        }
+
+        static bool Alive(Collider c) { return c != null && c.enabled && c.gameObject.activeInHierarchy; }
+
+        static void Send(Collider a, Collider b, bool trigger, string phase)
+        {
+            Vector3 pa = Vector3.zero, pb = pa, n = pa;
+            if (!trigger) Collider.Nearest(a.GetShape(), b.GetShape(), out pa, out pb, out n);
+            SendTo(a, trigger ? (object)b : new Collision(a, b, pb, -n), trigger, phase);
+            SendTo(b, trigger ? (object)a : new Collision(b, a, pa, n), trigger, phase);
+        }
+
+        static void SendTo(Collider c, object arg, bool trigger, string phase)
+        {
+            if (c == null) return;
+            string name = (trigger ? "OnTrigger" : "OnCollision") + phase;
+            GameObject go = c.gameObject;
+            go.SendMessage(name, arg, SendMessageOptions.DontRequireReceiver);
+            Rigidbody body = c.attachedRigidbody;
+            if (body != null && body.gameObject != go) body.gameObject.SendMessage(name, arg, SendMessageOptions.DontRequireReceiver);
+        }
+
+        class PairComparer : IEqualityComparer<KeyValuePair<Collider, Collider>>
+        {
+            public bool Equals(KeyValuePair<Collider, Collider> x, KeyValuePair<Collider, Collider> y)
+            {
+                return (ReferenceEquals(x.Key, y.Key) && ReferenceEquals(x.Value, y.Value)) || (ReferenceEquals(x.Key, y.Value) && ReferenceEquals(x.Value, y.Key));
+            }
+            public int GetHashCode(KeyValuePair<Collider, Collider> p) { return RuntimeHelpers.GetHashCode(p.Key) ^ RuntimeHelpers.GetHashCode(p.Value); }
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        {
+            RaycastHit hit;
+            return Cast(origin, 0f, direction, out hit, maxDistance, layerMask, queryTriggerInteraction);
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        {
+            return Cast(origin, 0f, direction, out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
+        }
+
+        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        {
+            return Cast(origin, radius, direction, out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
+        }
+
+        /// <summary>Nearest hit of a sphere of the given radius (0 for a ray) swept along direction; colliders it starts inside are not hit.</summary>
+        static bool Cast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask, QueryTriggerInteraction qti)
+        {
+            hit = default(RaycastHit);
+            if (direction.sqrMagnitude < 1e-12f) return false;
+            direction = direction.normalized;
+            bool found = false;
+            foreach (Collider c in Object.FindObjectsOfType<Collider>())
+            {
+                if (!c.enabled || !c.gameObject.activeInHierarchy || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                if (c.isTrigger && qti == QueryTriggerInteraction.Ignore) continue;
+                RaycastHit h;
+                if (c.GetShape().Cast(origin, direction, radius, out h) && h.distance <= maxDistance && (!found || h.distance < hit.distance))
+                {
+                    h.collider = c;
+                    hit = h;
+                    found = true;
+                }
+            }
+            return found;
+        }
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+        public Collider collider { get; internal set; }
+        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
+        public Transform transform { get { return collider != null ? collider.transform : null; } }
+    }
+
+    public struct ContactPoint
+    {
+        public Vector3 point { get; internal set; }
+        public Vector3 normal { get; internal set; }
+    }
+
+    /// <summary>What a collider receives in OnCollisionEnter/Exit: the other collider and one contact at the closest points.</summary>
+    public class Collision
+    {
+        ContactPoint[] m_Contacts;
+        public Collider collider { get; private set; }
+        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
+        public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; } }
+        public Transform transform { get { return gameObject.transform; } }
+        public Vector3 relativeVelocity { get; private set; }
+        public ContactPoint[] contacts { get { return (ContactPoint[])m_Contacts.Clone(); } }
+
+        /// <summary>point: on the other collider's surface; normal: from the other collider toward self.</summary>
+        internal Collision(Collider self, Collider other, Vector3 point, Vector3 n)
+        {
+            collider = other;
+            Rigidbody a = self.attachedRigidbody, b = other.attachedRigidbody;
+            relativeVelocity = (b != null ? b.velocity : Vector3.zero) - (a != null ? a.velocity : Vector3.zero);
+            m_Contacts = new[] { new ContactPoint { point = point, normal = n } };
+        }
+    }
+
+    public struct LayerMask
+    {
+        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, null, null, null, null, null, null, null, null,
+            null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null };
+        int m_Mask;
+        public int value { get { return m_Mask; } set { m_Mask = value; } }
+        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
+        public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
+        public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? names[layer] ?? "" : ""; }
+        public static int NameToLayer(string layerName) { return string.IsNullOrEmpty(layerName) ? -1 : System.Array.IndexOf(names, layerName); }
+        public static int GetMask(params string[] layerNames)
+        {
+            int mask = 0;
+            foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
+            return mask;
+        }
+        /// <summary>Stand-in addition: the host names the project's layers (set in the editor's tag manager in the engine).</summary>
+        public static void SetLayerName(int layer, string layerName) { names[layer] = layerName; }
+    }
+}

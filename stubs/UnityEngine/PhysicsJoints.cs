@@ -1,0 +1,43 @@
+// Stand-in for the UnityEngine engine API (not the real engine): joints — settings are kept; a configurable joint with
+// limited or locked linear motion holds its connected body within linearLimit of the anchor, nothing more.
+namespace UnityEngine
+{
+    public enum ConfigurableJointMotion { Locked, Limited, Free }
+
+    public struct SoftJointLimit
+    {
+        public float limit { get; set; }
+    }
+
+    public class Joint : Component
+    {
+        public Rigidbody connectedBody { get; set; }
+        /// <summary>In this object's local space.</summary>
+        public Vector3 anchor { get; set; }
+        /// <summary>In the connected body's local space.</summary>
+        public Vector3 connectedAnchor { get; set; }
+        public bool autoConfigureConnectedAnchor { get; set; } = true;
+        public bool enableCollision { get; set; }
+        public Vector3 currentForce { get { return Vector3.zero; } }
+    }
+
+    public class ConfigurableJoint : Joint
+    {
+        public SoftJointLimit linearLimit { get; set; }
+        public ConfigurableJointMotion xMotion { get; set; } = ConfigurableJointMotion.Free;
+        public ConfigurableJointMotion yMotion { get; set; } = ConfigurableJointMotion.Free;
+        public ConfigurableJointMotion zMotion { get; set; } = ConfigurableJointMotion.Free;
+
+        /// <summary>Run by Physics.Simulate: pulls a free connected body back within the limit (as one sphere, not per axis).</summary>
+        internal void Hold()
+        {
+            Rigidbody body = connectedBody;
+            if (body == null || body.isKinematic || (xMotion == ConfigurableJointMotion.Free && yMotion == ConfigurableJointMotion.Free && zMotion == ConfigurableJointMotion.Free)) return;
+            bool limited = xMotion == ConfigurableJointMotion.Limited || yMotion == ConfigurableJointMotion.Limited || zMotion == ConfigurableJointMotion.Limited;
+            float limit = limited ? linearLimit.limit : 0f;
+            Vector3 offset = body.transform.TransformPoint(connectedAnchor) - transform.TransformPoint(anchor);
+            float distance = offset.magnitude;
+            if (distance > limit) body.transform.position -= offset * ((distance - limit) / distance);
+        }
+    }
+}

@@ -1,0 +1,42 @@
+// Stand-in for the UnityEngine engine API (not the real engine): Rigidbody — moves by its velocity each fixed step
+// (no gravity, drag or collision response); a force changes the velocity; the other settings are kept.
+namespace UnityEngine
+{
+    public class Rigidbody : Component
+    {
+        bool hasTargetPosition, hasTargetRotation;
+        Vector3 targetPosition;
+        Quaternion targetRotation;
+
+        public Vector3 velocity { get; set; }
+        /// <summary>Radians per second about the world axes.</summary>
+        public Vector3 angularVelocity { get; set; }
+        public bool isKinematic { get; set; }
+        public float mass { get; set; } = 1f;
+        public Vector3 centerOfMass { get; set; }
+        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+
+        /// <summary>Moves the body to position at the next fixed step.</summary>
+        public void MovePosition(Vector3 position) { targetPosition = position; hasTargetPosition = true; }
+        public void MoveRotation(Quaternion rot) { targetRotation = rot; hasTargetRotation = true; }
+
+        /// <summary>Changes the velocity only (Force mode: over one fixed step); no torque is applied.</summary>
+        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force)
+        {
+            if (isKinematic) return;
+            float dt = Time.fixedDeltaTime;
+            velocity += mode == ForceMode.Force ? force * (dt / mass) : mode == ForceMode.Acceleration ? force * dt : mode == ForceMode.Impulse ? force / mass : force;
+        }
+
+        /// <summary>One fixed step, run by Physics.Simulate.</summary>
+        internal void Step(float step)
+        {
+            if (hasTargetPosition) transform.position = targetPosition;
+            else if (!isKinematic) transform.position += velocity * step;
+            if (hasTargetRotation) transform.rotation = targetRotation;
+            else if (!isKinematic && angularVelocity.sqrMagnitude > 0)
+                transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * step * 57.29578f, angularVelocity.normalized) * transform.rotation;
+            hasTargetPosition = hasTargetRotation = false;
+        }
+    }
+}
