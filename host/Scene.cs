@@ -7,7 +7,7 @@ using UnityEngine;
 /// menus, the camera, the goose, a few props, a person, zones and goals. Art is left blank.
 /// Everything is built under an inactive root, then woken at once, as a scene load does.
 /// </summary>
-public class Scene
+public partial class Scene
 {
     public GameObject root;
     public BaseManager baseManager;
@@ -65,17 +65,55 @@ public class Scene
         var controllerText = managers.AddComponent<ControllerText>();
         controllerText.controllerGlyphSet = ScriptableObject.CreateInstance<ControllerGlyphSet>();
         managers.AddComponent<UIInputManager>();
+        managers.AddComponent<SettingsWardrobe>();
         managers.AddComponent<MusicMachine>();
         managers.AddComponent<SharedAudioEvents>();
-        managers.AddComponent<CameraAngleManager>();
-        managers.AddComponent<InGameUI>().enabled = false;
+        BuildCameraAngles(managers.AddComponent<CameraAngleManager>());
+        var inGameUI = managers.AddComponent<InGameUI>();
+        inGameUI.enabled = false;
+        inGameUI.pauseMenuAnimator = managers.AddComponent<Animator>();
+        var pause = Make("PauseMenu", null, Vector3.zero);
+        pause.SetActive(false);
+        inGameUI.pauseMenu = pause.AddComponent<PauseMenu>();
+        inGameUI.pauseMenu.waitMenu = Add<WaitMenu>("WaitMenu", pause);
+        inGameUI.pauseMenu.waitMenu.elements = new[] { Make("WaitYes", pause, Vector3.zero), Make("WaitNo", pause, Vector3.zero) };
+        inGameUI.pauseMenu.waitMenu.enabled = false;
+        inGameUI.pauseMenu.enabled = false;
+        pause.SetActive(true);
+        var transition = Make("Transition", null, Vector3.zero);
+        transition.SetActive(false);
+        var transitionController = transition.AddComponent<TransitionController>();
+        transitionController.myAnimator = transition.AddComponent<Animator>();
+        transitionController.screenWipe = Add<ScreenWipe>("Wipe", transition);
+        transitionController.loadingThrobber = Make("Throbber", transition, Vector3.zero).transform;
+        transition.SetActive(true);
 
         BuildMenus();
         BuildCamera();
         BuildWorld();
         BuildGoose();
+        AddMovement();
+        AddBeak();
+        AddWorld();
+        AddGoals();
+        AddCamera();
+        AddSound();
+        AddMenus();
+        AddControls();
+        AddOdds();
         root.SetActive(true);
     }
+
+    // What each part of the game adds to the scene, in host/Scene.*.cs.
+    partial void AddMovement();
+    partial void AddBeak();
+    partial void AddWorld();
+    partial void AddGoals();
+    partial void AddCamera();
+    partial void AddSound();
+    partial void AddMenus();
+    partial void AddControls();
+    partial void AddOdds();
 
     void BuildMenus()
     {
@@ -112,11 +150,94 @@ public class Scene
         cameraManager = cam.AddComponent<CameraManager>();
         cameraManager.myCamera = camera;
         cameraManager.rotationPivot = cam.transform;
+        cameraManager.nonHumanFallbackTarget = Make("Village", null, Vector3.zero).transform;
+        cameraManager.blurEffect = cam.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>();
+        cameraManager.blurEffect.enabled = false;
+        var postProcessing = cam.AddComponent<PostProcessingManager>();
+        postProcessing.postProcessVolume = cam.AddComponent<UnityEngine.Rendering.PostProcessing.PostProcessVolume>();
+        postProcessing.postProcessVolume.profile.AddSettings<UnityEngine.Rendering.PostProcessing.AmbientOcclusion>();
+        postProcessing.postProcessLayer = cam.AddComponent<UnityEngine.Rendering.PostProcessing.PostProcessLayer>();
+        baseManager.fmodListener = Make("Listener", cam, cam.transform.position).AddComponent<FMODUnity.StudioListener>();
+    }
+
+    /// <summary>Two triangles of angle samples over the village, fenced by one box.</summary>
+    void BuildCameraAngles(CameraAngleManager manager)
+    {
+        var corners = new CameraAngleSample[4];
+        for (int i = 0; i < 4; i++)
+        {
+            corners[i] = Add<CameraAngleSample>("AngleSample" + i);
+            corners[i].transform.position = new Vector3(i % 2 == 0 ? -50 : 50, 0, i < 2 ? -50 : 50);
+            corners[i].angle = new Vector3(40, 0, 0);
+        }
+        var fence = new CameraFence { cameraFenceColliders = new Collider[] { Make("CameraFence", null, Vector3.zero, typeof(BoxCollider)).GetComponent<BoxCollider>() } };
+        ((BoxCollider)fence.cameraFenceColliders[0]).size = new Vector3(100, 100, 100);
+        fence.cameraFenceColliders[0].enabled = false;
+        var polygon = new CameraAnglePolygonData { cameraFence = fence };
+        manager.tris.Add(new CameraAngleTri { cornerA = corners[0], cornerB = corners[1], cornerC = corners[2], polygonData = polygon });
+        manager.tris.Add(new CameraAngleTri { cornerA = corners[1], cornerB = corners[3], cornerC = corners[2], polygonData = polygon });
     }
 
     void BuildWorld()
     {
         Make("Ground", null, new Vector3(0, -0.5f, 0), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+        carryProp = MakeProp("Bell", new Vector3(0, 0.1f, 1.2f), false);
+        dragProp = MakeProp("Crate", new Vector3(-3, 0.3f, 0), true);
+
+        // A person with a head, hands and a home for the bell.
+        var personObject = Make("Gardener", null, new Vector3(6, 0, 6));
+        personObject.SetActive(false);
+        personObject.AddComponent<CapsuleCollider>();
+        personObject.AddComponent<Holder>();
+        personObject.AddComponent<SpecificPerson>().who = Folk.gardener;
+        person = personObject.AddComponent<Brain>();
+        person.head = Make("GardenerHead", personObject, new Vector3(6, 1.7f, 6)).transform;
+        Make("GardenerHand", personObject, new Vector3(6.3f, 1, 6.3f), typeof(Grasper));
+        personObject.SetActive(true);
+        var areas = new List<FolkMap.FolkArea>();
+        foreach (GoalListArea area in Enum.GetValues(typeof(GoalListArea)))
+        {
+            areas.Add(new FolkMap.FolkArea { area = area, people = new[] { Folk.gardener } });
+        }
+        baseManager.folkMap.areas = areas.ToArray();
+
+        // A switch to peck.
+        var switchObject = Make("Switch", null, new Vector3(2, 0.3f, 0), typeof(BoxCollider));
+        peckSwitch = switchObject.AddComponent<PeckSwitch>();
+
+        // Water, a zone the gardener shoos the goose from, and a zone that keeps props.
+        water = MakeZone("Pond", new Vector3(0, -0.2f, -8), new Vector3(4, 1, 4)).AddComponent<FloatieZone>();
+        var shooObject = MakeZone("Vegetables", new Vector3(8, 0, 0), new Vector3(3, 2, 3));
+        shooObject.SetActive(false);
+        shooZone = shooObject.AddComponent<ShooZone>();
+        shooZone.owners = new List<Folk> { Folk.gardener };
+        shooZone.shooTowards = new[] { Make("ShooPoint", null, new Vector3(4, 0, 0)).transform };
+        shooObject.SetActive(true);
+        var shooTrigger = MakeZone("Gate", new Vector3(8, 0, -4), new Vector3(1, 2, 1)).AddComponent<ShooTrigger>();
+        propZone = MakeZone("Picnic", new Vector3(-6, 0.5f, 6), new Vector3(3, 1, 3)).AddComponent<PropZone>();
+    }
+
+    /// <summary>A trigger box: the plain form of a zone.</summary>
+    GameObject MakeZone(string name, Vector3 position, Vector3 size)
+    {
+        var zone = Make(name, null, position, typeof(BoxCollider));
+        var box = zone.GetComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = size;
+        return zone;
+    }
+
+    /// <summary>A prop: a rigidbody with a collider and a beak handle on top.</summary>
+    Prop MakeProp(string name, Vector3 position, bool needsToBeDragged)
+    {
+        var go = Make(name, null, position, typeof(Rigidbody), typeof(BoxCollider));
+        go.SetActive(false);
+        go.GetComponent<BoxCollider>().size = Vector3.one * (needsToBeDragged ? 0.6f : 0.2f);
+        var prop = go.AddComponent<Prop>();
+        prop.needsToBeDragged = needsToBeDragged;
+        Make(name + "Handle", go, position + Vector3.up * 0.1f).AddComponent<BeakHandle>();
+        go.SetActive(true);
+        return prop;
     }
 
     void BuildGoose()
@@ -127,14 +248,24 @@ public class Scene
         go.AddComponent<Animator>();
         go.AddComponent<CapsuleCollider>();
         go.AddComponent<Holder>();
+        go.AddComponent<RootMotion.FinalIK.AimIK>();
+        go.AddComponent<RootMotion.FinalIK.FABRIK>();
         goose = go.AddComponent<Goose>();
+        goose.honkHearAtDistance = go.AddComponent<HearAtDistance>();
+        goose.honkHearAtDistance.distance = 8;
+        goose.gooseHonker.honkAudioEvent = "event:/goose/honk";
+        goose.gooseHonker.muffledHonkAudioEvent = "event:/goose/honk_muffled";
+        goose.gooseHonker.honkParticleSystem = go.AddComponent<ParticleSystem>();
+        goose.gooseHonker.muffledHonkParticleSystem = Make("MuffledHonk", go, Vector3.zero).AddComponent<ParticleSystem>();
+        goose.gooseShooer.shooParticles = Make("ShooDust", go, Vector3.zero).AddComponent<ParticleSystem>();
         var tuning = ScriptableObject.CreateInstance<GooseTuningData>();
         tuning.maxUpwardVelocity = 2;
         tuning.tuningSet.walking = new GooseTuning { maxSpeed = 2, turnSpeedAtStationary = 720, turnSpeedAtMaxSpeed = 360, accelerationUp = 8, accelerationDown = 12 };
         tuning.tuningSet.running = new GooseTuning { maxSpeed = 4, turnSpeedAtStationary = 720, turnSpeedAtMaxSpeed = 240, accelerationUp = 10, accelerationDown = 12 };
         goose.tuningData = tuning;
         var head = Make("Head", go, new Vector3(0, 0.8f, 0.3f));
-        goose.holdParent = Make("HoldParent", head, new Vector3(0, 0.8f, 0.5f)).transform;
+        head.AddComponent<SphereCollider>().radius = 0.15f;
+        goose.holdParent = Make("HoldParent", head, new Vector3(0, 0.8f, 0.5f), typeof(Grasper)).transform;
         goose.lookTarget = Make("LookTarget", go, new Vector3(0, 0.8f, 1));
         goose.targetHighlightPrefab = new GameObject("TargetHighlight");
         go.SetActive(true);

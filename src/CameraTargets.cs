@@ -194,7 +194,7 @@ public class CameraTargets
 
 				// Other people are searched only when the single closest person qualifies, so
 				// nobody is added if that one is disabled, ignored or out of range.
-				if (firstClosest.isActiveAndEnabled && !firstClosest.ignoreAsCameraTarget)
+				if (firstClosest != null && firstClosest.isActiveAndEnabled && !firstClosest.ignoreAsCameraTarget)
 				{
 					if (closestDistanceSquared < distanceSqrToSearch * distanceSqrToSearch)
 					{

@@ -102,11 +102,11 @@ public class ControllerManager : MonoBehaviour
         // Saved rebinds are loaded before maps are enabled, so the current mode applies to the
         // loaded maps.
         RebindDataManager.LoadAll();
+        // The flag is set before the maps are applied and the events fire, so the SetMode
+        // methods act, here and in listeners.
+        IsInitialized = true;
         ApplyCurrentMapsToAllControllers();
 
-        // The flag is set before the events fire, so listeners can call the SetMode methods and
-        // have them act.
-        IsInitialized = true;
         ControllerManagerInitialisedEvent?.Invoke();
         ControllerChangedEvent?.Invoke(ActiveController);
         JoystickChangedEvent?.Invoke(ActiveJoystick);

@@ -30,9 +30,9 @@ public class FolkMap : ScriptableObject
 	{
 		nonHumanTarget = null;
 		var fa = GetArea(area);
-		// An empty people list means the area is framed by a registered non-human object, and the
+		// A missing or empty people list means the area is framed by a registered non-human object, and the
 		// result is Folk.none.
-		if (fa.people.Length == 0)
+		if (fa.people == null || fa.people.Length == 0)
 		{
 			nonHumanTarget = GameCollections.GetRegisteredObject<Transform>(fa.managedReference);
 			return Folk.none;

@@ -463,6 +463,8 @@ public class Goose : MonoBehaviour, IPostIKUpdatable
 
     public void OnEnable()
     {
+        // The first enable comes before Start, so the goose is initialized here first.
+        Initialize();
         gooseHonker.PlayGlobalHonk();
     }
 

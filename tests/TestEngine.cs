@@ -24,6 +24,35 @@ public abstract class TestEngine : IDisposable
         Console.SetOut(console);
     }
 
+    protected Scene scene;
+    protected HostConsole host;
+
+    /// <summary>Builds the host's scene and runs its first frames, on the splash screen.</summary>
+    protected Scene StartScene()
+    {
+        scene = Scene.Build();
+        host = new HostConsole(scene, Console.Out);
+        EngineLoop.RunFrames(2);
+        return scene;
+    }
+
+    /// <summary>Builds the scene and plays through the menus into a new game in slot 0.</summary>
+    protected Scene StartGame()
+    {
+        StartScene();
+        Play("press confirm", "press confirm", "press confirm", "frames 2");
+        return scene;
+    }
+
+    /// <summary>Types the lines into the host, as a player would.</summary>
+    protected void Play(params string[] lines)
+    {
+        foreach (var line in lines)
+        {
+            host.Execute(line);
+        }
+    }
+
     /// <summary>The console's lines so far that contain the text.</summary>
     protected int CountLines(string text)
     {

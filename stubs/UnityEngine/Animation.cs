@@ -146,6 +146,8 @@ namespace UnityEngine
     {
         public Keyframe[] keys;
 
+        public AnimationCurve() : this(new Keyframe[0]) { }
+
         public AnimationCurve(params Keyframe[] keys)
         {
             this.keys = (Keyframe[])keys.Clone();

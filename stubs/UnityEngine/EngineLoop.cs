@@ -227,8 +227,8 @@ namespace UnityEngine
 
         static string Describe(Exception e)
         {
-            var stack = (e.StackTrace ?? "").Trim().Split('\n')[0].Trim();
-            return e.GetType().Name + ": " + e.Message + (stack.Length > 0 ? " (" + stack + ")" : "");
+            // As the engine's log does: the message, then the whole stack trace.
+            return e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace;
         }
 
         // ---- coroutines ----

@@ -13,6 +13,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type)
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            Cloner.FillSerializedDefaults(so);
             EngineLoop.Send(so, "Awake", null, false);
             EngineLoop.Send(so, "OnEnable", null, false);
             return so;

@@ -160,8 +160,15 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     var ft = f.FieldType;
-                    if (f.IsInitOnly || f.IsNotSerialized || f.GetValue(o) != null || typeof(Object).IsAssignableFrom(ft) || !IsSerializable(ft)) continue;
+                    if (f.IsInitOnly || f.IsNotSerialized || typeof(Object).IsAssignableFrom(ft) || !IsSerializable(ft)) continue;
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+                    var value = f.GetValue(o);
+                    if (ft.IsValueType && !ft.IsPrimitive && !ft.IsEnum && ft.IsSerializable && ft.Assembly != typeof(Object).Assembly && depth < 7)
+                    {
+                        FillSerializedDefaults(value, depth + 1);
+                        f.SetValue(o, value);
+                    }
+                    if (value != null) continue;
                     if (ft == typeof(string)) f.SetValue(o, "");
                     else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
                     else if (ft.IsClass && depth < 7)
