@@ -84,6 +84,21 @@ public class HostConsole
                 }
                 EngineLoop.RunFrame();
                 break;
+            case "click":
+            case "hover":
+                var button = scene.named[words[1]].GetComponent<MouseableButton>();
+                if (words[0] == "click") button.Click(); else button.Hover(true);
+                EngineLoop.RunFrame();
+                break;
+            case "goals":
+                foreach (var goal in scene.gameManager.goalManager.goals)
+                {
+                    output.WriteLine("goal " + goal.goalInfo.goalName + " (" + goal.goalInfo.goalList + "): " + (goal.awarded ? "awarded" : "not awarded"));
+                }
+                break;
+            case "gui":
+                output.WriteLine("gui: " + string.Join(" | ", GUI.labels));
+                break;
             case "show":
                 Show(words[1]);
                 break;
@@ -126,6 +141,11 @@ public class HostConsole
         foreach (var c in go.GetComponents<MonoBehaviour>())
         {
             output.WriteLine("  " + c.GetType().Name + (c.enabled ? "" : " (disabled)"));
+        }
+        var text = go.GetComponent<TMPro.TMP_Text>();
+        if (text != null)
+        {
+            output.WriteLine("  text: " + text.text);
         }
         if (scene.goose && go == scene.goose.gameObject)
         {

@@ -39,7 +39,7 @@ public static class InputSetup
         keys.AddKey(KeyboardKeyCode.W, 3); keys.AddKey(KeyboardKeyCode.S, 3, Pole.Negative);
         keys.AddKey(KeyboardKeyCode.E, 0); keys.AddKey(KeyboardKeyCode.Space, 1); keys.AddKey(KeyboardKeyCode.LeftControl, 4);
         keys.AddKey(KeyboardKeyCode.LeftShift, 8); keys.AddKey(KeyboardKeyCode.F, 9); keys.AddKey(KeyboardKeyCode.X, 7);
-        keys.AddKey(KeyboardKeyCode.Z, 22); keys.AddKey(KeyboardKeyCode.Escape, 13); keys.AddKey(KeyboardKeyCode.Tab, 14);
+        keys.AddKey(KeyboardKeyCode.Z, 22); keys.AddKey(KeyboardKeyCode.P, 13); keys.AddKey(KeyboardKeyCode.Tab, 14);
         var uiKeys = ReInput.DefineMap(0, ControllerType.Keyboard, 3, 0, true);
         uiKeys.AddKey(KeyboardKeyCode.UpArrow, 15); uiKeys.AddKey(KeyboardKeyCode.RightArrow, 16);
         uiKeys.AddKey(KeyboardKeyCode.LeftArrow, 17); uiKeys.AddKey(KeyboardKeyCode.DownArrow, 18);

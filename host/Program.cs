@@ -11,6 +11,9 @@ public static class Program
     {
         Application.persistentDataPath = System.IO.Path.Combine(Environment.CurrentDirectory, "Data");
         var scene = Scene.Build();
+        // The settings asset a debug build would carry: cheats and the FPS overlay on request.
+        GameSettings.currentSettings.allowCheats |= Array.IndexOf(args, "-allowCheats") >= 0;
+        GameSettings.currentSettings.showFPS |= Array.IndexOf(args, "-showFPS") >= 0;
         var console = new HostConsole(scene, Console.Out);
         string line;
         while ((line = Console.ReadLine()) != null && console.Execute(line))

@@ -179,6 +179,7 @@ public class BaseManager : MonoBehaviour
 			// from it.
 			instance.isInMenu = value;
 			instance.UpdateCursor();
+			PostProcessingManager.Refresh();
 		}
 	}
 	///<summary>

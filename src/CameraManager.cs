@@ -288,7 +288,7 @@ public class CameraManager : MonoBehaviour
 		CameraZoomPreference cameraZoomPreference = cameraButtons.cameraZoomPreference;
 		isZoomedOut = cameraZoomPreference == CameraZoomPreference.ZoomedOut;
 		targetFrame = GetFrame(cameraZoomPreference);
-		if (float.IsNaN(currentFrame.angle.y))
+		if (float.IsNaN(targetFrame.angle.y))
 		{
 			Debug.LogWarning("warning: camera's target angle y is nan");
 		}
@@ -314,6 +314,7 @@ public class CameraManager : MonoBehaviour
 		}
 		// Clip planes are updated after the camera distance is set for this frame.
 		cameraDistances.Update();
+		cameraDistances.SetFocalArea();
 		if (useBounds)
 		{
 			_ = base.transform.position;

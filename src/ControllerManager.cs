@@ -173,7 +173,7 @@ public class ControllerManager : MonoBehaviour
             // The disconnecting controller is excluded, so the replacement is never the controller
             // that is going away.
             Controller replacement = GetActiveController(args.controller);
-            hardwareTypeActiveChanged = HardwareTypeEquals(args.controller, replacement);
+            hardwareTypeActiveChanged = !HardwareTypeEquals(args.controller, replacement);
             ActiveController = replacement;
         }
 
@@ -181,7 +181,7 @@ public class ControllerManager : MonoBehaviour
         if (args.controller.type == ControllerType.Joystick && wasActiveJoystick)
         {
             Controller replacement = GetActiveJoystick(args.controller);
-            hardwareTypeJoystickChanged = HardwareTypeEquals(args.controller, replacement);
+            hardwareTypeJoystickChanged = !HardwareTypeEquals(args.controller, replacement);
             ActiveJoystick = replacement;
         }
 
@@ -537,8 +537,7 @@ public class ControllerManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite the name, this returns true when exactly one side is null. Callers use that to flag
-    /// a change when a controller appears or disappears. Two nulls return false.
+    /// Despite the name, this returns true when exactly one side is null. Two nulls return false.
     /// </summary>
     public static bool HardwareTypeEquals(Controller c1, Controller c2)
     {

@@ -3,10 +3,14 @@ using UnityEngine;
 
 /// <summary>
 /// Water the goose floats in. The water surface is at this transform's height. While a goose is
-/// in the trigger, the zone is in its GooseSwimmer.floatieZones.
+/// in the trigger, the zone is in its GooseSwimmer.floatieZones, and the water holds it afloat
+/// floatDepth below the surface, settling there over about floatTime seconds.
 /// </summary>
 public class FloatieZone : MonoBehaviour
 {
+    public float floatDepth = 0.3f;
+    public float floatTime = 0.1f;
+
     private TriggerTracker<Goose> triggerTracker;
 
     void Awake()
@@ -19,6 +23,16 @@ public class FloatieZone : MonoBehaviour
     public float GetWaterLevel(Vector3 position)
     {
         return transform.position.y;
+    }
+
+    void FixedUpdate()
+    {
+        foreach (Goose goose in triggerTracker.components)
+        {
+            Vector3 velocity = goose.rb.velocity;
+            velocity.y = (GetWaterLevel(goose.transform.position) - floatDepth - goose.transform.position.y) / floatTime;
+            goose.rb.velocity = velocity;
+        }
     }
 
     void OnTriggerEnter(Collider col)

@@ -18,6 +18,9 @@ public class GameManager : MonoBehaviour
     public PropSharedData propSharedData = new PropSharedData();
     public GoalManager goalManager = new GoalManager();
     public AchievementAwarder achievementAwarder = new AchievementAwarder();
+    /// <summary>
+    /// Made when a slot is loaded (Loading.LoadGame), so that it restores that slot's area.
+    /// </summary>
     [HideInInspector]
     public AreaTracker areaTracker;
 
@@ -68,7 +71,6 @@ public class GameManager : MonoBehaviour
         totalPlayTime = SaveManager.instance.currentData.timePlayed;
         goalManager.Initialize();
         achievementAwarder.Initialize();
-        areaTracker = new AreaTracker();
     }
 
     private void Update()

@@ -59,7 +59,7 @@ public class Gardener : MonoBehaviour
 		{
 			secondHatKnowsItem = brain.knows.GetKnowsProp(secondHat);
 		}
-		if (firstHatKnowsItem.unavailable && !hatsSwapped)
+		if (firstHatKnowsItem != null && secondHatKnowsItem != null && firstHatKnowsItem.unavailable && !hatsSwapped)
 		{
 			firstHatKnowsItem.ChangeHome(firstHatPin);
 			secondHatKnowsItem.ChangeHome(secondHatOnHead);

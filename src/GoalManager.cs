@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Holds the scene's goals and awards them. Awarded flags are kept in the save under each goal's
-/// name. Initialize makes this the instance, restores the flags and sets up the speedy goal.
+/// name. Initialize makes this the instance, listens for each goal's switch event, sets up the
+/// speedy goal and restores the flags.
 /// </summary>
 [Serializable]
 public class GoalManager
@@ -40,7 +41,10 @@ public class GoalManager
         instance = this;
         foreach (Goal goal in goals)
         {
-            goal.awarded = SaveGameData.GetBoolValue(goal.goalInfo.goalName);
+            // A goal's condition (a scavenger hunt's huntCompleteEventName, say) fires the switch
+            // event named after the goal.
+            string goalName = goal.goalInfo.goalName;
+            SwitchEventManager.AddListener(goalName, () => GetGoalByName(goalName).AwardGoalDuringGame());
         }
         if (!string.IsNullOrEmpty(speedyGoalName) && GetGoalByName(speedyGoalName) != null)
         {
@@ -50,6 +54,23 @@ public class GoalManager
                 subGoals.Add(new KeyValuePair<string, string>(subGoalName, subGoalName));
             }
             speedyGoal = new SpeedyGoal(speedyGoalName, subGoals.ToArray());
+        }
+        LoadFromSave();
+    }
+
+    /// <summary>
+    /// Restores the awarded flags from the current save and begins a new session: each goal may be
+    /// awarded once more, and the speedy goal's time starts.
+    /// </summary>
+    public void LoadFromSave()
+    {
+        awardedThisSession.Clear();
+        foreach (Goal goal in goals)
+        {
+            goal.awarded = SaveGameData.GetBoolValue(goal.goalInfo.goalName);
+        }
+        if (speedyGoal != null)
+        {
             speedyGoalTimer.Start();
         }
     }

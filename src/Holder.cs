@@ -187,9 +187,9 @@ public class Holder : MonoBehaviour {
             // PutDown runs before heldHandle is cleared, while holding still resolves to the prop.
             holding.PutDown(this);
             heldHandle = null;
-            if (heldItemShouldCollide) {
+            if (heldItemShouldCollide && colliderClone != null) {
                 // The clone is unparented before Destroy, which is deferred, so it stops moving
-                // with the grasper at once. colliderClone can be null when the prop had no
+                // with the grasper at once. colliderClone is null when the prop had no
                 // colliders.
                 colliderClone.transform.parent = null;
                 Destroy(colliderClone);

@@ -8,7 +8,7 @@ using UnityEngine;
 public static class Loading
 {
     /// <summary>
-    /// Makes the slot current, restores its play time and goals, closes the main menu and starts
+    /// Makes the slot current, restores its play time, area and goals, closes the main menu and starts
     /// the in-game interface.
     /// </summary>
     public static void LoadGame(int slot)
@@ -16,12 +16,13 @@ public static class Loading
         Debug.Log("Loading game from slot " + slot);
         SaveManager.SetSlot(slot);
         if (GameManager.instance != null)
-            GameManager.instance.totalPlayTime = SaveManager.instance.currentData.timePlayed;
-        if (GoalManager.instance != null)
         {
-            foreach (Goal goal in GoalManager.instance.goals)
-                goal.awarded = SaveGameData.GetBoolValue(goal.goalInfo.goalName);
+            GameManager.instance.totalPlayTime = SaveManager.instance.currentData.timePlayed;
+            // Restores the slot's area, as the game scene's start does.
+            GameManager.instance.areaTracker = new AreaTracker();
         }
+        if (GoalManager.instance != null)
+            GoalManager.instance.LoadFromSave();
         MainMenuBase.CloseMainMenu();
         BaseManager.gameWorldActive = true;
         if (InGameUI.instance != null)

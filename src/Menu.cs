@@ -97,8 +97,8 @@ public abstract class Menu : MonoBehaviour, IMenuScreen
     }
 
     /// <summary>
-    /// Stands in for a missing prefab: 0 padding, 1 a button row with a label, 2 an option row with
-    /// a label and a value text. Each is made once, under an inactive holder so it stays out of
+    /// Stands in for a missing prefab: 0 padding, 1 a clickable button row with a label, 2 an option
+    /// row with a label, a value text and arrows. Each is made once, under an inactive holder so it stays out of
     /// play, and copied like a prefab.
     /// </summary>
     private GameObject RowTemplate(int kind)
@@ -111,7 +111,7 @@ public abstract class Menu : MonoBehaviour, IMenuScreen
             this.rowTemplates = new GameObject[3];
             for (int i = 0; i < 3; i++)
             {
-                GameObject row = new GameObject(i == 0 ? "Padding" : "Row");
+                GameObject row = new GameObject(i == 0 ? "Padding" : "Row", typeof(RectTransform));
                 row.transform.SetParent(holder.transform, false);
                 this.rowTemplates[i] = row;
                 if (i == 0)
@@ -119,14 +119,22 @@ public abstract class Menu : MonoBehaviour, IMenuScreen
                 LocalizedText label = row.AddComponent<LocalizedText>();
                 ButtonUI ui = i == 1 ? row.AddComponent<ButtonUI>() : row.AddComponent<SettingUI>();
                 ui.labelText = label;
+                ui.mouseButton = row.AddComponent<MouseableButton>();
                 if (i == 2)
                 {
-                    // The fields a scene would set on the prefab.
+                    // The fields a scene would set on the prefab, with a clickable arrow each side.
                     GameObject value = new GameObject("Value");
                     value.transform.SetParent(row.transform, false);
                     BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
                     typeof(SettingUI).GetField("valueText", flags).SetValue(ui, value.AddComponent<LocalizedText>());
                     typeof(SettingUI).GetField("refreshOnlyStrikethroughs", flags).SetValue(ui, new Strikethrough[0]);
+                    foreach (string side in new[] { "Left", "Right" })
+                    {
+                        GameObject arrow = new GameObject(side + "Arrow", typeof(RectTransform));
+                        arrow.transform.SetParent(row.transform, false);
+                        typeof(SettingUI).GetField(side.ToLower() + "ArrowTextMesh", flags).SetValue(ui, arrow.AddComponent<TMPro.TextMeshPro>());
+                        typeof(SettingUI).GetField("mouseButton" + side, flags).SetValue(ui, arrow.AddComponent<MouseableButton>());
+                    }
                 }
             }
         }

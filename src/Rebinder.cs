@@ -233,12 +233,12 @@ public class Rebinder
             {
                 if (data.conflicts[index].elementMap.actionId != data.assignment.action.id)
                 {
-                    data.assignment.controllerMap.DeleteElementMap(data.conflicts[index].elementMapId);
+                    data.conflicts[index].controllerMap.DeleteElementMap(data.conflicts[index].elementMapId);
                 }
                 else
                 {
                     if (data.conflicts[index].elementMap.axisRange != data.assignment.axisRange)
-                        data.assignment.controllerMap.DeleteElementMap(data.conflicts[index].elementMapId);
+                        data.conflicts[index].controllerMap.DeleteElementMap(data.conflicts[index].elementMapId);
                 }
             }
         }

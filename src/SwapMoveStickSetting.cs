@@ -142,10 +142,7 @@ public class SwapMoveStickSetting : SettingInfo
 		{
 			return;
 		}
-		// Assumes a Joystick-type controller is always a Joystick instance, otherwise the cast
-		// yields null and this throws. The key here is the hardware type GUID, while other paths
-		// use GetControllerSaveName. The two match only if that method returns the same string.
-		this.Load((args.controller as Joystick).hardwareTypeGuid.ToString());
+		this.Load(RebindDataManager.GetControllerSaveName(args.controller));
 		this.ApplyToController(args.controller);
 	}
 

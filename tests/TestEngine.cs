@@ -1,27 +1,48 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test runs in a fresh folder, the working directory with an empty Mods folder and the
-/// persistent data path, on an emptied engine.
+/// Each test runs with its own folder for the persistent data, in the working directory with an
+/// empty Mods folder, on an emptied engine.
 /// </summary>
 public abstract class TestEngine : IDisposable
 {
+    protected static readonly string workingDirectory = Path.Combine(Path.GetTempPath(), "goose-tests", Guid.NewGuid().ToString("N"));
     protected readonly string folder;
     protected readonly StringWriter console = new StringWriter();
     readonly TextWriter originalOut = Console.Out;
 
     protected TestEngine()
     {
-        folder = Path.Combine(Path.GetTempPath(), "goose-tests", Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(Path.Combine(folder, "Mods"));
-        Environment.CurrentDirectory = folder;
+        // One working directory for the process, as a game has; each test its own data folder.
+        Directory.CreateDirectory(Path.Combine(workingDirectory, "Mods"));
+        Environment.CurrentDirectory = workingDirectory;
+        folder = Path.Combine(workingDirectory, Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
         Application.persistentDataPath = Path.Combine(folder, "Data");
         Console.SetOut(console);
+        NewSession();
+    }
+
+    /// <summary>
+    /// What the game keeps once per session lives in statics, which a new process would start
+    /// afresh; each test, and each restart within one, models a new process by resetting them.
+    /// </summary>
+    protected void NewSession()
+    {
+        EngineLoop.Reset();
+        typeof(SettingsWardrobe).GetProperty("Iniitialised").SetValue(null, false);
+        typeof(ControllerManager).GetProperty("IsInitialized").SetValue(null, false);
+        typeof(ControllerManager).GetField("controlMode", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, ControllerManager.ControlModeType.GAMEPLAY);
+        typeof(PlayerPrefs).GetField("values", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        LocalizationManager.language = LocalizationLanguage.English;
+        GameCollections.Instance = null;
+        AchievementManager.achievementSystem = new StandaloneAchievementSystem();
     }
 
     protected Scene scene;

@@ -222,6 +222,8 @@ namespace Rewired
     {
         public int id;
         public string name;
+        /// <summary>InputMapper looks for conflicts of a map of this category in maps of these categories too (as set in the editor).</summary>
+        public IList<int> checkConflictsCategoryIds = new int[0];
     }
 
     public class InputLayout

@@ -9,7 +9,8 @@ namespace Rewired
     /// While started, each ReInput.Update looks at the context map's controller for an element newly
     /// pressed (a button going down, an axis passing half way) that the options allow. A conflict
     /// with another binding of that element in the player's maps of the same controller and category
-    /// raises ConflictFoundEvent and waits for its response; otherwise the binding is made,
+    /// (or of a category in its category's checkConflictsCategoryIds) raises ConflictFoundEvent and
+    /// waits for its response; otherwise the binding is made,
     /// InputMappedEvent is raised and the mapper stops (StoppedEvent). It also stops after
     /// options.timeout seconds of unscaled time.
     /// </summary>
@@ -153,8 +154,10 @@ namespace Rewired
                 axisContribution = context.actionRange == AxisRange.Negative ? Pole.Negative : Pole.Positive
             };
             var map = context.controllerMap;
+            var category = ReInput.mapping.GetMapCategory(map.categoryId);
             var conflicts = map.owner == null ? new List<ElementAssignmentConflictInfo>() : map.owner.controllers.maps.GetMaps(map.controller)
-                .Where(m => m.categoryId == map.categoryId).SelectMany(m => m.AllMaps)
+                .Where(m => m.categoryId == map.categoryId || category != null && category.checkConflictsCategoryIds.Contains(m.categoryId))
+                .SelectMany(m => m.AllMaps)
                 .Where(m => m != context.actionElementMapToReplace && m.elementIdentifierId == assignment.elementIdentifierId
                     && (m.axisRange == AxisRange.Full || assignment.axisRange == AxisRange.Full || m.axisRange == assignment.axisRange))
                 .Select(m => new ElementAssignmentConflictInfo { elementMap = m, elementMapId = m.id, actionId = m.actionId, controllerMap = m.controllerMap }).ToList();

@@ -1,0 +1,69 @@
+using TMPro;
+using UnityEngine;
+
+/// <summary>
+/// The goals: three goals in two areas, a speedy goal, a cabbage patch whose scavenger hunt (the bell
+/// dropped in it) fires "goalCabbage", two area gates that fire "enterArea…" when the goose walks in,
+/// and the to-do list's text with its stamper and a "new" star.
+/// </summary>
+public partial class Scene
+{
+    partial void AddGoals()
+    {
+        var goalManager = gameManager.goalManager;
+        goalManager.logVerbose = true;
+        goalManager.goals.Add(MakeGoal("goalCabbage", GoalListArea.Garden, "Bring the bell to the cabbage patch"));
+        goalManager.goals.Add(MakeGoal("goalSpeedyGarden", GoalListArea.Garden, "Do the garden in time"));
+        goalManager.goals.Add(MakeGoal("goalUmbrella", GoalListArea.Shops, "Open an umbrella"));
+        goalManager.speedyGoalName = "goalSpeedyGarden";
+        goalManager.speedySubGoalNames.Add("goalCabbage");
+
+        var patch = MakeZone("CabbagePatch", new Vector3(-2, 0.25f, 1.2f), new Vector3(1.5f, 1, 1.5f));
+        patch.SetActive(false);
+        patch.AddComponent<PropZone>();
+        var hunt = patch.AddComponent<ScavengerHunt>();
+        hunt.SingleHuntables = new[] { new ScavengerHunt.SingleHuntable { propReference = new PropReference { prop = carryProp }, subGoalInfo = new ScavengerHunt.SubGoalInfo { subGoalName = "bell" } } };
+        hunt.CollectionHuntables = new ScavengerHunt.CollectionHuntable[0];
+        hunt.propGroupHuntables = new ScavengerHunt.PropGroupHuntable[0];
+        hunt.huntCompleteEventName = "goalCabbage";
+        patch.SetActive(true);
+
+        MakeZone("GardenGate", new Vector3(0, 1, 3), new Vector3(4, 2, 0.5f)).AddComponent<AreaGate>().eventName = "enterAreaGarden";
+        MakeZone("HighStreetGate", new Vector3(0, 1, -3), new Vector3(4, 2, 0.5f)).AddComponent<AreaGate>().eventName = "enterAreaHighstreet";
+
+        // The to-do list screen is not among the scripts: its text lists the goals, and each award
+        // is stamped on it.
+        var list = Make("GoalList", null, Vector3.zero);
+        var text = list.AddComponent<TextMeshPro>();
+        text.text = string.Join("\n", goalManager.goals.ConvertAll(g => g.popUpString).ToArray());
+        var stamper = list.AddComponent<GoalStamper>();
+        stamper.textField = text;
+        stamper.stampPrefab = new GameObject("Stamp");
+        stamper.yGap = -30;
+        goalManager.onAward += goal => { stamper.AddGoal(goal); stamper.Refresh(); };
+        var star = Make("NewStar", list, Vector3.zero).AddComponent<NewItemStar>();
+        star.goal = goalManager.goals[2];
+        star.goalListText = text;
+        star.starText = star.gameObject.AddComponent<TextMeshPro>();
+        star.starCharacter = "*";
+    }
+
+    static Goal MakeGoal(string name, GoalListArea area, string line)
+    {
+        return new Goal { goalInfo = new GoalInfo { goalName = name, goalList = area }, popUpString = line };
+    }
+
+    /// <summary>The scene's trigger that fires a switch event when a goose walks in.</summary>
+    class AreaGate : MonoBehaviour
+    {
+        public string eventName;
+
+        void OnTriggerEnter(Collider other)
+        {
+            if (other.GetComponentInParent<Goose>() != null)
+            {
+                SwitchEventManager.TriggerEvent(eventName);
+            }
+        }
+    }
+}

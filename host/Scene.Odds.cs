@@ -1,0 +1,32 @@
+using TMPro;
+using UnityEngine;
+
+/// <summary>
+/// The odds: the cheat and the FPS overlays on the managers, the play-time clock, and what
+/// exhibition mode swaps: the demo countdown shows in place of the clock.
+/// </summary>
+public partial class Scene
+{
+    partial void AddOdds()
+    {
+        var managers = named["Managers"];
+        managers.AddComponent<CheatManager>();
+        managers.AddComponent<ShowFPS>();
+        managers.AddComponent<ShowFPSImmediate>();
+        managers.AddComponent<FPSGuiDisplay>();
+
+        var clock = Make("GameTimer", null, Vector3.zero);
+        clock.AddComponent<GameTimerText>().textField = clock.AddComponent<TextMeshPro>();
+
+        var demo = Make("DemoTimer", null, Vector3.zero);
+        demo.SetActive(false);
+        var demoText = demo.AddComponent<DemoTimerText>();
+        demoText.timer = demo.AddComponent<TimerSwitchTrigger>();
+        demoText.teaching = demo.AddComponent<TeachingSwitchEffect>();
+        demoText.textWithTag = "Demo ends in <seconds> s";
+
+        var toggler = Add<ExhibitionModeToggler>("Exhibition");
+        toggler.onDuringExhibition = demo;
+        toggler.offDuringExhibition = clock;
+    }
+}
