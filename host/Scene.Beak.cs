@@ -38,6 +38,5 @@ public partial class Scene
         }
         MakeZone("Hall", new Vector3(-6, 0.5f, 0), new Vector3(2, 1, 2)).AddComponent<HonkOverrideZone>().honkEvent = "event:/goose/honk_hall";
         LayerMask.SetLayerName(11, "HonkBlocking");
-        named["Managers"].AddComponent<PostIKUpdater>();
     }
 }

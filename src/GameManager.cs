@@ -83,6 +83,20 @@ public class GameManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Once the IK solvers have posed the bodies, in LateUpdate, each part that follows them updates.
+    /// </summary>
+    private void LateUpdate()
+    {
+        foreach (MonoBehaviour behaviour in FindObjectsOfType<MonoBehaviour>())
+        {
+            if (behaviour is IPostIKUpdatable updatable && behaviour.isActiveAndEnabled)
+            {
+                updatable.PostIKUpdate();
+            }
+        }
+    }
+
     void AddGoose(Goose goose)
     {
         if (!allGeese.Contains(goose))
