@@ -92,6 +92,8 @@ public class BeakTests : TestEngine, IDisposable
         Assert.NotNull(G.GetComponent<ConfigurableJoint>());
         var crate = scene.dragProp.transform.position;
         Assert.True(crate.x > -2.2f && Mathf.Abs(crate.y - 0.3f) < 0.1f);
+        // Pulling the crate along strains the goose, and its strain emote shows.
+        Assert.True(G.dragger.isStrained && G.GetComponent<GooseFeelings>().draggingEmoter.active);
         Play("stick 0 0", "press grab");
         Assert.False(G.dragger.active || scene.dragProp.propPhysics.isDragging);
         Assert.Null(G.GetComponent<ConfigurableJoint>());

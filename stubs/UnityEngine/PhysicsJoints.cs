@@ -1,5 +1,5 @@
 // Stand-in for the UnityEngine engine API (not the real engine): joints — settings are kept; a configurable joint with
-// limited or locked linear motion holds its connected body within linearLimit of the anchor, nothing more.
+// limited or locked linear motion holds its connected body within linearLimit of the anchor and reports the force that took.
 namespace UnityEngine
 {
     public enum ConfigurableJointMotion { Locked, Limited, Free }
@@ -18,7 +18,8 @@ namespace UnityEngine
         public Vector3 connectedAnchor { get; set; }
         public bool autoConfigureConnectedAnchor { get; set; } = true;
         public bool enableCollision { get; set; }
-        public Vector3 currentForce { get { return Vector3.zero; } }
+        /// <summary>The force the joint used in the last step to hold its connected body.</summary>
+        public Vector3 currentForce { get; internal set; }
     }
 
     public class ConfigurableJoint : Joint
@@ -37,7 +38,13 @@ namespace UnityEngine
             float limit = limited ? linearLimit.limit : 0f;
             Vector3 offset = body.transform.TransformPoint(connectedAnchor) - transform.TransformPoint(anchor);
             float distance = offset.magnitude;
-            if (distance > limit) body.transform.position -= offset * ((distance - limit) / distance);
+            currentForce = Vector3.zero;
+            if (distance > limit)
+            {
+                Vector3 correction = offset * ((distance - limit) / distance);
+                body.transform.position -= correction;
+                currentForce = -correction * body.mass / (Time.fixedDeltaTime * Time.fixedDeltaTime);
+            }
         }
     }
 }
