@@ -1,4 +1,3 @@
-using System.Reflection;
 using Rewired;
 using UnityEngine;
 
@@ -50,16 +49,13 @@ public partial class Scene
         menu.rebindType = type;
         menu.settingsUIList = Make(name + "List", go, Vector3.zero, typeof(RectTransform)).AddComponent<UIList>();
         menu.titleText = Add<LocalizedText>(name + "Title", go);
-        var rows = typeof(Menu).GetMethod("RowTemplate", BindingFlags.Instance | BindingFlags.NonPublic);
-        menu.settingPaddingPrefab = (GameObject)rows.Invoke(menu, new object[] { 0 });
-        menu.settingButtonPrefab = (GameObject)rows.Invoke(menu, new object[] { 1 });
+        menu.settingPaddingPrefab = RowPrefab(0);
+        menu.settingButtonPrefab = RowPrefab(1);
         menu.exitMenuSound = options.exitMenuSound;
-        var fields = new object[] { "settingsMenu", options, "settingRebindPrefab", menu.settingButtonPrefab,
-            "settingOptionPrefab", rows.Invoke(menu, new object[] { 2 }), "issuePromptText", Add<LocalizedText>(name + "Prompt", go) };
-        for (int i = 0; i < fields.Length; i += 2)
-        {
-            typeof(RebindMenu).GetField((string)fields[i], BindingFlags.Instance | BindingFlags.NonPublic).SetValue(menu, fields[i + 1]);
-        }
+        SetField(menu, "settingsMenu", options);
+        SetField(menu, "settingRebindPrefab", RowPrefab(1));
+        SetField(menu, "settingOptionPrefab", RowPrefab(2));
+        SetField(menu, "issuePromptText", Add<LocalizedText>(name + "Prompt", go));
         go.SetActive(true);
         return menu;
     }

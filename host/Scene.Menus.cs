@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -42,7 +41,7 @@ public partial class Scene
         // The options page's back button, for the mouse.
         var back = Make("OptionsBack", mainMenuBase.optionsMenu.gameObject, Vector3.zero, typeof(MouseableButton));
         var settingsBack = back.AddComponent<MainMenuSettingsBack>();
-        typeof(MainMenuSettingsBack).GetField("menus", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(settingsBack, new Menu[] { mainMenuBase.optionsMenu });
+        SetField(settingsBack, "menus", new Menu[] { mainMenuBase.optionsMenu });
         back.AddComponent<BackButton>().backEvent.AddListener(settingsBack.Back);
 
         // Clips: the wipe ends half a second after it opens or closes; the camera reaches the

@@ -127,6 +127,9 @@ public partial class Scene
         mainMenuBase.eraseSelectMenu = Add<EraseSelectMenu>("EraseSelect", menus);
         mainMenuBase.eraseConfirmMenu = Add<EraseConfirmMenu>("EraseConfirm", menus);
         mainMenuBase.optionsMenu = Add<SettingsMenu>("Options", menus);
+        mainMenuBase.optionsMenu.settingPaddingPrefab = RowPrefab(0);
+        mainMenuBase.optionsMenu.settingButtonPrefab = RowPrefab(1);
+        mainMenuBase.optionsMenu.settingOptionPrefab = RowPrefab(2);
         mainMenuBase.quitConfirmMenu = Add<QuitConfirmMenu>("QuitConfirm", menus);
         mainMenuBase.creditsMenu = Add<CreditsMenu>("Credits", menus);
         mainMenuBase.creditsMenu.myAnimator = mainMenuBase.creditsMenu.gameObject.AddComponent<Animator>();
@@ -215,6 +218,56 @@ public partial class Scene
         shooObject.SetActive(true);
         var shooTrigger = MakeZone("Gate", new Vector3(8, 0, -4), new Vector3(1, 2, 1)).AddComponent<ShooTrigger>();
         propZone = MakeZone("Picnic", new Vector3(-6, 0.5f, 6), new Vector3(3, 1, 3)).AddComponent<PropZone>();
+    }
+
+    GameObject[] rowPrefabs;
+
+    /// <summary>
+    /// The settings rows' prefabs, blank but for the parts the row scripts use: 0 padding, 1 a
+    /// clickable button row with a label, 2 an option row with a label, a value and an arrow each
+    /// side. They are kept under an inactive holder, out of play, and copied by the menus.
+    /// </summary>
+    GameObject RowPrefab(int kind)
+    {
+        if (rowPrefabs == null)
+        {
+            var holder = new GameObject("RowPrefabs");
+            holder.SetActive(false);
+            rowPrefabs = new GameObject[3];
+            for (int i = 0; i < 3; i++)
+            {
+                var row = rowPrefabs[i] = new GameObject(i == 0 ? "Padding" : "Row", typeof(RectTransform));
+                row.transform.SetParent(holder.transform, false);
+                if (i == 0)
+                {
+                    continue;
+                }
+                var label = row.AddComponent<LocalizedText>();
+                ButtonUI ui = i == 1 ? row.AddComponent<ButtonUI>() : row.AddComponent<SettingUI>();
+                ui.labelText = label;
+                ui.mouseButton = row.AddComponent<MouseableButton>();
+                if (i == 2)
+                {
+                    var value = new GameObject("Value");
+                    value.transform.SetParent(row.transform, false);
+                    SetField(ui, "valueText", value.AddComponent<LocalizedText>());
+                    foreach (string side in new[] { "Left", "Right" })
+                    {
+                        var arrow = new GameObject(side + "Arrow", typeof(RectTransform));
+                        arrow.transform.SetParent(row.transform, false);
+                        SetField(ui, side.ToLower() + "ArrowTextMesh", arrow.AddComponent<TMPro.TextMeshPro>());
+                        SetField(ui, "mouseButton" + side, arrow.AddComponent<MouseableButton>());
+                    }
+                }
+            }
+        }
+        return rowPrefabs[kind];
+    }
+
+    /// <summary>Sets a serialized private field, as a scene file does.</summary>
+    static void SetField(object target, string field, object value)
+    {
+        target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
     }
 
     /// <summary>A trigger box: the plain form of a zone.</summary>

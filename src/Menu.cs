@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using FMODUnity;
 using UnityEngine;
 
@@ -18,8 +17,7 @@ public abstract class Menu : MonoBehaviour, IMenuScreen
     /// </summary>
     public UIList settingsUIList;
     /// <summary>
-    /// Row prefabs: a ButtonUI for buttons, anything for padding. When one is null a plain object
-    /// is made in its place.
+    /// Row prefabs: a ButtonUI for buttons, anything for padding.
     /// </summary>
     public GameObject settingButtonPrefab;
     public GameObject settingPaddingPrefab;
@@ -72,18 +70,18 @@ public abstract class Menu : MonoBehaviour, IMenuScreen
             SettingsButton button = element as SettingsButton;
             if (button == null)
             {
-                element.Initialize(this.settingPaddingPrefab ?? this.RowTemplate(0), parent);
+                element.Initialize(this.settingPaddingPrefab, parent);
                 continue;
             }
             if (option != null)
             {
-                option.Initialize(optionPrefab ?? this.RowTemplate(2), parent);
+                option.Initialize(optionPrefab, parent);
                 this.littleMenu.subNexts.Add(new LittleMenu.MenuCommand(option.Menu.Next));
                 this.littleMenu.subPreviouses.Add(new LittleMenu.MenuCommand(option.Menu.Previous));
             }
             else
             {
-                button.Initialize(this.settingButtonPrefab ?? this.RowTemplate(1), parent);
+                button.Initialize(this.settingButtonPrefab, parent);
                 this.littleMenu.subNexts.Add(new LittleMenu.MenuCommand(this.Dummy));
                 this.littleMenu.subPreviouses.Add(new LittleMenu.MenuCommand(this.Dummy));
             }
@@ -95,53 +93,6 @@ public abstract class Menu : MonoBehaviour, IMenuScreen
         }
         this.OverwriteSpecificSounds();
     }
-
-    /// <summary>
-    /// Stands in for a missing prefab: 0 padding, 1 a clickable button row with a label, 2 an option
-    /// row with a label, a value text and arrows. Each is made once, under an inactive holder so it stays out of
-    /// play, and copied like a prefab.
-    /// </summary>
-    private GameObject RowTemplate(int kind)
-    {
-        if (this.rowTemplates == null)
-        {
-            GameObject holder = new GameObject("RowTemplates");
-            holder.SetActive(false);
-            holder.transform.SetParent(this.transform, false);
-            this.rowTemplates = new GameObject[3];
-            for (int i = 0; i < 3; i++)
-            {
-                GameObject row = new GameObject(i == 0 ? "Padding" : "Row", typeof(RectTransform));
-                row.transform.SetParent(holder.transform, false);
-                this.rowTemplates[i] = row;
-                if (i == 0)
-                    continue;
-                LocalizedText label = row.AddComponent<LocalizedText>();
-                ButtonUI ui = i == 1 ? row.AddComponent<ButtonUI>() : row.AddComponent<SettingUI>();
-                ui.labelText = label;
-                ui.mouseButton = row.AddComponent<MouseableButton>();
-                if (i == 2)
-                {
-                    // The fields a scene would set on the prefab, with a clickable arrow each side.
-                    GameObject value = new GameObject("Value");
-                    value.transform.SetParent(row.transform, false);
-                    BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-                    typeof(SettingUI).GetField("valueText", flags).SetValue(ui, value.AddComponent<LocalizedText>());
-                    typeof(SettingUI).GetField("refreshOnlyStrikethroughs", flags).SetValue(ui, new Strikethrough[0]);
-                    foreach (string side in new[] { "Left", "Right" })
-                    {
-                        GameObject arrow = new GameObject(side + "Arrow", typeof(RectTransform));
-                        arrow.transform.SetParent(row.transform, false);
-                        typeof(SettingUI).GetField(side.ToLower() + "ArrowTextMesh", flags).SetValue(ui, arrow.AddComponent<TMPro.TextMeshPro>());
-                        typeof(SettingUI).GetField("mouseButton" + side, flags).SetValue(ui, arrow.AddComponent<MouseableButton>());
-                    }
-                }
-            }
-        }
-        return this.rowTemplates[kind];
-    }
-
-    private GameObject[] rowTemplates;
 
     /// <summary>
     /// Opens the menu, building it first if needed.
