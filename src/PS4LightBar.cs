@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using Rewired;
 
 /// <summary>
-/// Sets the light bar colour of the pads. The colour of each pad is kept by joystick id.
+/// Sets the light bar colour of the pads. The light bar is a device that cannot be had here, so
+/// this stands in for it: the colour of each pad is only kept, by joystick id.
 /// </summary>
 public static class PS4LightBar
 {
