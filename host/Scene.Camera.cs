@@ -54,15 +54,19 @@ public partial class Scene
         depthOfField.multiplyApertureValue = true;
         depthOfField.scalar = 0.1f;
 
-        var ui = Make("UICamera", null, new Vector3(0, 100, 0));
-        ui.AddComponent<Camera>().orthographic = true;
-        ui.AddComponent<UICameraResizer>();
-
         var handDrawn = Make("HandDrawnCamera", null, Vector3.zero);
         var handDrawnCamera = handDrawn.AddComponent<HandDrawnCamera>();
         handDrawnCamera.myCamera = handDrawn.AddComponent<Camera>();
         handDrawnCamera.myCamera.cullingMask = 1 << 9;
         handDrawnCamera.mainCamera = camera;
         handDrawnCamera.mainCamerablur = cameraManager.blurEffect;
+    }
+
+    /// <summary>The UI camera, in the base scene.</summary>
+    partial void AddUICamera()
+    {
+        var ui = Make("UICamera", null, new Vector3(0, 100, 0));
+        ui.AddComponent<Camera>().orthographic = true;
+        ui.AddComponent<UICameraResizer>();
     }
 }

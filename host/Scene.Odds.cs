@@ -14,6 +14,11 @@ public partial class Scene
         managers.AddComponent<ShowFPS>();
         managers.AddComponent<ShowFPSImmediate>();
         managers.AddComponent<FPSGuiDisplay>();
+    }
+
+    /// <summary>The clocks in play.</summary>
+    partial void AddClocks()
+    {
 
         var clock = Make("GameTimer", null, Vector3.zero);
         clock.AddComponent<GameTimerText>().textField = clock.AddComponent<TextMeshPro>();

@@ -10,7 +10,15 @@ public partial class Scene
 {
     partial void AddSound()
     {
-        var ambience = named["Managers"].AddComponent<AmbienceManager>();
+        var basicSound = new GameObject("BasicSound", typeof(AudioSource), typeof(SoundHit));
+        basicSound.GetComponent<SoundHit>().audioS = basicSound.GetComponent<AudioSource>();
+        baseManager.prefabs.basicSoundPrefab = basicSound;
+    }
+
+    /// <summary>The sounds of the world.</summary>
+    partial void AddSoundSources()
+    {
+        var ambience = gameManager.gameObject.AddComponent<AmbienceManager>();
         ambience.eventName = "event:/ambience/village";
         gameManager.ambienceManager = ambience;
         AddAmbienceArea(GoalListArea.Intro, new Vector3(22, 0, 0), new Vector3(56, 20, 100), new Vector3(5, 0, 0));
@@ -43,10 +51,6 @@ public partial class Scene
 
         carryProp.gameObject.AddComponent<CollisionSounds>().impactSound.impactEvent = "event:/props/bell_hit";
         dragProp.gameObject.AddComponent<CollisionSounds>().impactSound.impactEvent = "event:/props/crate_hit";
-
-        var basicSound = new GameObject("BasicSound", typeof(AudioSource), typeof(SoundHit));
-        basicSound.GetComponent<SoundHit>().audioS = basicSound.GetComponent<AudioSource>();
-        baseManager.prefabs.basicSoundPrefab = basicSound;
     }
 
     void AddAmbienceArea(GoalListArea area, Vector3 center, Vector3 size, Vector3 sample)

@@ -29,7 +29,7 @@ public partial class Scene
         {
             var saved = home.gameObject.AddComponent<SavedPropHome>();
             saved.propHome = home;
-            saved.saveKey = "strawHatOnShelf";
+            saved.saveKey = "goalCabbage";
             saved.onWhenTrue = home == shelf;
             saved.onWhenFalse = home == rack;
         }

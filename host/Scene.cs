@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The one scene, built in code as the engine would load it from a scene file: the managers, the
-/// menus, the camera, the goose, a few props, a person, zones and goals. Art is left blank.
-/// Everything is built under an inactive root, then woken at once, as a scene load does.
+/// The scenes, built in code as the engine would load them from scene files: the base scene (the
+/// managers, the menus, the camera and the UI), loaded at start, and the world (the goose, a few
+/// props, a person, zones and goals' places), registered as the main scene, which the game's own
+/// Loading loads with a slot and unloads when the game is quit. Art is left blank. Each is built
+/// under an inactive root, then woken at once, as a scene load does.
 /// </summary>
 public partial class Scene
 {
@@ -24,7 +26,7 @@ public partial class Scene
     public ShooZone shooZone;
     public Dictionary<string, GameObject> named = new Dictionary<string, GameObject>();
 
-    /// <summary>Builds the scene and wakes it; frames are run by the caller.</summary>
+    /// <summary>Registers the scenes and loads the base scene; frames are run by the caller.</summary>
     public static Scene Build()
     {
         var scene = new Scene();
@@ -49,7 +51,14 @@ public partial class Scene
     void BuildAll()
     {
         InputSetup.Initialize();
-        root = new GameObject("Scene");
+        UnityEngine.SceneManagement.SceneManager.Register(SceneList.baseScene, BuildBase);
+        UnityEngine.SceneManagement.SceneManager.Register(SceneList.mainScene, BuildMain);
+        UnityEngine.SceneManagement.SceneManager.LoadScene(SceneList.baseScene);
+    }
+
+    void BuildBase()
+    {
+        root = new GameObject("Base");
         root.SetActive(false);
 
         // Managers.
@@ -59,7 +68,12 @@ public partial class Scene
         baseManager = managers.AddComponent<BaseManager>();
         baseManager.gameSettings = settings;
         baseManager.folkMap = ScriptableObject.CreateInstance<FolkMap>();
-        gameManager = managers.AddComponent<GameManager>();
+        var areas = new List<FolkMap.FolkArea>();
+        foreach (GoalListArea area in Enum.GetValues(typeof(GoalListArea)))
+        {
+            areas.Add(new FolkMap.FolkArea { area = area, people = new[] { Folk.gardener } });
+        }
+        baseManager.folkMap.areas = areas.ToArray();
         managers.AddComponent<SaveManager>();
         managers.AddComponent<ControllerManager>();
         var controllerText = managers.AddComponent<ControllerText>();
@@ -88,15 +102,9 @@ public partial class Scene
         transitionController.loadingThrobber = Make("Throbber", transition, Vector3.zero).transform;
         transition.SetActive(true);
 
+        baseManager.fmodListener = Make("Listener", null, Vector3.zero).AddComponent<FMODUnity.StudioListener>();
         BuildMenus();
-        BuildCamera();
-        BuildWorld();
-        BuildGoose();
-        AddMovement();
-        AddBeak();
-        AddWorld();
-        AddGoals();
-        AddCamera();
+        AddUICamera();
         AddSound();
         AddMenus();
         AddControls();
@@ -104,16 +112,37 @@ public partial class Scene
         root.SetActive(true);
     }
 
-    // What each part of the game adds to the scene, in host/Scene.*.cs.
+    void BuildMain()
+    {
+        root = new GameObject("Main");
+        root.SetActive(false);
+        gameManager = Make("GameManager", null, Vector3.zero).AddComponent<GameManager>();
+        BuildWorld();
+        BuildGoose();
+        BuildCamera();
+        AddMovement();
+        AddBeak();
+        AddWorld();
+        AddGoals();
+        AddCamera();
+        AddSoundSources();
+        AddClocks();
+        root.SetActive(true);
+    }
+
+    // What each part of the game adds to the base scene and to the world, in host/Scene.*.cs.
     partial void AddMovement();
     partial void AddBeak();
     partial void AddWorld();
     partial void AddGoals();
     partial void AddCamera();
+    partial void AddUICamera();
     partial void AddSound();
+    partial void AddSoundSources();
     partial void AddMenus();
     partial void AddControls();
     partial void AddOdds();
+    partial void AddClocks();
 
     void BuildMenus()
     {
@@ -160,7 +189,6 @@ public partial class Scene
         postProcessing.postProcessVolume = cam.AddComponent<UnityEngine.Rendering.PostProcessing.PostProcessVolume>();
         postProcessing.postProcessVolume.profile.AddSettings<UnityEngine.Rendering.PostProcessing.AmbientOcclusion>();
         postProcessing.postProcessLayer = cam.AddComponent<UnityEngine.Rendering.PostProcessing.PostProcessLayer>();
-        baseManager.fmodListener = Make("Listener", cam, cam.transform.position).AddComponent<FMODUnity.StudioListener>();
     }
 
     /// <summary>Two triangles of angle samples over the village, fenced by one box.</summary>
@@ -197,12 +225,6 @@ public partial class Scene
         person.head = Make("GardenerHead", personObject, new Vector3(6, 1.7f, 6)).transform;
         Make("GardenerHand", personObject, new Vector3(6.3f, 1, 6.3f), typeof(Grasper));
         personObject.SetActive(true);
-        var areas = new List<FolkMap.FolkArea>();
-        foreach (GoalListArea area in Enum.GetValues(typeof(GoalListArea)))
-        {
-            areas.Add(new FolkMap.FolkArea { area = area, people = new[] { Folk.gardener } });
-        }
-        baseManager.folkMap.areas = areas.ToArray();
 
         // A switch to peck.
         var switchObject = Make("Switch", null, new Vector3(2, 0.3f, 0), typeof(BoxCollider));

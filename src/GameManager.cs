@@ -3,8 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Game-world manager: keeps the geese, the camera, goals, area tracking and the play-time clock,
-/// raises the mod API's per-frame update, and loads the mods once at start-up.
+/// Game-world manager, in the world's scene: keeps the geese, the camera, goals, area tracking and
+/// the play-time clock, raises the mod API's per-frame update, and loads the mods the first time a
+/// world is loaded.
 /// </summary>
 public class GameManager : MonoBehaviour
 {

@@ -1,28 +1,30 @@
 using System;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Starts, ends and restarts a game. The world stays built; loading a slot puts its saved progress
-/// into the game state and hands control to the player, and unloading saves and hands it back.
+/// Starts, ends and restarts a game. Loading a slot makes it current, loads the world's scenes
+/// beside the base scene and hands control to the player; unloading saves, unloads the world and
+/// hands control back.
 /// </summary>
 public static class Loading
 {
     /// <summary>
-    /// Makes the slot current, restores its play time, area and goals, closes the main menu and starts
-    /// the in-game interface.
+    /// Makes the slot current, loads the scenes of the current scene set that are not loaded yet
+    /// (their GameManager restores the slot's play time and goals as it starts), restores the slot's
+    /// area, closes the main menu and starts the in-game interface.
     /// </summary>
     public static void LoadGame(int slot)
     {
         Debug.Log("Loading game from slot " + slot);
         SaveManager.SetSlot(slot);
-        if (GameManager.instance != null)
+        foreach (string scene in SceneList.GetScenes(GameSettings.currentSettings))
         {
-            GameManager.instance.totalPlayTime = SaveManager.instance.currentData.timePlayed;
-            // Restores the slot's area, as the game scene's start does.
-            GameManager.instance.areaTracker = new AreaTracker();
+            if (!SceneManager.GetSceneByPath(scene).IsValid())
+                SceneManager.LoadScene(scene, LoadSceneMode.Additive);
         }
-        if (GoalManager.instance != null)
-            GoalManager.instance.LoadFromSave();
+        if (GameManager.instance != null)
+            GameManager.instance.areaTracker = new AreaTracker();
         MainMenuBase.CloseMainMenu();
         BaseManager.gameWorldActive = true;
         if (InGameUI.instance != null)
@@ -30,13 +32,20 @@ public static class Loading
     }
 
     /// <summary>
-    /// Saves the slot being played, stops the game and restores normal time, then calls onDone.
+    /// Saves the slot being played, unloads the world's scenes with their switch-event listeners,
+    /// stops the game and restores normal time, then calls onDone.
     /// </summary>
     public static void UnloadGame(Action onDone)
     {
         Debug.Log("Unloading game");
         if (BaseManager.gameWorldActive)
             SaveManager.Save("unload");
+        foreach (string scene in SceneList.GetScenes(GameSettings.currentSettings, false))
+        {
+            if (SceneManager.GetSceneByPath(scene).IsValid())
+                SceneManager.UnloadSceneAsync(scene);
+        }
+        SwitchEventManager.RemoveAllListeners();
         BaseManager.gameWorldActive = false;
         if (InGameUI.instance != null)
             InGameUI.instance.enabled = false;

@@ -15,6 +15,14 @@ public static class SwitchEventManager
     }
 
     /// <summary>
+    /// Forgets every listener, as the world that added them is unloaded.
+    /// </summary>
+    public static void RemoveAllListeners()
+    {
+        listeners.Clear();
+    }
+
+    /// <summary>
     /// Calls every listener of eventName; a name nobody listens for does nothing.
     /// </summary>
     public static void TriggerEvent(string eventName)

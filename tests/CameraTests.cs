@@ -123,6 +123,7 @@ public class CameraTests : TestEngine
     public void WithNoGooseTheCameraFramesThePersonOfTheAreaOrARegisteredObject()
     {
         StartScene();
+        Loading.LoadGame(0);
         scene.goose.gameObject.SetActive(false);
         Play("frames 2");
         Assert.Contains(scene.person.head.position, Manager.pointsOfInterest);
@@ -134,6 +135,7 @@ public class CameraTests : TestEngine
         {
             areas[i] = new FolkMap.FolkArea { area = areas[i].area, managedReference = "Well" };
         }
+        Loading.LoadGame(0);
         GameCollections.RegisterObject("Well", scene.peckSwitch);
         scene.goose.gameObject.SetActive(false);
         EngineLoop.RunFrames(2);

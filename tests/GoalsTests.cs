@@ -131,6 +131,7 @@ public class GoalsTests : TestEngine
         SwitchEventManager.TriggerEvent("goalCabbage");
         Loading.UnloadGame(null);
         Loading.LoadGame(1);
+        EngineLoop.RunFrame();
         Assert.False(GoalManager.GetGoalByName("goalCabbage").awarded);
         SwitchEventManager.TriggerEvent("goalCabbage");
 

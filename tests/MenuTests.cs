@@ -48,6 +48,7 @@ public class MenuTests : TestEngine
     [Fact]
     public void MainMenuStaysHiddenWhenTheMainSceneIsLoaded()
     {
+        UnityEngine.SceneManagement.SceneManager.Register(SceneList.mainScene, () => { });
         UnityEngine.SceneManagement.SceneManager.LoadScene(SceneList.mainScene);
         StartScene();
         Assert.False(menus.gameObject.activeSelf);
@@ -106,10 +107,12 @@ public class MenuTests : TestEngine
             Assert.Equal(0, CountLines("Unloading game"));
             Play("frames 20");
             Assert.True(menus.mainMenu.enabled && scene.baseManager.isInMenu);
+            Assert.False(UnityEngine.SceneManagement.SceneManager.GetSceneByPath(SceneList.mainScene).IsValid());
             Assert.False(InGameUI.instance.enabled);
             Assert.True(File.Exists(SavePath));
             Assert.Equal(1, paused);
             Assert.Equal(2, toggled);
+            Assert.Equal(0, CountLines("Exception"));
         }
         finally
         {
@@ -119,9 +122,10 @@ public class MenuTests : TestEngine
     }
 
     [Fact]
-    public void RestartWipesWithTheThrobberAndLoadsTheSameSlotAgain()
+    public void RestartWipesWithTheThrobberAndLoadsTheSameSlotAgainFromAFreshWorld()
     {
         StartGame();
+        scene.carryProp.transform.position = scene.goose.transform.position = new Vector3(3, 0, -3);
         Play("press pause", "press down", "press confirm", "press left", "press confirm", "frames 5");
         Assert.True(Active("Throbber"));
         Play("frames 30");
@@ -129,6 +133,8 @@ public class MenuTests : TestEngine
         Assert.True(InGameUI.instance.enabled && !scene.baseManager.isInMenu && !menus.gameObject.activeSelf);
         Assert.False(Active("Throbber"));
         Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(new Vector3(0, 0.6f, 1.2f), scene.carryProp.transform.position);
+        Assert.Equal(Vector3.zero, scene.goose.transform.position);
     }
 
     [Fact]

@@ -179,7 +179,7 @@ public class MovementTests : TestEngine
     [Fact]
     public void TheGooseWakesWithAHonkAndAgainOnEachEnableWithoutStartingOver()
     {
-        StartScene();
+        StartGame();
         Assert.Equal(0, CountLines("Exception"));
         Assert.Equal(1, CountLines("honk_start"));
         var mover = G.mover;

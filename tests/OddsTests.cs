@@ -57,7 +57,7 @@ public class OddsTests : TestEngine
     {
         BaseManager.gameWorldActive = false;
         StartScene();
-        var show = scene.gameManager.GetComponent<ShowFPS>();
+        var show = scene.baseManager.GetComponent<ShowFPS>();
         show.enabled = false;
         EngineLoop.RunFrame();
         int others = GUI.labels.Count;
@@ -95,7 +95,7 @@ public class OddsTests : TestEngine
     [Fact]
     public void DemoTimerFillsTheWholeSecondsLeftRoundedUp()
     {
-        StartScene();
+        StartGame();
         var demo = scene.named["DemoTimer"];
         demo.SetActive(true);
         var teaching = demo.GetComponent<TeachingSwitchEffect>();
@@ -115,7 +115,7 @@ public class OddsTests : TestEngine
         string output;
         using (var process = Process.Start(host))
         {
-            process.StandardInput.Write("frames 2\nshow DemoTimer\nshow GameTimer\nquit\n");
+            process.StandardInput.Write("press confirm\npress confirm\npress confirm\nframes 2\nshow DemoTimer\nshow GameTimer\nquit\n");
             process.StandardInput.Close();
             output = process.StandardOutput.ReadToEnd();
             process.WaitForExit();
@@ -123,7 +123,7 @@ public class OddsTests : TestEngine
         Assert.Contains("DemoTimer: position (0.00, 0.00, 0.00), active True", output);
         Assert.Contains("GameTimer: position (0.00, 0.00, 0.00), active False", output);
 
-        StartScene();
+        StartGame();
         Assert.False(scene.named["DemoTimer"].activeSelf);
         Assert.True(scene.named["GameTimer"].activeSelf);
     }

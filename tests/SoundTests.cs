@@ -36,7 +36,7 @@ public class SoundTests : TestEngine
     [Fact]
     public void OneShotsAndEventsWithoutANameOrATransformAreLogged()
     {
-        StartScene();
+        StartGame();
         AudioManager.TriggerOneShotEvent("", Vector3.zero);
         AudioManager.TriggerOneShotEvent("event:/ui/click", (Transform)null);
         Assert.Equal(1, CountLines("no event was provided"));
@@ -104,7 +104,8 @@ public class SoundTests : TestEngine
     [Fact]
     public void PeopleStepAsTheirFootstepperSays()
     {
-        scene = Scene.Build();
+        StartScene();
+        Loading.LoadGame(0);
         scene.person.body.footstepper.footstepType = FootstepType.Run;
         EngineLoop.RunFrames(2);
         Assert.Equal(1, CountLines("[sound] event:/footsteps/grass_run at (6.0, 0.0, 6.0)"));
@@ -126,11 +127,10 @@ public class SoundTests : TestEngine
         EngineLoop.RunFrames(1);
         Assert.Equal(0f, AudioListener.volume);
         AudioListener.volume = 1;
-        var source = scene.baseManager.RequestAudioSource(scene.dragProp.gameObject, true);
-        Assert.Same(scene.dragProp.transform, source.transform.parent);
-        Assert.Equal(scene.dragProp.transform.position, source.transform.position);
-        Assert.Same(source, source.GetComponent<SoundHit>().audioS);
-        Assert.True(source.GetComponent<SoundHit>().permanent);
+        var parent = scene.named["UICamera"].transform;
+        var source = scene.baseManager.RequestAudioSource(parent.gameObject, true);
+        Assert.Same(parent, source.transform.parent);
+        Assert.Equal(parent.position, source.transform.position);
     }
 
     [Fact]

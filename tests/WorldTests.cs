@@ -210,21 +210,14 @@ public class WorldTests : TestEngine
     }
 
     [Fact]
-    public void SavedFlagPutsTheHomeOnWhenTrue()
+    public void ASlotWhoseSaveHoldsTheFlagStartsWithTheOtherHomeOnAndTheHatPinnedThere()
     {
         StartGame();
-        SaveGameData.SetBoolValue("strawHatOnShelf", true, false);
-        foreach (var on in new[] { true, false })
-        {
-            var go = new GameObject("Home");
-            go.SetActive(false);
-            var saved = go.AddComponent<SavedPropHome>();
-            saved.propHome = go.AddComponent<PropHome>();
-            saved.saveKey = "strawHatOnShelf";
-            saved.onWhenTrue = on;
-            go.SetActive(true);
-            Assert.Equal(on, saved.propHome.enabled);
-        }
+        SwitchEventManager.TriggerEvent("goalCabbage");
+        Play("press pause", "press down", "press down", "press confirm", "press left", "press confirm", "frames 30",
+            "press confirm", "press confirm", "frames 2");
+        Assert.Same(Get<PropHome>("HatShelf"), Get<Prop>("StrawHat").isPinnedTo);
+        Assert.False(Get<PropHome>("HatRack").enabled);
     }
 
     [Fact]

@@ -19,12 +19,14 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<Type, Dictionary<string, MethodInfo[]>> messageCache = new Dictionary<Type, Dictionary<string, MethodInfo[]>>();
         internal static int suspended;
+        internal static string loadedThisFrame;
 
         public static void RunFrame()
         {
             Time.Advance();
             // The input library reads its controllers once a frame, before the scripts run.
             Rewired.ReInput.Update();
+            loadedThisFrame = null;
             foreach (var b in behaviours.ToArray()) EnsureStarted(b);
             if (Time.timeScale > 0f)
             {
@@ -69,7 +71,7 @@ namespace UnityEngine
 
         static void EnsureStarted(MonoBehaviour b)
         {
-            if (!b.enabledState || b.started) return;
+            if (!b.enabledState || b.started || (loadedThisFrame != null && b.gameObject.scenePath == loadedThisFrame)) return;
             b.started = true;
             Send(b, "Start", null, false);
         }
@@ -79,7 +81,7 @@ namespace UnityEngine
             foreach (var b in behaviours.ToArray())
             {
                 EnsureStarted(b);
-                if (b.enabledState) Send(b, message, null, false);
+                if (b.enabledState && b.started) Send(b, message, null, false);
             }
         }
 
@@ -134,6 +136,9 @@ namespace UnityEngine
                 CollectTree(go, all);
                 foreach (var g in all)
                     foreach (var c in g.components.ToArray()) Disable(c);
+                // What OnDisable moved out of the tree stays.
+                all.Clear();
+                CollectTree(go, all);
                 foreach (var g in all)
                 {
                     foreach (var c in g.components.ToArray()) Finish(c);

@@ -11,6 +11,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfValue = true;
+        internal readonly string scenePath = SceneManagement.SceneManager.loading;
 
         public GameObject() : this("New Game Object") { }
 

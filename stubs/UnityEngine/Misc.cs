@@ -135,19 +135,52 @@ namespace UnityEngine.SceneManagement
         public bool IsValid() => path != null;
     }
 
-    /// <summary>Records which scenes are loaded; loading builds nothing (the host builds the scene in code).</summary>
+    /// <summary>
+    /// Loads the scenes that the host registered by path: loading one runs its builder, as the engine
+    /// reads a scene file, and each object made meanwhile belongs to it; unloading destroys them.
+    /// </summary>
     public static class SceneManager
     {
         internal static readonly List<string> loaded = new List<string>();
+        static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
+        internal static string loading;
+
+        /// <summary>The host's part: what loading the scene at this path builds.</summary>
+        public static void Register(string scenePath, Action build) => builders[scenePath] = build;
 
         public static void LoadScene(string scenePath, LoadSceneMode mode = LoadSceneMode.Single)
         {
-            if (mode == LoadSceneMode.Single) loaded.Clear();
-            if (!loaded.Contains(scenePath)) loaded.Add(scenePath);
+            if (!builders.TryGetValue(scenePath, out var build))
+            {
+                Debug.LogError("Scene '" + scenePath + "' couldn't be loaded because it has not been added to the build settings");
+                return;
+            }
+            Console.WriteLine("[scene] loaded " + scenePath);
+            loaded.Add(scenePath);
+            loading = scenePath;
+            try { build(); }
+            finally { loading = null; }
+            // As in the engine, a scene loaded during a frame takes part from the next one.
+            EngineLoop.loadedThisFrame = scenePath;
+        }
+
+        public static AsyncOperation UnloadSceneAsync(string scenePath)
+        {
+            if (!loaded.Remove(scenePath)) return null;
+            Console.WriteLine("[scene] unloaded " + scenePath);
+            foreach (var go in EngineLoop.objects.ToArray())
+                if (go.scenePath == scenePath) EngineLoop.DestroyNow(go);
+            return new AsyncOperation();
         }
 
         public static Scene GetSceneByPath(string scenePath) => new Scene { path = loaded.Contains(scenePath) ? scenePath : null };
     }
+}
+
+namespace UnityEngine
+{
+    /// <summary>An engine operation's handle; here each one is done when returned.</summary>
+    public class AsyncOperation : YieldInstruction { }
 }
 
 namespace UnityEngine.Assertions
