@@ -76,8 +76,9 @@ public partial class Scene
     /// <summary>
     /// An animation clip with events, played as the engine would (the Animator stand-in plays
     /// nothing): it starts when starts() says its state was entered, or else when its object is
-    /// enabled, runs at the animator's speed parameter, and sends atStart to the animator's object
-    /// at time 0 (at the start and when rewound there) and atEnd at its length.
+    /// enabled, runs from the frame after it begins at the animator's speed parameter, and sends
+    /// atStart to the animator's object at time 0 (at the start and when rewound there) and atEnd at
+    /// its length.
     /// </summary>
     class Clip : MonoBehaviour
     {
@@ -86,6 +87,7 @@ public partial class Scene
         internal string speedParameter, atStart, atEnd;
         internal float length = 0.5f;
         float time = -1;
+        int begun;
 
         void OnEnable()
         {
@@ -95,6 +97,7 @@ public partial class Scene
         void Begin()
         {
             time = 0;
+            begun = Time.frameCount;
             if (atStart != null) animator.SendMessage(atStart);
         }
 
@@ -104,7 +107,7 @@ public partial class Scene
             {
                 Begin();
             }
-            else if (time >= 0)
+            else if (time >= 0 && Time.frameCount > begun)
             {
                 time += Time.unscaledDeltaTime * (speedParameter == null ? 1 : animator.GetFloat(speedParameter));
                 string message = time >= length ? atEnd : time < 0 ? atStart : null;

@@ -16,6 +16,16 @@ public class LanguageSetting : SettingInfo
     }
 
     /// <summary>
+    /// A stored value that is no language falls back to the default.
+    /// </summary>
+    public override void Load()
+    {
+        base.Load();
+        if (this.Value < 0 || this.Value >= this.Options.Length)
+            this.Value = this._defaultValue;
+    }
+
+    /// <summary>
     /// An unknown value gives English.
     /// </summary>
     public static LocalizationLanguage IntToLanguage(int value)

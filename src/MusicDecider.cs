@@ -22,11 +22,6 @@ public class MusicDecider
 
     EventInstance gameMusic;
 
-    public bool isPlayingGameMusic
-    {
-        get { return gameMusic.isValid(); }
-    }
-
     /// <summary>
     /// The startup call gives the area restored from the save before game music begins; later calls
     /// move the playing music to the new area.

@@ -57,8 +57,8 @@ public class SaveMenu : MonoBehaviour, IMenuScreen, IMenuMouseable {
     }
 
     public void PickSlot(int slot) {
-        this.enabled = false;
         Loading.LoadGame(slot);
+        this.enabled = false;
     }
 
     public void GoToEraseSelectMenu() {

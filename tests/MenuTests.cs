@@ -193,6 +193,14 @@ public class MenuTests : TestEngine
     }
 
     [Fact]
+    public void CreditsOpenedAgainAfterARewindRollForward()
+    {
+        StartCredits("press confirm");
+        Play("hold back", "frames 25", "release back", "press confirm", "frames 40");
+        Assert.True(menus.creditsMenu.isActiveAndEnabled);
+    }
+
+    [Fact]
     public void ConfirmStillHeldFromTheMenuDoesNotFastForwardTheCredits()
     {
         StartCredits("hold confirm");

@@ -53,7 +53,7 @@ public class SaveTests : TestEngine
     }
 
     [Fact]
-    public void ASaveFileHoldingATypeOutsideTheBindersListIsRefused()
+    public void ASaveFileHoldingATypeOutsideTheBindersListIsRefusedAndTheSaveMenuStays()
     {
         Directory.CreateDirectory(Application.persistentDataPath);
         using (var file = File.Create(SlotFile(0)))
@@ -67,6 +67,8 @@ public class SaveTests : TestEngine
         Assert.Equal(1, CountLines("InvalidCastException"));
         Assert.Equal(0, CountLines("sucessfully loaded"));
         Assert.False(InGameUI.instance.enabled);
+        Play("press back");
+        Assert.True(scene.mainMenuBase.mainMenu.enabled);
     }
 
     [Fact]

@@ -80,7 +80,7 @@ public class SettingsTests : SessionTest
     }
 
     [Fact]
-    public void StoredValuesOutOfRangeFallBackToTheDefaults()
+    public void StoredValuesOutOfRangeFallBackToTheDefaultsAndFillTheOptions()
     {
         PlayerPrefs.SetInt("SETTING_RESOLUTION", 7);
         PlayerPrefs.SetInt("SETTING_LANGUAGE", 9);
@@ -91,5 +91,7 @@ public class SettingsTests : SessionTest
         Assert.Equal(1920, Screen.width);
         Assert.Equal(LocalizationLanguage.English, LocalizationManager.language);
         Assert.Equal(1f, BusVolume("Bus:/music"));
+        OpenOptions();
+        Assert.DoesNotContain(scene.mainMenuBase.optionsMenu.GetComponentsInChildren<LocalizedText>(), t => t.text == "UNSET");
     }
 }

@@ -13,6 +13,7 @@ public class WorldTests : TestEngine
         UntitledGooseAPI.OnPropPinEvent += Log;
         UntitledGooseAPI.OnPropUnpinEvent += Log;
         UntitledGooseAPI.OnPersonStartEvent += Log;
+        UntitledGooseAPI.OnPropVanishExpectedEvent += Vanish;
     }
 
     public new void Dispose()
@@ -22,10 +23,13 @@ public class WorldTests : TestEngine
         UntitledGooseAPI.OnPropPinEvent -= Log;
         UntitledGooseAPI.OnPropUnpinEvent -= Log;
         UntitledGooseAPI.OnPersonStartEvent -= Log;
+        UntitledGooseAPI.OnPropVanishExpectedEvent -= Vanish;
         base.Dispose();
     }
 
     void Log<T>(object sender, T e) => mod.Add(((Object)sender).name + " " + typeof(T).Name.Replace("EventArgs", ""));
+    Vector3 vanishedAt;
+    void Vanish(object sender, System.EventArgs e) => vanishedAt = ((Prop)sender).transform.position;
     int Mod(string line) => mod.FindAll(m => m == line).Count;
     T Get<T>(string name) where T : Component => scene.named[name].GetComponent<T>();
     Prop Put(string prop, string at) { var p = Get<Prop>(prop); p.PutDown(); p.transform.position = scene.named[at].transform.position; return p; }
@@ -35,7 +39,7 @@ public class WorldTests : TestEngine
     static readonly string[] GrabBall = { "stick 1 0", "frames 75", "stick 0 0", "frames 30", "press grab" };
 
     [Fact]
-    public void ChuteThrowsTheBallOnceItsSwitchIsPeckedAndTheEdgeSendsItBack()
+    public void ChuteThrowsTheBallOnceItsSwitchIsPeckedAndTheEdgeSendsItBackTellingMods()
     {
         StartGame();
         Play(GrabBall);
@@ -44,6 +48,7 @@ public class WorldTests : TestEngine
         Play("stick 0 1", "frames 20", "stick 0 0", "frames 30", "press grab", "frames 60");
         Assert.Equal(new[] { 1, 1 }, new[] { Mod("Ball PropThrow"), Mod("Ball PropImpact") });
         Assert.Equal(1, CountLines("[sound] event:/props/ball_hit at (10.4"));
+        Assert.InRange(vanishedAt.x, 10, 11);
         Assert.Equal(new Vector3(3.64f, 0.6f, 0), Get<Prop>("Ball").transform.position);
         Assert.Equal(Vector3.zero, Get<Prop>("Ball").rb.velocity);
     }
