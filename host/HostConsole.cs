@@ -4,11 +4,12 @@ using System.IO;
 using System.Linq;
 using Rewired;
 using UnityEngine;
+using UnityEngine.Rendering.PostProcessing;
 
 /// <summary>
 /// Reads input lines as the player's controller: actions pressed, held or released by name (through
 /// the key bound to them now), keys, the move stick, frames to run, a pad plugged in or out, and
-/// what the screen would show of a named object.
+/// what the screen would show of a named object (with its post-processing effects).
 /// </summary>
 public class HostConsole
 {
@@ -100,7 +101,7 @@ public class HostConsole
                 output.WriteLine("gui: " + string.Join(" | ", GUI.labels));
                 break;
             case "show":
-                Show(words[1]);
+                Show(string.Join(" ", words, 1, words.Length - 1));
                 break;
             default:
                 output.WriteLine("unknown command: " + line);
@@ -141,6 +142,12 @@ public class HostConsole
         foreach (var c in go.GetComponents<MonoBehaviour>())
         {
             output.WriteLine("  " + c.GetType().Name + (c.enabled ? "" : " (disabled)"));
+        }
+        var volume = go.GetComponent<PostProcessVolume>();
+        foreach (var effect in volume != null ? volume.profile.settings : Enumerable.Empty<PostProcessEffectSettings>())
+        {
+            output.WriteLine("  " + effect.GetType().Name + (effect.enabled.value ? " on" : " off") + string.Concat(effect.GetType().GetFields().Where(f => f.FieldType == typeof(FloatParameter))
+                .Select(f => ", " + f.Name + " " + ((FloatParameter)f.GetValue(effect)).value.ToString("F2", CultureInfo.InvariantCulture))));
         }
         var text = go.GetComponent<TMPro.TMP_Text>();
         if (text != null)

@@ -48,6 +48,7 @@ public partial class Scene
         postProcessing.zoomFullAO = cameraManager.defaultDistanceStandard;
         postProcessing.zoomNoAO = cameraManager.defaultDistanceZoom;
         var profile = postProcessing.postProcessVolume.profile;
+        profile.GetSetting<AmbientOcclusion>().enabled.value = true;
         profile.GetSetting<AmbientOcclusion>().intensity.value = 1;
         profile.AddSettings<DepthOfField>();
         var depthOfField = rig.AddComponent<DepthOfFieldController>();

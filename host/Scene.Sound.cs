@@ -4,7 +4,8 @@ using UnityEngine;
 /// The sound of the scene: the ambience with two areas (Intro east, Garden west, overlapping
 /// around x = -4) felt by the camera, a fountain and chimes that loop by distance, the goose's
 /// feet (lifted in turn by the walk, as the engine's animation would), a foot on the gardener,
-/// impact sounds on the props, the gardener's animation sounds and the basic sound prefab.
+/// impact sounds on the props, the goose's flap clip and the gardener's animation sounds, and the
+/// basic sound prefab.
 /// </summary>
 public partial class Scene
 {
@@ -38,6 +39,11 @@ public partial class Scene
         var walk = goose.gameObject.AddComponent<WalkCycle>();
         walk.goose = goose;
         walk.feet = new[] { AddFoot("LeftFoot", goose.gameObject, new Vector3(-0.1f, 0.03f, 0), steps), AddFoot("RightFoot", goose.gameObject, new Vector3(0.1f, 0.03f, 0), steps) };
+        var flap = goose.gameObject.AddComponent<SoundClip>();
+        flap.animator = goose.GetComponent<Animator>();
+        flap.parameter = GooseAnimationParameters.wingsBool;
+        flap.clip = new AnimationClip { name = "Flap", length = 0.5f };
+        flap.sound = "event:/goose/flap";
         AddFoot("GardenerFoot", person.gameObject, person.transform.position + Vector3.up * 0.03f, steps);
         person.gameObject.AddComponent<AudioEventCatcher>();
 
@@ -99,6 +105,31 @@ public partial class Scene
                 var position = feet[i].localPosition;
                 position.y = 0.03f + Mathf.Max(0f, Mathf.Sin(phase + i * Mathf.PI)) * 0.1f;
                 feet[i].localPosition = position;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The engine's part of a looping clip with a sound event: while the animator's bool is on, the
+    /// clip plays and, at its start and each loop, sends PlayAudioEvent to the animator's object.
+    /// </summary>
+    class SoundClip : MonoBehaviour
+    {
+        public Animator animator;
+        public string parameter, sound;
+        public AnimationClip clip;
+        float time = -1;
+
+        void Update()
+        {
+            if (!animator.GetBool(parameter))
+            {
+                time = -1;
+            }
+            else if (time < 0 || (time += Time.deltaTime) >= clip.length)
+            {
+                time = 0;
+                animator.SendMessage("PlayAudioEvent", new AnimationEvent { functionName = "PlayAudioEvent", stringParameter = sound, animatorClipInfo = new AnimatorClipInfo { clip = clip } });
             }
         }
     }

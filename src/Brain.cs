@@ -62,6 +62,12 @@ public class Brain : MonoBehaviour
         }
     }
 
+    void Update()
+    {
+        // Nothing leads people elsewhere, so where they would ideally be is where they stand.
+        imagines.idealPosition = transform.position;
+    }
+
     void OnDestroy()
     {
         GameCollections.Instance.allBrains.Remove(this);

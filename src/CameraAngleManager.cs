@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Gives the camera angle at a position from the first triangle that contains it, or
-/// defaultAngleData where none does.
+/// defaultAngleData with an empty fence where none does.
 /// </summary>
 public class CameraAngleManager : MonoBehaviour
 {
@@ -26,7 +26,7 @@ public class CameraAngleManager : MonoBehaviour
                 return tri.GetCameraAngleDataForPoint(position);
             }
         }
-        return new CombinedCameraAngleData(defaultAngleData, default(CameraAnglePolygonData));
+        return new CombinedCameraAngleData(defaultAngleData, new CameraAnglePolygonData { cameraFence = new CameraFence { cameraFenceColliders = new Collider[0] } });
     }
 
     /// <summary>

@@ -36,8 +36,8 @@ public class CameraDistances
 	}
 
 	/// <summary>
-	/// The far end is the larger of the bottom-left corner and screen-center distances to the
-	/// pivot's horizontal plane.
+	/// The far end is the larger of the bottom-left corner and screen-center distances from the
+	/// camera to the pivot's horizontal plane.
 	/// </summary>
 	public void SetFocalArea()
 	{
@@ -55,7 +55,7 @@ public class CameraDistances
 		Ray ray = cameraManager.myCamera.ScreenPointToRay(new Vector3(x, y, 0f));
 		float enter;
 		plane.Raycast(ray, out enter);
-		return enter;
+		return Vector3.Distance(cameraManager.myCamera.transform.position, ray.GetPoint(enter));
 	}
 
 	private float DistanceAtBottomCorners()

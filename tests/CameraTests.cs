@@ -120,6 +120,26 @@ public class CameraTests : TestEngine
     }
 
     [Fact]
+    public void RunningPastTheTrianglesLogsNoExceptionAndTheViewStaysInTheBounds()
+    {
+        StartGame();
+        Play("hold run", "stick 1 0", "frames 800");
+        Assert.True(scene.goose.transform.position.x > 55);
+        Assert.Equal(0, CountLines("Exception"));
+        Assert.InRange(OnGround(1, 0.5f).x, 49.5f, 50.01f);
+    }
+
+    [Fact]
+    public void BesideTheGardenerTheFrameCentreLiesBetweenThem()
+    {
+        StartGame();
+        Play("stick 1 1", "frames 145", "stick 0 0", "frames 60");
+        var goose = scene.goose.transform.position;
+        Assert.InRange(Manager.transform.position.x, goose.x + 0.5f, 6f);
+        Assert.InRange(Manager.transform.position.z, goose.z + 0.5f, 6f);
+    }
+
+    [Fact]
     public void WithNoGooseTheCameraFramesThePersonOfTheAreaOrARegisteredObject()
     {
         StartScene();
@@ -172,12 +192,22 @@ public class CameraTests : TestEngine
     {
         StartGame();
         var depthOfField = Profile.GetSetting<DepthOfField>();
-        // From the near plane to where the view's centre meets the pivot's level.
+        // From the near plane to where the view's centre meets the pivot's level, both from the camera.
         Play("frames 30");
-        Assert.Equal((0.3f + 22.2f) / 2, depthOfField.focusDistance.value, 1);
-        Assert.Equal(0.1f * (22.2f - 0.3f), depthOfField.aperture.value, 1);
+        Assert.Equal((0.3f + 22.5f) / 2, depthOfField.focusDistance.value, 1);
+        Assert.Equal(0.1f * (22.5f - 0.3f), depthOfField.aperture.value, 1);
         Play("hold zoomin", "frames 60");
-        Assert.Equal((0.01f + 14.99f) / 2, depthOfField.focusDistance.value, 1);
+        Assert.Equal((0.01f + 15f) / 2, depthOfField.focusDistance.value, 1);
+    }
+
+    [Fact]
+    public void ZoomedOutTheFocalRangeIsOrderedAndTheAperturePositive()
+    {
+        StartGame();
+        var depthOfField = Profile.GetSetting<DepthOfField>();
+        Play("hold zoomout", "frames 60");
+        Assert.Equal((27.8f + 50f) / 2, depthOfField.focusDistance.value, 1);
+        Assert.Equal(0.1f * (50f - 27.8f), depthOfField.aperture.value, 1);
     }
 
     [Fact]

@@ -26,7 +26,7 @@ public class SoundTests : TestEngine
         SharedAudioEvents.instance.logOneShots = true;
         Play("press honk");
         scene.person.gameObject.SendMessage("PlayAudioEvent", "event:/gardener/grumble");
-        scene.goose.gameObject.SendMessage("PlayAudioEvent", new AnimationEvent { stringParameter = "event:/goose/flap" });
+        Play("hold flap", "frames 10");
         Assert.Equal(1, CountLines("[sound] event:/goose/honk at"));
         Assert.Equal(1, CountLines("[sound] event:/gardener/grumble at (6.0, 0.0, 6.0)"));
         Assert.Equal(1, CountLines("playing FMOD event: +event:/gardener/grumble from: Gardener"));
