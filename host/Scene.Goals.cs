@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The goals: three goals in two areas, a speedy goal, a cabbage patch whose scavenger hunt (the bell
 /// dropped in it) fires "goalCabbage", two area gates that fire "enterArea…" when the goose walks in,
-/// and the to-do list's text with its stamper and a "new" star.
+/// and the to-do list with its text, stamper and a "new" star.
 /// </summary>
 public partial class Scene
 {
@@ -31,39 +31,26 @@ public partial class Scene
         MakeZone("GardenGate", new Vector3(0, 1, 3), new Vector3(4, 2, 0.5f)).AddComponent<AreaGate>().eventName = "enterAreaGarden";
         MakeZone("HighStreetGate", new Vector3(0, 1, -3), new Vector3(4, 2, 0.5f)).AddComponent<AreaGate>().eventName = "enterAreaHighstreet";
 
-        // The to-do list screen is not among the scripts: its text lists the goals, and each award
-        // is stamped on it.
+        // The to-do list, hidden until the goals action shows it.
         var list = Make("GoalList", null, Vector3.zero);
-        var text = list.AddComponent<TextMeshPro>();
-        text.text = string.Join("\n", goalManager.goals.ConvertAll(g => g.popUpString).ToArray());
-        var stamper = list.AddComponent<GoalStamper>();
-        stamper.textField = text;
-        stamper.stampPrefab = new GameObject("Stamp");
-        stamper.yGap = -30;
-        goalManager.onAward += goal => { stamper.AddGoal(goal); stamper.Refresh(); };
+        list.SetActive(false);
+        var goalList = list.AddComponent<GoalList>();
+        goalList.text = list.AddComponent<TextMeshPro>();
+        goalList.stamper = list.AddComponent<GoalStamper>();
+        goalList.stamper.textField = goalList.text;
+        goalList.stamper.stampPrefab = new GameObject("Stamp");
+        goalList.stamper.yGap = -30;
+        goalList.stamper.logVerbose = true;
         var star = Make("NewStar", list, Vector3.zero).AddComponent<NewItemStar>();
         star.goal = goalManager.goals[2];
-        star.goalListText = text;
+        star.goalListText = goalList.text;
         star.starText = star.gameObject.AddComponent<TextMeshPro>();
         star.starCharacter = "*";
+        gameManager.GetComponent<InGameUI>().goalList = goalList;
     }
 
     static Goal MakeGoal(string name, GoalListArea area, string line)
     {
         return new Goal { goalInfo = new GoalInfo { goalName = name, goalList = area }, popUpString = line };
-    }
-
-    /// <summary>The scene's trigger that fires a switch event when a goose walks in.</summary>
-    class AreaGate : MonoBehaviour
-    {
-        public string eventName;
-
-        void OnTriggerEnter(Collider other)
-        {
-            if (other.GetComponentInParent<Goose>() != null)
-            {
-                SwitchEventManager.TriggerEvent(eventName);
-            }
-        }
     }
 }

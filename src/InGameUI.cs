@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The in-game interface. While it is enabled and no menu is open, the pause action opens the
-/// pause menu.
+/// pause menu and the goals action shows or hides the to-do list.
 /// </summary>
 public class InGameUI : MonoBehaviour
 {
@@ -11,6 +11,7 @@ public class InGameUI : MonoBehaviour
 
     public Animator pauseMenuAnimator;
     public PauseMenu pauseMenu;
+    public GoalList goalList;
 
     private bool pauseMenuOpen;
     const string paramPauseMenuOpen = "PauseMenuOpen";
@@ -23,13 +24,20 @@ public class InGameUI : MonoBehaviour
     private void OnEnable()
     {
         if (UIInputManager.instance != null)
+        {
             UIInputManager.instance.onPause += this.OnPausePressed;
+            UIInputManager.instance.onGoals += this.OnGoalsPressed;
+        }
     }
 
     private void OnDisable()
     {
         if (UIInputManager.instance != null)
+        {
             UIInputManager.instance.onPause -= this.OnPausePressed;
+            UIInputManager.instance.onGoals -= this.OnGoalsPressed;
+        }
+        goalList.gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -39,6 +47,12 @@ public class InGameUI : MonoBehaviour
     {
         if (!this.pauseMenuOpen && !BaseManager.instance.isInMenu)
             SetPauseMenuOpen(true);
+    }
+
+    private void OnGoalsPressed()
+    {
+        if (!BaseManager.instance.isInMenu)
+            goalList.gameObject.SetActive(!goalList.gameObject.activeSelf);
     }
 
     /// <summary>

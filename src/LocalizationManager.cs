@@ -78,6 +78,15 @@ public static class LocalizationManager
         { "GOAL_TOOLATE", new[] { "Too late" } },
     };
 
+    /// <summary>
+    /// The speedy goal's minutes left (SpeedyGoal.goalMinutesLeft), for each number its timer can show.
+    /// </summary>
+    static LocalizationManager()
+    {
+        for (int n = 0; n <= 10; n++)
+            texts["GOAL_" + n + "MINUTES"] = new[] { n == 1 ? "1 minute" : n + " minutes" };
+    }
+
     public static string GetLocalizedValue(string key)
     {
         string[] values;
