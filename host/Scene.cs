@@ -105,6 +105,7 @@ public partial class Scene
         baseManager.fmodListener = Make("Listener", null, Vector3.zero).AddComponent<FMODUnity.StudioListener>();
         BuildMenus();
         AddUICamera();
+        AddGoalList();
         AddSound();
         AddMenus();
         AddControls();
@@ -135,6 +136,7 @@ public partial class Scene
     partial void AddBeak();
     partial void AddWorld();
     partial void AddGoals();
+    partial void AddGoalList();
     partial void AddCamera();
     partial void AddUICamera();
     partial void AddSound();
