@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -7,14 +8,15 @@ using UnityEngine;
 
 /// <summary>
 /// Reads input lines as the player's controller: actions pressed, held or released by name (through
-/// the key bound to them now), keys, the move stick, frames to run, a pad plugged in or out, and
-/// what the screen would show of a named object.
+/// the key or button bound to them now), keys, the move stick, the mouse pointer, frames to run, a
+/// pad plugged in or out, and what the screen would show of a named object.
 /// </summary>
 public class HostConsole
 {
     readonly Scene scene;
     readonly TextWriter output;
     Joystick pad;
+    readonly Dictionary<string, KeyValuePair<Controller, int>> pressed = new Dictionary<string, KeyValuePair<Controller, int>>();
 
     public HostConsole(Scene scene, TextWriter output)
     {
@@ -72,6 +74,9 @@ public class HostConsole
                     keyboard.SetKey(KeyboardKeyCode.S, y < -0.5f);
                 }
                 break;
+            case "pointer":
+                Input.mousePosition = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
+                break;
             case "pad":
                 if (words[1] == "in" && pad == null)
                 {
@@ -109,25 +114,32 @@ public class HostConsole
         return true;
     }
 
-    /// <summary>Presses or lets go of what is bound to the action now: on the pad when one is in, else on the keyboard.</summary>
+    /// <summary>
+    /// Presses what is bound to the action now (on the pad when one is in, else on the keyboard; else
+    /// on the mouse), or lets go of the element that was pressed for it.
+    /// </summary>
     void SetAction(string name, bool down)
     {
+        if (!down)
+        {
+            if (pressed.TryGetValue(name, out var held)) held.Key.SetElementValue(held.Value, 0f);
+            pressed.Remove(name);
+            return;
+        }
         int action = InputSetup.actions[name];
         var player = ReInput.players.GetPlayer(action == 34 ? "SYSTEM" : "Player0");
         Controller controller = pad != null && action != 34 ? (Controller)pad : ReInput.controllers.Keyboard;
-        var bound = player.controllers.maps.GetMaps(controller).SelectMany(m => m.AllMaps).FirstOrDefault(m => m.actionId == action);
-        if (bound == null)
+        foreach (var c in new[] { controller, ReInput.controllers.Mouse })
         {
-            output.WriteLine("nothing is bound to " + name);
+            var bound = player.controllers.maps.GetMaps(c).SelectMany(m => m.AllMaps).FirstOrDefault(m => m.actionId == action);
+            if (bound != null)
+            {
+                c.SetElementValue(bound.elementIdentifierId, 1f);
+                pressed[name] = new KeyValuePair<Controller, int>(c, bound.elementIdentifierId);
+                return;
+            }
         }
-        else if (pad != null && controller == pad)
-        {
-            pad.SetButton(bound.elementIdentifierId, down);
-        }
-        else
-        {
-            ReInput.controllers.Keyboard.SetKey(bound.keyboardKeyCode, down);
-        }
+        output.WriteLine("nothing is bound to " + name);
     }
 
     void Show(string name)

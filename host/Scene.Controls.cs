@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Settings and controls: the rebind menus beside the options page, the glyph set's strings, the
-/// input editor data's conflict rule, and the controller switches logged.
+/// input editor data's conflict rule, and the controller switches logged; in the world a teaching
+/// text, walking by mouse and the head fixed while dragging.
 /// </summary>
 public partial class Scene
 {
@@ -25,6 +26,16 @@ public partial class Scene
         var options = mainMenuBase.optionsMenu;
         options.joystickRebindMenu = MakeRebindMenu("RebindPad", Rebinder.RebindType.Joystick, options);
         options.keyboardRebindMenu = MakeRebindMenu("RebindKeys", Rebinder.RebindType.KeyboardMouse, options);
+
+        // The world: a teaching text by the start with a button tag; the goose walks toward the
+        // pointer while the mouse-move button is held and runs on a double press of it, and turns
+        // its head to a dragged handle.
+        var sign = Make("HonkSign", null, new Vector3(1, 1, 2), typeof(TMPro.TextMeshPro));
+        sign.AddComponent<TeachingSwitchEffect>().textKey = "Press <honkButton> to honk";
+        goose.useMouseAim = goose.doubleClickToRun = goose.centerAroundGoose = true;
+        goose.mouseAimScalar = 4;
+        goose.gooseCenterBuffer = new Vector3(0.1f, 0.1f, 0);
+        goose.gameObject.AddComponent<HeadFixer>();
     }
 
     static ControllerGlyphSet.ControllerStrings Pad(string names)

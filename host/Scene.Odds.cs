@@ -22,6 +22,7 @@ public partial class Scene
         demo.SetActive(false);
         var demoText = demo.AddComponent<DemoTimerText>();
         demoText.timer = demo.AddComponent<TimerSwitchTrigger>();
+        demo.AddComponent<TextMeshPro>();
         demoText.teaching = demo.AddComponent<TeachingSwitchEffect>();
         demoText.textWithTag = "Demo ends in <seconds> s";
 

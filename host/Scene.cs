@@ -61,11 +61,11 @@ public partial class Scene
         baseManager.folkMap = ScriptableObject.CreateInstance<FolkMap>();
         gameManager = managers.AddComponent<GameManager>();
         managers.AddComponent<SaveManager>();
+        managers.AddComponent<SettingsWardrobe>();
         managers.AddComponent<ControllerManager>();
         var controllerText = managers.AddComponent<ControllerText>();
         controllerText.controllerGlyphSet = ScriptableObject.CreateInstance<ControllerGlyphSet>();
         managers.AddComponent<UIInputManager>();
-        managers.AddComponent<SettingsWardrobe>();
         managers.AddComponent<MusicMachine>();
         managers.AddComponent<SharedAudioEvents>();
         BuildCameraAngles(managers.AddComponent<CameraAngleManager>());

@@ -269,6 +269,8 @@ public class RebindMenu : Menu
             SettingsWardrobe instance = SettingsWardrobe.Instance;
             instance.SwappedMoveStick.ResetToDefault(this.controller);
         }
+        // The default maps load all enabled, so the menu's mode is applied to them again.
+        ControllerManager.SetModeUI();
         this._saveOnExit = true;
         this.RefreshAll();
     }

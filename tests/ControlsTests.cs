@@ -169,4 +169,47 @@ public class ControlsTests : SessionTest
         Play("frames 20");
         Assert.True(scene.goose.transform.position.z > 0.5f);
     }
+
+    [Fact]
+    public void PadInBeforeTheFirstFrameInitialisesInUIMode()
+    {
+        scene = Scene.Build();
+        host = new HostConsole(scene, System.Console.Out);
+        Play("pad in");
+
+        Assert.Equal(0, CountLines("Exception"));
+        Assert.False(Player0.controllers.maps.GetMap(ReInput.controllers.Joysticks[0], 9, 0).enabled);
+    }
+
+    [Fact]
+    public void ResetInThePadMenuKeepsPadAOnTheMenu()
+    {
+        StartScene();
+        Play("pad in");
+        OpenRebindMenu(false);
+        Play("press confirm", "press confirm");
+
+        Assert.Equal(0, Honks);
+        Assert.True(scene.mainMenuBase.optionsMenu.joystickRebindMenu.enabled);
+    }
+
+    [Fact]
+    public void TeachingTextShowsTheGlyphOfTheControllerInUse()
+    {
+        StartGame();
+        var text = scene.named["HonkSign"].GetComponent<TMPro.TMP_Text>();
+        Assert.Equal("Press SPACE to honk", text.text);
+
+        Play("pad in", "press honk");
+        Assert.Equal("Press [A] to honk", text.text);
+    }
+
+    [Fact]
+    public void HoldingMouseMoveWalksTheGooseTowardThePointer()
+    {
+        StartGame();
+        Play("pointer 1800 540", "hold mousemove", "frames 30");
+
+        Assert.True(scene.goose.transform.position.x > 0.5f);
+    }
 }
