@@ -75,11 +75,11 @@ public partial class Scene
         }
         baseManager.folkMap.areas = areas.ToArray();
         managers.AddComponent<SaveManager>();
+        managers.AddComponent<SettingsWardrobe>();
         managers.AddComponent<ControllerManager>();
         var controllerText = managers.AddComponent<ControllerText>();
         controllerText.controllerGlyphSet = ScriptableObject.CreateInstance<ControllerGlyphSet>();
         managers.AddComponent<UIInputManager>();
-        managers.AddComponent<SettingsWardrobe>();
         managers.AddComponent<MusicMachine>();
         managers.AddComponent<SharedAudioEvents>();
         BuildCameraAngles(managers.AddComponent<CameraAngleManager>());
@@ -126,6 +126,7 @@ public partial class Scene
         AddWorld();
         AddGoals();
         AddCamera();
+        AddGooseControls();
         AddSoundSources();
         AddClocks();
         root.SetActive(true);
@@ -143,6 +144,7 @@ public partial class Scene
     partial void AddSoundSources();
     partial void AddMenus();
     partial void AddControls();
+    partial void AddGooseControls();
     partial void AddOdds();
     partial void AddClocks();
 
