@@ -88,20 +88,7 @@ public class ControlsTests : SessionTest
     }
 
     [Fact]
-    public void HonkReboundInTheMenuHonksOnTheNewKey()
-    {
-        StartScene();
-        OpenRebindMenu(true);
-        Rebind(8, "H");
-        Play("press back", "press back");
-        BeginFromMainMenu();
-        Play("key H", "key Space");
-
-        Assert.Equal(1, Honks);
-    }
-
-    [Fact]
-    public void ReboundKeyIsSavedAndLoadedAtTheNextStart()
+    public void HonkReboundInTheMenuIsSavedAndHonksOnlyOnTheNewKeyAtTheNextStart()
     {
         StartScene();
         OpenRebindMenu(true);
@@ -110,7 +97,7 @@ public class ControlsTests : SessionTest
         Restart();
         Play("press confirm");
         BeginFromMainMenu();
-        Play("key H");
+        Play("key H", "key Space");
 
         Assert.Equal(1, Honks);
         Assert.Contains("<!-- ACTION_HONK -->", File.ReadAllText(Path.Combine(folder, "Data", "ControlBinding_Keyboard_Default_Gameplay.xml")));

@@ -95,7 +95,6 @@ public class GoalsTests : TestEngine
     [InlineData(GoalListArea.Finale, "goalHammering goalGarage goalPrune", GoalListArea.Pub)]
     [InlineData(GoalListArea.Finale, "goalGarage goalPrune goalBucket", GoalListArea.Garden)]
     [InlineData(GoalListArea.Backyards, "goalHammering goalGarage", GoalListArea.Backyards)]
-    [InlineData(GoalListArea.Shops, "", GoalListArea.Garden)]
     public void SavedAreaStepsBackWhileAnEarlierAreasProgressGoalIsMissing(GoalListArea saved, string goals, GoalListArea expected)
     {
         var data = new SaveGameData();

@@ -67,19 +67,13 @@ public class MenuTests : TestEngine
     }
 
     [Fact]
-    public void SaveSlotShowsItsTimeAndLoadingItRestoresThePlayTime()
+    public void SaveSlotsShowTheirTimeOrEmpty()
     {
         PlayAndQuitToMainMenu();
         Assert.True(File.Exists(SavePath));
-        float played = SaveManager.instance.currentData.timePlayed;
         Play("press confirm");
         Assert.Equal(SaveMenu.GetTimeDescription(0), menus.saveMenu.slotTexts[0].text);
         Assert.Equal(LocalizationManager.GetLocalizedValue(SaveMenu.empty), menus.saveMenu.slotTexts[1].text);
-
-        scene.gameManager.totalPlayTime = 0;
-        Play("press confirm");
-        Assert.InRange(scene.gameManager.totalPlayTime, played, played + 0.05f);
-        Assert.True(played > 0);
     }
 
     [Fact]

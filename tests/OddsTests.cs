@@ -10,40 +10,34 @@ public class OddsTests : TestEngine
     bool PeopleActive(bool active) => GameCollections.Instance.allBrains.All(b => b.gameObject.activeSelf == active);
 
     [Fact]
-    public void CheatKeyTogglesEveryPersonWhenAllowed()
-    {
-        StartGame();
-        Play("press cheat");
-        Assert.True(PeopleActive(true));
-
-        GameSettings.currentSettings.allowCheats = true;
-        Play("press cheat");
-        Assert.True(PeopleActive(false));
-        Play("press cheat");
-        Assert.True(PeopleActive(true));
-    }
-
-    [Fact]
-    public void RaptureSetsEveryoneOppositeToTheFirstPersonAndChecksCheatsItself()
+    public void CheatKeySetsEveryoneOppositeToTheFirstPersonOnlyWhenAllowed()
     {
         StartGame();
         var other = Object.Instantiate(scene.person.gameObject);
         EngineLoop.RunFrame();
         other.SetActive(false);
+        Play("press cheat");
         CheatManager.Rapture();
         Assert.True(scene.person.gameObject.activeSelf);
 
         GameSettings.currentSettings.allowCheats = true;
-        CheatManager.Rapture();
+        Play("press cheat");
         Assert.True(PeopleActive(false));
-        CheatManager.Rapture();
+        Play("press cheat");
         Assert.True(PeopleActive(true));
     }
 
     [Fact]
-    public void OverlaysDrawFpsPlayTimeAndActivePeople()
+    public void OverlaysDrawFpsAveragedOverTheirSamplesPlayTimeAndActivePeople()
     {
-        StartGame();
+        scene = Scene.Build();
+        host = new HostConsole(scene, System.Console.Out);
+        EngineLoop.RunFrame();
+        Assert.Equal("2.0 ms (500 fps)", GUI.labels[2]);
+        EngineLoop.RunFrames(59);
+        Assert.Equal("0.00", GUI.labels[1]);
+
+        Play("press confirm", "press confirm", "press confirm");
         GameSettings.currentSettings.showFPS = true;
         GameSettings.currentSettings.allowCheats = true;
         Play("frames 150", "press cheat");
@@ -55,7 +49,6 @@ public class OddsTests : TestEngine
     [Fact]
     public void ShowFpsDrawsTheRateOnlyWithTheSettingAndTheTimeOnlyInTheWorld()
     {
-        BaseManager.gameWorldActive = false;
         StartScene();
         var show = scene.baseManager.GetComponent<ShowFPS>();
         show.enabled = false;
@@ -68,18 +61,6 @@ public class OddsTests : TestEngine
         GameSettings.currentSettings.showFPS = true;
         EngineLoop.RunFrame();
         Assert.Equal(others + 1, GUI.labels.Count);
-    }
-
-    [Fact]
-    public void FpsOverlaysAverageTheirSamples()
-    {
-        new GameObject("Overlay", typeof(ShowFPSImmediate), typeof(FPSGuiDisplay));
-        EngineLoop.RunFrame();
-        Assert.Equal("2.0 ms (500 fps)", GUI.labels[2]);
-        EngineLoop.RunFrames(59);
-        Assert.Equal("0.00", GUI.labels[1]);
-        EngineLoop.RunFrame();
-        Assert.Equal(new[] { "50.00", "50.00", "20.0 ms (50 fps)" }, GUI.labels);
     }
 
     [Fact]

@@ -42,6 +42,7 @@ public abstract class TestEngine : IDisposable
         typeof(PlayerPrefs).GetField("values", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         LocalizationManager.language = LocalizationLanguage.English;
         GameCollections.Instance = null;
+        BaseManager.gameWorldActive = false;
         AchievementManager.achievementSystem = new StandaloneAchievementSystem();
     }
 
@@ -85,7 +86,7 @@ public abstract class TestEngine : IDisposable
         return count;
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         EngineLoop.Reset();
         Console.SetOut(originalOut);

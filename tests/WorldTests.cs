@@ -16,7 +16,7 @@ public class WorldTests : TestEngine
         UntitledGooseAPI.OnPropVanishExpectedEvent += Vanish;
     }
 
-    public new void Dispose()
+    public override void Dispose()
     {
         UntitledGooseAPI.OnPropThrowEvent -= Log;
         UntitledGooseAPI.OnPropImpactEvent -= Log;
@@ -67,14 +67,27 @@ public class WorldTests : TestEngine
     }
 
     [Fact]
-    public void BallDroppedAtThePicnicAwardsItsSubGoal()
+    public void BallDroppedAtThePicnicAwardsItsSubGoalWhichLeavingRevokesAndTheHuntCompletesOnce()
     {
         StartGame();
+        int complete = 0;
+        SwitchEventManager.AddListener("picnicComplete", () => complete++);
         Play(GrabBall);
         Play("stick -1 0", "frames 240", "stick 0 1", "frames 150", "stick 0 0", "frames 20");
         Assert.Equal(0, CountLines("awardSubGoal-ballAtPicnic"));
         Play("press grab");
         Assert.Equal(1, CountLines("awarding: awardSubGoal-ballAtPicnic"));
+        Put("Ball", "Shed");
+        Play("frames 2");
+        Assert.Equal(1, CountLines("awarding: unawardSubGoal-ballAtPicnic"));
+        Put("Ball", "Picnic");
+        Put("Hat", "Picnic");
+        Play("frames 2");
+        Assert.Equal(1, complete);
+        Put("Hat", "Shed");
+        Play("frames 2");
+        Assert.Equal(0, CountLines("unawardSubGoal-hatAtPicnic"));
+        Assert.Equal(1, complete);
     }
 
     [Fact]
@@ -176,31 +189,6 @@ public class WorldTests : TestEngine
         Assert.Equal(8, Get<Prop>("Ball").rb.velocity.x, 3);
         Play("frames 20");
         Assert.False(chute.allowedToLaunch);
-    }
-
-    [Fact]
-    public void HuntCountsAHeldPropOnlyWhenDroppedInsideRevokesAndCompletesOnce()
-    {
-        StartGame();
-        int complete = 0;
-        SwitchEventManager.AddListener("picnicComplete", () => complete++);
-        scene.goose.holder.PickUp(Get<BeakHandle>("BallHandle"));
-        scene.goose.transform.position = new Vector3(-6, 0, 5.5f);
-        Play("frames 2");
-        Assert.Equal(0, CountLines("awarding: awardSubGoal-ballAtPicnic"));
-        scene.goose.holder.Drop();
-        Assert.Equal(1, CountLines("awarding: awardSubGoal-ballAtPicnic"));
-        Put("Ball", "Shed");
-        Play("frames 2");
-        Assert.Equal(1, CountLines("awarding: unawardSubGoal-ballAtPicnic"));
-        Put("Ball", "Picnic");
-        Put("Hat", "Picnic");
-        Play("frames 2");
-        Assert.Equal(1, complete);
-        Put("Hat", "Shed");
-        Play("frames 2");
-        Assert.Equal(0, CountLines("unawardSubGoal-hatAtPicnic"));
-        Assert.Equal(1, complete);
     }
 
     [Fact]
