@@ -10,7 +10,6 @@ namespace FMOD
     {
         OK,
         ERR_INVALID_HANDLE,
-        ERR_EVENT_NOTFOUND,
     }
 
     public struct VECTOR
@@ -28,7 +27,6 @@ namespace FMOD
     public struct ATTRIBUTES_3D
     {
         public VECTOR position;
-        public VECTOR velocity;
         public VECTOR forward;
         public VECTOR up;
     }
@@ -105,12 +103,6 @@ namespace FMOD.Studio
             if (!isValid()) return RESULT.ERR_INVALID_HANDLE;
             state.attributes = attributes;
             return RESULT.OK;
-        }
-
-        public RESULT get3DAttributes(out ATTRIBUTES_3D attributes)
-        {
-            attributes = isValid() ? state.attributes.GetValueOrDefault() : default(ATTRIBUTES_3D);
-            return isValid() ? RESULT.OK : RESULT.ERR_INVALID_HANDLE;
         }
 
         public RESULT setParameterValue(string name, float value)

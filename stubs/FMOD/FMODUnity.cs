@@ -104,33 +104,11 @@ namespace FMODUnity
         }
     }
 
-    /// <summary>Plays its event at its own position when told to.</summary>
+    /// <summary>Names the event it would play at its own position.</summary>
     public class StudioEventEmitter : MonoBehaviour
     {
         [EventRef]
         public string Event = "";
-
-        EventInstance instance;
-
-        public void Play()
-        {
-            if (string.IsNullOrEmpty(Event)) return;
-            Stop();
-            instance = RuntimeManager.CreateInstance(Event);
-            instance.set3DAttributes(RuntimeUtils.To3DAttributes(gameObject));
-            instance.start();
-        }
-
-        public void Stop()
-        {
-            instance.stop(STOP_MODE.ALLOWFADEOUT);
-            instance.release();
-        }
-
-        public bool IsPlaying()
-        {
-            return instance.isValid();
-        }
     }
 
     /// <summary>Where the sounds are heard from; nothing is heard, so it only marks a place.</summary>

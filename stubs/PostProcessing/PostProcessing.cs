@@ -82,9 +82,6 @@ namespace UnityEngine.Rendering.PostProcessing
     {
         PostProcessProfile _profile;
 
-        [Range(0f, 1f)]
-        public float weight = 1f;
-
         /// <summary>This volume's own profile, made empty the first time it is read.</summary>
         public PostProcessProfile profile
         {
@@ -109,7 +106,6 @@ namespace UnityEngine.Rendering.PostProcessing
         public enum Quality
         {
             Low,
-            Medium,
             High
         }
 

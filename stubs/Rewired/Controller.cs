@@ -17,7 +17,6 @@ namespace Rewired
     public class ControllerStatusChangedEventArgs : EventArgs
     {
         public Controller controller { get; }
-        public string name => controller.name;
         public int controllerId => controller.id;
         public ControllerType controllerType => controller.type;
         public ControllerStatusChangedEventArgs(Controller controller) { this.controller = controller; }
@@ -59,7 +58,6 @@ namespace Rewired
         public string name { get; internal set; }
         public string hardwareName => name;
         public bool isConnected { get; internal set; } = true;
-        public bool enabled { get; set; } = true;
         public virtual int templateCount => 0;
         public virtual IList<IControllerTemplate> Templates => new IControllerTemplate[0];
         public IList<Element> Elements => ElementsOf(type);
@@ -121,7 +119,6 @@ namespace Rewired
         internal Keyboard() { type = ControllerType.Keyboard; name = "Keyboard"; }
         /// <summary>Stand-in (host): press or release a key.</summary>
         public void SetKey(KeyboardKeyCode key, bool down) => SetElementValue((int)key, down ? 1f : 0f);
-        public bool GetKey(KeyboardKeyCode key) => Value((int)key, false) != 0f;
     }
 
     public class Mouse : Controller
@@ -129,10 +126,6 @@ namespace Rewired
         internal Mouse() { type = ControllerType.Mouse; name = "Mouse"; }
         /// <summary>Mirrors the engine's Input.mousePosition.</summary>
         public UnityEngine.Vector2 screenPosition => new UnityEngine.Vector2(UnityEngine.Input.mousePosition.x, UnityEngine.Input.mousePosition.y);
-        /// <summary>Stand-in (host): button 0 left, 1 right, 2 middle (elements 3, 4, 5).</summary>
-        public void SetButton(int button, bool down) => SetElementValue(3 + button, down ? 1f : 0f);
-        /// <summary>Stand-in (host): element 0 X, 1 Y, 2 wheel.</summary>
-        public void SetAxis(int elementIdentifierId, float value) => SetElementValue(elementIdentifierId, value);
     }
 
     /// <summary>
@@ -146,12 +139,8 @@ namespace Rewired
         public Guid hardwareTypeGuid { get; }
         public override int templateCount => 1;
         public override IList<IControllerTemplate> Templates => templates;
-        public bool supportsVibration => true;
-        public int vibrationMotorCount => 2;
         /// <summary>Stand-in: the last level set on each motor (nothing vibrates).</summary>
         public readonly float[] vibrationMotorLevels = new float[2];
-        public float vibrationLeftMotor { get => vibrationMotorLevels[0]; set => vibrationMotorLevels[0] = value; }
-        public float vibrationRightMotor { get => vibrationMotorLevels[1]; set => vibrationMotorLevels[1] = value; }
 
         internal Joystick(int id, string name, Guid hardwareTypeGuid)
         {
@@ -160,9 +149,7 @@ namespace Rewired
 
         public void SetVibration(int motorIndex, float motorLevel) => vibrationMotorLevels[motorIndex] = motorLevel;
         public void SetVibration(int motorIndex, float motorLevel, float duration) => SetVibration(motorIndex, motorLevel);
-        public void SetVibration(float leftMotorLevel, float rightMotorLevel) { vibrationMotorLevels[0] = leftMotorLevel; vibrationMotorLevels[1] = rightMotorLevel; }
         public float GetVibration(int motorIndex) => vibrationMotorLevels[motorIndex];
-        public void StopVibration() => SetVibration(0f, 0f);
 
         /// <summary>Stand-in (host): press or release a button element.</summary>
         public void SetButton(int elementIdentifierId, bool down) => SetElementValue(elementIdentifierId, down ? 1f : 0f);

@@ -23,9 +23,7 @@ namespace Rewired
         public ControllerMap controllerMap { get; internal set; }
         public bool enabled { get; set; } = true;
         public AxisType axisType => elementType == ControllerElementType.Button ? AxisType.None : axisRange == AxisRange.Full ? AxisType.Normal : AxisType.Split;
-        public int elementIndex => Controller.FindElement(controllerMap.controllerType, elementIdentifierId)?.index ?? -1;
         public string elementIdentifierName => Controller.FindElement(controllerMap.controllerType, elementIdentifierId)?.name ?? "";
-        public string actionDescriptiveName => ReInput.mapping.GetAction(actionId)?.descriptiveName ?? "";
 
         internal void Set(ElementAssignment a, ControllerType controllerType)
         {
@@ -111,17 +109,13 @@ namespace Rewired
         internal Player owner;
 
         public IList<ActionElementMap> AllMaps => elementMaps.AsReadOnly();
-        public IList<ActionElementMap> ElementMaps => AllMaps;
-        public int elementMapCount => elementMaps.Count;
 
         public IEnumerable<ActionElementMap> ElementMapsWithAction(int actionId) => elementMaps.Where(m => m.actionId == actionId);
         public ActionElementMap[] GetElementMapsWithAction(int actionId) => ElementMapsWithAction(actionId).ToArray();
         public ActionElementMap GetElementMap(int elementMapId) => elementMaps.FirstOrDefault(m => m.id == elementMapId);
-        public bool ContainsAction(int actionId) => elementMaps.Any(m => m.actionId == actionId);
         public bool ContainsElementIdentifier(int elementIdentifierId) => elementMaps.Any(m => m.elementIdentifierId == elementIdentifierId);
         public bool DeleteElementMap(int elementMapId) => elementMaps.RemoveAll(m => m.id == elementMapId) > 0;
         public bool DeleteElementMapsWithAction(int actionId) => elementMaps.RemoveAll(m => m.actionId == actionId) > 0;
-        public void ClearElementMaps() => elementMaps.Clear();
 
         public bool CreateElementMap(ElementAssignment assignment) => CreateElementMap(assignment, out _);
         public bool CreateElementMap(ElementAssignment assignment, out ActionElementMap result)
@@ -132,7 +126,6 @@ namespace Rewired
             return true;
         }
 
-        public bool ReplaceElementMap(ElementAssignment assignment) => ReplaceElementMap(assignment, out _);
         public bool ReplaceElementMap(ElementAssignment assignment, out ActionElementMap result)
         {
             result = GetElementMap(assignment.elementMapId);
@@ -140,7 +133,6 @@ namespace Rewired
             return result != null;
         }
 
-        public bool ReplaceOrCreateElementMap(ElementAssignment assignment) => ReplaceOrCreateElementMap(assignment, out _);
         public bool ReplaceOrCreateElementMap(ElementAssignment assignment, out ActionElementMap result) =>
             ReplaceElementMap(assignment, out result) || CreateElementMap(assignment, out result);
 

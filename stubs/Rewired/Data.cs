@@ -22,5 +22,5 @@ namespace Rewired.Data
 
 namespace Rewired.Platforms
 {
-    public enum Platform { Unknown, Windows, OSX, Linux }
+    public enum Platform { }
 }

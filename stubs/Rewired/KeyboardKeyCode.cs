@@ -18,5 +18,5 @@ namespace Rewired
     }
 
     [System.Flags]
-    public enum ModifierKeyFlags { None = 0, Control = 1, Alt = 2, Shift = 4, Command = 8 }
+    public enum ModifierKeyFlags { None = 0 }
 }

@@ -13,9 +13,7 @@ namespace Rewired
         public string name;
         public string descriptiveName;
         public InputActionType type;
-        public int categoryId;
         public int behaviorId;
-        public bool userAssignable = true;
     }
 
     /// <summary>Per-action timing settings; values in seconds or presses per second.</summary>
@@ -41,7 +39,6 @@ namespace Rewired
         public int id { get; }
         public string name { get; }
         public string descriptiveName { get; set; }
-        public bool isPlaying { get; set; } = true;
         public ControllerHelper controllers { get; }
         internal bool isSystem => name == "SYSTEM";
 
@@ -52,21 +49,11 @@ namespace Rewired
         }
 
         private ActionState State(int actionId) { ActionState s; states.TryGetValue(actionId, out s); return s ?? new ActionState(); }
-        private static int Id(string actionName) => ReInput.mapping.GetAction(actionName)?.id ?? -1;
 
         public float GetAxis(int actionId) => State(actionId).value;
-        public float GetAxis(string actionName) => GetAxis(Id(actionName));
-        public float GetAxisPrev(int actionId) => State(actionId).prevValue;
-        public float GetAxisRaw(int actionId) => GetAxis(actionId);
         public bool GetButton(int actionId) => State(actionId).pressed;
-        public bool GetButton(string actionName) => GetButton(Id(actionName));
         public bool GetButtonDown(int actionId) { var s = State(actionId); return s.pressed && !s.prevPressed; }
-        public bool GetButtonDown(string actionName) => GetButtonDown(Id(actionName));
         public bool GetButtonUp(int actionId) { var s = State(actionId); return !s.pressed && s.prevPressed; }
-        public bool GetButtonUp(string actionName) => GetButtonUp(Id(actionName));
-        public bool GetNegativeButton(int actionId) => State(actionId).negPressed;
-        public bool GetNegativeButtonDown(int actionId) { var s = State(actionId); return s.negPressed && !s.prevNegPressed; }
-        public bool GetNegativeButtonUp(int actionId) { var s = State(actionId); return !s.negPressed && s.prevNegPressed; }
         public bool GetButtonDoublePressDown(int actionId) => State(actionId).doublePressDown;
         public bool GetButtonRepeating(int actionId) => State(actionId).repeating;
         public bool GetNegativeButtonRepeating(int actionId) => State(actionId).negRepeating;
@@ -143,11 +130,7 @@ namespace Rewired
             public int joystickCount => list.Count(c => c is Joystick);
             public int controllerCount => list.Count;
             public Keyboard Keyboard => list.OfType<Keyboard>().FirstOrDefault();
-            public Mouse Mouse => list.OfType<Mouse>().FirstOrDefault();
-            public bool hasKeyboard => Keyboard != null;
-            public bool hasMouse => Mouse != null;
 
-            public bool ContainsController(Controller controller) => list.Contains(controller);
             public bool ContainsController(ControllerType controllerType, int controllerId) => GetController(controllerType, controllerId) != null;
             public Controller GetController(ControllerType controllerType, int controllerId) => list.FirstOrDefault(c => c.type == controllerType && c.id == controllerId);
             public T GetController<T>(int controllerId) where T : Controller => list.OfType<T>().FirstOrDefault(c => c.id == controllerId);
@@ -214,11 +197,7 @@ namespace Rewired
                 public InputBehavior GetInputBehavior(int inputBehaviorId) => ReInput.mapping.GetInputBehavior(inputBehaviorId);
 
                 public IList<ControllerMap> GetMaps(Controller controller) => MapsOf(controller).ToArray();
-                public IList<ControllerMap> GetMaps(ControllerType controllerType, int controllerId) => GetMaps(Find(controllerType, controllerId));
-                public IEnumerable<ControllerMap> GetAllMaps() => player.controllers.list.SelectMany(MapsOf).ToArray();
-                public IEnumerable<ControllerMap> GetAllMaps(ControllerType controllerType) => OfType(controllerType).SelectMany(MapsOf).ToArray();
 
-                public ControllerMap GetMap(int mapId) => GetAllMaps().FirstOrDefault(m => m.id == mapId);
                 public ControllerMap GetMap(Controller controller, int categoryId, int layoutId) =>
                     MapsOf(controller).FirstOrDefault(m => m.categoryId == categoryId && m.layoutId == layoutId);
                 public ControllerMap GetMap(Controller controller, string categoryName, string layoutName)
@@ -227,10 +206,8 @@ namespace Rewired
                     var layout = ReInput.mapping.GetLayout(controller?.type ?? ControllerType.Keyboard, layoutName);
                     return cat == null || layout == null ? null : GetMap(controller, cat.id, layout.id);
                 }
-                public ControllerMap GetMap(ControllerType controllerType, int controllerId, int categoryId, int layoutId) => GetMap(Find(controllerType, controllerId), categoryId, layoutId);
                 public ControllerMap GetMap(ControllerType controllerType, int controllerId, string categoryName, string layoutName) => GetMap(Find(controllerType, controllerId), categoryName, layoutName);
                 public ControllerMap GetFirstMapInCategory(Controller controller, int categoryId) => MapsOf(controller).FirstOrDefault(m => m.categoryId == categoryId);
-                public ControllerMap GetFirstMapInCategory(ControllerType controllerType, int controllerId, int categoryId) => GetFirstMapInCategory(Find(controllerType, controllerId), categoryId);
 
                 public void ClearMapsForController(ControllerType controllerType, int controllerId, bool userAssignableOnly) => MapsOf(Find(controllerType, controllerId)).Clear();
 
@@ -302,9 +279,7 @@ namespace Rewired
                 }
 
                 public void SetMapsEnabled(bool state, int categoryId) => SetEnabled(state, player.controllers.list, m => m.categoryId == categoryId);
-                public void SetMapsEnabled(bool state, int categoryId, int layoutId) => SetEnabled(state, player.controllers.list, m => m.categoryId == categoryId && m.layoutId == layoutId);
                 public void SetMapsEnabled(bool state, Controller controller, int categoryId) => SetEnabled(state, new[] { controller }, m => m.categoryId == categoryId);
-                public void SetMapsEnabled(bool state, Controller controller, int categoryId, int layoutId) => SetEnabled(state, new[] { controller }, m => m.categoryId == categoryId && m.layoutId == layoutId);
                 public void SetMapsEnabled(bool state, ControllerType controllerType, int categoryId, int layoutId) => SetEnabled(state, OfType(controllerType), m => m.categoryId == categoryId && m.layoutId == layoutId);
             }
         }

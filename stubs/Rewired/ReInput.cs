@@ -158,10 +158,8 @@ namespace Rewired
 
         public class PlayerHelper
         {
-            public int playerCount => Players.Count;
             public IList<Player> Players => allPlayers.Where(p => !p.isSystem).ToArray();
             public IList<Player> AllPlayers => allPlayers.ToArray();
-            public Player SystemPlayer => allPlayers.FirstOrDefault(p => p.isSystem);
             public Player GetPlayer(int playerId) => allPlayers.FirstOrDefault(p => p.id == playerId);
             public Player GetPlayer(string name) => allPlayers.FirstOrDefault(p => p.name == name);
             /// <summary>The players other than SYSTEM; with controllersOnly, those that have a controller.</summary>
@@ -174,22 +172,15 @@ namespace Rewired
             public Keyboard Keyboard => all.OfType<Keyboard>().FirstOrDefault();
             public Mouse Mouse => all.OfType<Mouse>().FirstOrDefault();
             public IList<Joystick> Joysticks => all.OfType<Joystick>().ToArray();
-            public int joystickCount => Joysticks.Count;
-            public int controllerCount => all.Count;
             public Controller[] GetControllers(ControllerType controllerType) => all.Where(c => c.type == controllerType).ToArray();
-            public Controller GetController(ControllerType controllerType, int controllerId) => all.FirstOrDefault(c => c.type == controllerType && c.id == controllerId);
             public Joystick GetJoystick(int joystickId) => all.OfType<Joystick>().FirstOrDefault(j => j.id == joystickId);
-            public Controller GetLastActiveController() => lastActive;
             public void AddLastActiveControllerChangedDelegate(ActiveControllerChangedDelegate callback) => activeChanged.Add(callback);
             public void RemoveLastActiveControllerChangedDelegate(ActiveControllerChangedDelegate callback) => activeChanged.Remove(callback);
         }
 
         public class MappingHelper
         {
-            public IList<InputAction> Actions => data.actions.ToArray();
-            public IList<InputMapCategory> MapCategories => data.mapCategories.ToArray();
             public InputAction GetAction(int actionId) => data.actions.FirstOrDefault(a => a.id == actionId);
-            public InputAction GetAction(string name) => data.actions.FirstOrDefault(a => a.name == name);
             public InputMapCategory GetMapCategory(int categoryId) => data.mapCategories.FirstOrDefault(c => c.id == categoryId);
             public InputMapCategory GetMapCategory(string name) => data.mapCategories.FirstOrDefault(c => c.name == name);
             public InputLayout GetLayout(ControllerType controllerType, int layoutId) => data.layouts.FirstOrDefault(l => l.id == layoutId);

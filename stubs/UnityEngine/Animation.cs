@@ -8,9 +8,6 @@ namespace UnityEngine
     /// <summary>Keeps what is set: parameters by name hash, triggers, layer weights and the state last played on each layer.</summary>
     public class Animator : Behaviour
     {
-        public float speed = 1f;
-        public bool applyRootMotion;
-        public RuntimeAnimatorController runtimeAnimatorController;
         readonly Dictionary<int, float> floats = new Dictionary<int, float>();
         readonly Dictionary<int, int> ints = new Dictionary<int, int>();
         readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
@@ -35,21 +32,12 @@ namespace UnityEngine
         static T Get<T>(Dictionary<int, T> d, int id) => d.TryGetValue(id, out T v) ? v : default(T);
 
         public void SetFloat(string name, float value) => floats[StringToHash(name)] = value;
-        public void SetFloat(int id, float value) => floats[id] = value;
         public float GetFloat(string name) => Get(floats, StringToHash(name));
-        public float GetFloat(int id) => Get(floats, id);
         public void SetInteger(string name, int value) => ints[StringToHash(name)] = value;
-        public void SetInteger(int id, int value) => ints[id] = value;
-        public int GetInteger(string name) => Get(ints, StringToHash(name));
-        public int GetInteger(int id) => Get(ints, id);
         public void SetBool(string name, bool value) => bools[StringToHash(name)] = value;
-        public void SetBool(int id, bool value) => bools[id] = value;
         public bool GetBool(string name) => Get(bools, StringToHash(name));
-        public bool GetBool(int id) => Get(bools, id);
         public void SetTrigger(string name) => triggers.Add(StringToHash(name));
-        public void SetTrigger(int id) => triggers.Add(id);
         public void ResetTrigger(string name) => triggers.Remove(StringToHash(name));
-        public void ResetTrigger(int id) => triggers.Remove(id);
         /// <summary>True from SetTrigger until ResetTrigger (no state machine consumes triggers here).</summary>
         public bool IsTriggerSet(string name) => triggers.Contains(StringToHash(name));
 
@@ -59,7 +47,6 @@ namespace UnityEngine
             if (i < 0) { layerNames.Add(layerName); i = layerNames.Count - 1; }
             return i;
         }
-        public int layerCount => layerNames.Count;
         public void SetLayerWeight(int layerIndex, float weight) => layerWeights[layerIndex] = weight;
         public float GetLayerWeight(int layerIndex) => layerWeights.TryGetValue(layerIndex, out float w) ? w : layerIndex == 0 ? 1f : 0f;
 
@@ -91,29 +78,21 @@ namespace UnityEngine
         }
     }
 
-    public class RuntimeAnimatorController : Object
-    {
-        public AnimationClip[] animationClips = new AnimationClip[0];
-    }
-
     /// <summary>Base of scripts attached to animator states.</summary>
     public class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
     public class AnimationClip : Object
     {
         /// <summary>Seconds.</summary>
         public float length = 1f;
-        public float frameRate = 60f;
     }
 
     public struct AnimatorClipInfo
     {
         public AnimationClip clip;
-        public float weight;
     }
 
     /// <summary>What an animation event passes to the method it names.</summary>
@@ -121,10 +100,6 @@ namespace UnityEngine
     {
         public string functionName = "";
         public string stringParameter = "";
-        public int intParameter;
-        public float floatParameter;
-        public Object objectReferenceParameter;
-        public float time;
         public AnimatorClipInfo animatorClipInfo;
     }
 
@@ -146,15 +121,11 @@ namespace UnityEngine
     {
         public Keyframe[] keys;
 
-        public AnimationCurve() : this(new Keyframe[0]) { }
-
         public AnimationCurve(params Keyframe[] keys)
         {
             this.keys = (Keyframe[])keys.Clone();
             Array.Sort(this.keys, (a, b) => a.time.CompareTo(b.time));
         }
-
-        public int length => keys.Length;
 
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
             => new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));

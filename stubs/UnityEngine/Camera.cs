@@ -3,10 +3,10 @@ using System;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum CameraClearFlags { Skybox = 1 }
 
     [Flags]
-    public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
+    public enum DepthTextureMode { DepthNormals = 2 }
 
     /// <summary>
     /// Looks along +z of its transform. Viewport (0,0) is bottom-left and (1,1) top-right, screen points are
@@ -26,17 +26,6 @@ namespace UnityEngine
         public DepthTextureMode depthTextureMode;
         float aspectOverride = -1f;
 
-        /// <summary>The first enabled camera tagged "MainCamera", or null.</summary>
-        public static Camera main
-        {
-            get
-            {
-                foreach (Camera c in FindObjectsOfType<Camera>())
-                    if (c.isActiveAndEnabled && c.CompareTag("MainCamera")) return c;
-                return null;
-            }
-        }
-
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
 
@@ -46,7 +35,6 @@ namespace UnityEngine
             get => aspectOverride > 0f ? aspectOverride : (float)pixelWidth / pixelHeight;
             set => aspectOverride = value;
         }
-        public void ResetAspect() => aspectOverride = -1f;
 
         /// <summary>Half the view's height and width at distance z in front of the camera.</summary>
         Vector2 HalfSize(float z)
@@ -68,15 +56,6 @@ namespace UnityEngine
             Vector3 local = new Vector3((position.x - 0.5f) * 2f * half.x, (position.y - 0.5f) * 2f * half.y, position.z);
             return transform.position + transform.rotation * local;
         }
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 v = WorldToViewportPoint(position);
-            return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
-        }
-
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-            => ViewportToWorldPoint(new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z));
 
         /// <summary>Ray from the near plane through the viewport point.</summary>
         public Ray ViewportPointToRay(Vector3 position)

@@ -4,7 +4,7 @@ using System.Collections;
 
 namespace UnityEngine
 {
-    /// <summary>Something attached to a GameObject; forwards name, tag and component lookups to it.</summary>
+    /// <summary>Something attached to a GameObject; forwards name and component lookups to it.</summary>
     public class Component : Object
     {
         internal GameObject gameObjectRef;
@@ -13,19 +13,14 @@ namespace UnityEngine
         public GameObject gameObject => gameObjectRef;
         public Transform transform => gameObjectRef.transform;
         public override string name { get { return gameObjectRef?.name ?? base.name; } set { if (gameObjectRef == null) base.name = value; else gameObjectRef.name = value; } }
-        public string tag { get { return gameObjectRef.tag; } set { gameObjectRef.tag = value; } }
 
-        public bool CompareTag(string tag) => gameObjectRef.CompareTag(tag);
         public T GetComponent<T>() => gameObjectRef.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObjectRef.GetComponent(type);
         public T[] GetComponents<T>() => gameObjectRef.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObjectRef.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObjectRef.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>(bool includeInactive = false) => gameObjectRef.GetComponentInParent<T>(includeInactive);
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => gameObjectRef.GetComponentsInParent<T>(includeInactive);
         public void SendMessage(string methodName) => gameObjectRef.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => gameObjectRef.SendMessage(methodName, value);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => gameObjectRef.SendMessage(methodName, value, options);
     }
 
     /// <summary>A component that can be enabled and disabled (OnEnable/OnDisable follow).</summary>
@@ -64,11 +59,5 @@ namespace UnityEngine
             }
             return EngineLoop.StartCoroutine(this, routine, null);
         }
-
-        public void StopCoroutine(Coroutine routine) => EngineLoop.StopCoroutine(routine);
-
-        public void StopCoroutine(IEnumerator routine) => EngineLoop.StopCoroutine(EngineLoop.FindCoroutine(this, routine));
-
-        public void StopAllCoroutines() => EngineLoop.StopAllCoroutines(this);
     }
 }

@@ -13,10 +13,6 @@ namespace UnityEngine
         public static void LogWarning(object message) => Write("Warning: ", message);
         public static void LogWarning(object message, Object context) => Write("Warning: ", message);
         public static void LogError(object message) => Write("Error: ", message);
-        public static void LogError(object message, Object context) => Write("Error: ", message);
-        public static void LogException(Exception exception) => Write("Error: ", exception.GetType().Name + ": " + exception.Message);
-        public static void LogException(Exception exception, Object context) => LogException(exception);
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
 }

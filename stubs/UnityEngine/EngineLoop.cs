@@ -246,9 +246,6 @@ namespace UnityEngine
             return co;
         }
 
-        internal static Coroutine FindCoroutine(MonoBehaviour owner, IEnumerator routine) =>
-            coroutines.Find(c => ReferenceEquals(c.owner, owner) && ReferenceEquals(c.routine, routine));
-
         internal static void StopCoroutine(Coroutine co)
         {
             if (co == null || co.done) return;
@@ -288,7 +285,6 @@ namespace UnityEngine
                     yielded = child;
                 }
                 co.waitFor = yielded;
-                if (yielded is WaitForSeconds wait) co.resumeAt = Time.time + wait.seconds;
                 return;
             }
         }
@@ -300,7 +296,6 @@ namespace UnityEngine
                 if (co.done || (co.waitFor is WaitForEndOfFrame) != endOfFrame) continue;
                 if (!endOfFrame && co.lastStepFrame == Time.frameCount) continue;
                 if (co.waitFor is Coroutine other && !other.done) continue;
-                if (co.waitFor is WaitForSeconds && Time.time < co.resumeAt - 1e-4f) continue;
                 Step(co);
             }
         }
@@ -316,7 +311,6 @@ namespace UnityEngine
         internal readonly IEnumerator routine;
         internal readonly Coroutine nestedIn;
         internal object waitFor;
-        internal float resumeAt;
         internal int lastStepFrame;
         internal bool done;
 
@@ -326,13 +320,6 @@ namespace UnityEngine
             this.routine = routine;
             this.nestedIn = nestedIn;
         }
-    }
-
-    /// <summary>Waits the given seconds of scaled time.</summary>
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
     /// <summary>Resumes after OnGUI, at the end of the frame.</summary>

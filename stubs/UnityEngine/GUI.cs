@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft, UpperRight }
 
     public class GUIStyleState
     {
@@ -15,15 +15,9 @@ namespace UnityEngine
     {
         public TextAnchor alignment;
         public int fontSize;
-        public bool wordWrap;
         public GUIStyleState normal = new GUIStyleState();
 
         public GUIStyle() { }
-        public GUIStyle(GUIStyle other)
-        {
-            alignment = other.alignment; fontSize = other.fontSize; wordWrap = other.wordWrap;
-            normal = new GUIStyleState { textColor = other.normal.textColor };
-        }
     }
 
     public class GUISkin : Object
@@ -38,12 +32,8 @@ namespace UnityEngine
         /// <summary>Texts of the labels drawn (GUI.Label and GUILayout.Label) since the frame began.</summary>
         public static List<string> labels = new List<string>();
         static int labelsFrame = -1;
-        public static Color color = Color.white;
         public static Color contentColor = Color.white;
-        public static Color backgroundColor = Color.white;
         public static GUISkin skin = new GUISkin();
-
-        public static void ClearLabels() => labels.Clear();
 
         internal static void Record(string text)
         {
@@ -58,6 +48,5 @@ namespace UnityEngine
     public static class GUILayout
     {
         public static void Label(string text, params GUILayoutOption[] options) => GUI.Record(text);
-        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) => GUI.Record(text);
     }
 }

@@ -26,7 +26,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; private set; }
-        public GameObject gameObject => this;
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
         public bool activeSelf => activeSelfValue;
@@ -85,12 +84,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
@@ -138,8 +131,6 @@ namespace UnityEngine
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
         /// <summary>Calls the method of that name (any access, one argument or none) on every MonoBehaviour of this object, enabled or not.</summary>
         public void SendMessage(string methodName, object value, SendMessageOptions options)

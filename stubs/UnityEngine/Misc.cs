@@ -66,15 +66,12 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; set; }
     }
 
-    public enum CursorMode { Auto, ForceSoftware }
-
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorMode { Auto }
 
     /// <summary>Keeps what is set.</summary>
     public static class Cursor
     {
         public static bool visible { get; set; } = true;
-        public static CursorLockMode lockState { get; set; }
         public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
     }
 
@@ -118,7 +115,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void Invoke() { foreach (var call in listeners.ToArray()) call(); }
     }
 }
@@ -131,7 +127,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string path { get; internal set; }
-        public string name => path == null ? null : System.IO.Path.GetFileNameWithoutExtension(path);
         public bool IsValid() => path != null;
     }
 
@@ -185,13 +180,9 @@ namespace UnityEngine
 
 namespace UnityEngine.Assertions
 {
-    /// <summary>Throws when an assertion fails.</summary>
+    /// <summary>Only here for its namespace, which src imports and does not use.</summary>
     public static class Assert
     {
-        public static void IsTrue(bool condition, string message = null)
-        {
-            if (!condition) throw new Exception("Assertion failed. " + message);
-        }
     }
 }
 

@@ -18,8 +18,6 @@ namespace UnityEngine
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
-        public int GetInstanceID() => instanceId;
-
         public override string ToString() => destroyed ? "null" : name + " (" + GetType().FullName + ")";
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
@@ -48,8 +46,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Cloner.Clone(original, parent, false, null, default(Quaternion));
 
         public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object => Cloner.Clone(original, parent, instantiateInWorldSpace, null, default(Quaternion));
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Cloner.Clone(original, null, true, position, rotation);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Cloner.Clone(original, parent, true, position, rotation);
 

@@ -5,12 +5,12 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum QueryTriggerInteraction { UseGlobal, Ignore }
+    public enum ForceMode { Force = 0, Impulse = 1, Acceleration = 5 }
 
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 1 << 2, DefaultRaycastLayers = ~IgnoreRaycastLayer, AllLayers = ~0;
+        public const int IgnoreRaycastLayer = 1 << 2, DefaultRaycastLayers = ~IgnoreRaycastLayer;
         public static bool reuseCollisionCallbacks { get; set; }
 
         // Overlapping collider pairs of the last step; the value is true for a trigger pair.
@@ -61,10 +61,8 @@ namespace UnityEngine
 
         static void Send(Collider a, Collider b, bool trigger, string phase)
         {
-            Vector3 pa = Vector3.zero, pb = pa, n = pa;
-            if (!trigger) Collider.Nearest(a.GetShape(), b.GetShape(), out pa, out pb, out n);
-            SendTo(a, trigger ? (object)b : new Collision(a, b, pb, -n), trigger, phase);
-            SendTo(b, trigger ? (object)a : new Collision(b, a, pa, n), trigger, phase);
+            SendTo(a, trigger ? (object)b : new Collision(a, b), trigger, phase);
+            SendTo(b, trigger ? (object)a : new Collision(b, a), trigger, phase);
         }
 
         static void SendTo(Collider c, object arg, bool trigger, string phase)
@@ -131,34 +129,20 @@ namespace UnityEngine
         public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get; internal set; }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
-    public struct ContactPoint
-    {
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-    }
-
-    /// <summary>What a collider receives in OnCollisionEnter/Exit: the other collider and one contact at the closest points.</summary>
+    /// <summary>What a collider receives in OnCollisionEnter/Exit: the other collider.</summary>
     public class Collision
     {
-        ContactPoint[] m_Contacts;
         public Collider collider { get; private set; }
         public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-        public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; } }
-        public Transform transform { get { return gameObject.transform; } }
         public Vector3 relativeVelocity { get; private set; }
-        public ContactPoint[] contacts { get { return (ContactPoint[])m_Contacts.Clone(); } }
 
-        /// <summary>point: on the other collider's surface; normal: from the other collider toward self.</summary>
-        internal Collision(Collider self, Collider other, Vector3 point, Vector3 n)
+        internal Collision(Collider self, Collider other)
         {
             collider = other;
             Rigidbody a = self.attachedRigidbody, b = other.attachedRigidbody;
             relativeVelocity = (b != null ? b.velocity : Vector3.zero) - (a != null ? a.velocity : Vector3.zero);
-            m_Contacts = new[] { new ContactPoint { point = point, normal = n } };
         }
     }
 
@@ -167,17 +151,9 @@ namespace UnityEngine
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, null, null, null, null, null, null, null, null,
             null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null };
         int m_Mask;
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
         public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
         public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? names[layer] ?? "" : ""; }
         public static int NameToLayer(string layerName) { return string.IsNullOrEmpty(layerName) ? -1 : System.Array.IndexOf(names, layerName); }
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
-            return mask;
-        }
         /// <summary>Stand-in addition: the host names the project's layers (set in the editor's tag manager in the engine).</summary>
         public static void SetLayerName(int layer, string layerName) { names[layer] = layerName; }
     }

@@ -1,8 +1,8 @@
 // Stand-in for the UnityEngine engine API (not the real engine): joints — settings are kept; a configurable joint with
-// limited or locked linear motion holds its connected body within linearLimit of the anchor and reports the force that took.
+// limited linear motion holds its connected body within linearLimit of the anchor and reports the force that took.
 namespace UnityEngine
 {
-    public enum ConfigurableJointMotion { Locked, Limited, Free }
+    public enum ConfigurableJointMotion { Limited, Free }
 
     public struct SoftJointLimit
     {
@@ -34,8 +34,7 @@ namespace UnityEngine
         {
             Rigidbody body = connectedBody;
             if (body == null || body.isKinematic || (xMotion == ConfigurableJointMotion.Free && yMotion == ConfigurableJointMotion.Free && zMotion == ConfigurableJointMotion.Free)) return;
-            bool limited = xMotion == ConfigurableJointMotion.Limited || yMotion == ConfigurableJointMotion.Limited || zMotion == ConfigurableJointMotion.Limited;
-            float limit = limited ? linearLimit.limit : 0f;
+            float limit = linearLimit.limit;
             Vector3 offset = body.transform.TransformPoint(connectedAnchor) - transform.TransformPoint(anchor);
             float distance = offset.magnitude;
             currentForce = Vector3.zero;

@@ -18,8 +18,6 @@ namespace UnityEngine
 
         public Transform parent { get { return parentRef; } set { SetParent(value, true); } }
 
-        public Transform root => parentRef == null ? this : parentRef.root;
-
         public int childCount => children.Count;
 
         public Transform GetChild(int index) => children[index];
@@ -71,8 +69,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         public Vector3 forward => rotation * new Vector3(0f, 0f, 1f);
-        public Vector3 right => rotation * new Vector3(1f, 0f, 0f);
-        public Vector3 up => rotation * new Vector3(0f, 1f, 0f);
 
         public Vector3 TransformPoint(Vector3 point)
         {
@@ -90,12 +86,6 @@ namespace UnityEngine
         {
             var v = localRotation * Mul(localScale, vector);
             return parentRef == null ? v : parentRef.TransformVector(v);
-        }
-
-        public Vector3 InverseTransformVector(Vector3 vector)
-        {
-            if (parentRef != null) vector = parentRef.InverseTransformVector(vector);
-            return Div(Quaternion.Inverse(localRotation) * vector, localScale);
         }
 
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
