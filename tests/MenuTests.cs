@@ -183,20 +183,14 @@ public class MenuTests : TestEngine
     }
 
     [Fact]
-    public void CreditsRewoundToTheStartLeaveBackwards()
+    public void CreditsRewoundToTheStartLeaveBackwardsAndOpenedAgainRollForward()
     {
         StartCredits("press confirm");
         Play("frames 10", "hold back", "frames 25", "release back");
         Assert.False(menus.creditsMenu.gameObject.activeSelf);
         Assert.True(menus.mainMenu.enabled);
         Assert.True(menus.UIWorldAnimator.IsTriggerSet("LeaveCreditsBackwards"));
-    }
-
-    [Fact]
-    public void CreditsOpenedAgainAfterARewindRollForward()
-    {
-        StartCredits("press confirm");
-        Play("hold back", "frames 25", "release back", "press confirm", "frames 40");
+        Play("press confirm", "frames 40");
         Assert.True(menus.creditsMenu.isActiveAndEnabled);
     }
 

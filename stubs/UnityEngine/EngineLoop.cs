@@ -19,14 +19,14 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<Type, Dictionary<string, MethodInfo[]>> messageCache = new Dictionary<Type, Dictionary<string, MethodInfo[]>>();
         internal static int suspended;
-        internal static string loadedThisFrame;
+        internal static readonly HashSet<string> loadedThisFrame = new HashSet<string>();
 
         public static void RunFrame()
         {
             Time.Advance();
             // The input library reads its controllers once a frame, before the scripts run.
             Rewired.ReInput.Update();
-            loadedThisFrame = null;
+            loadedThisFrame.Clear();
             foreach (var b in behaviours.ToArray()) EnsureStarted(b);
             if (Time.timeScale > 0f)
             {
@@ -71,7 +71,7 @@ namespace UnityEngine
 
         static void EnsureStarted(MonoBehaviour b)
         {
-            if (!b.enabledState || b.started || (loadedThisFrame != null && b.gameObject.scenePath == loadedThisFrame)) return;
+            if (!b.enabledState || b.started || (b.gameObject.scenePath != null && loadedThisFrame.Contains(b.gameObject.scenePath))) return;
             b.started = true;
             Send(b, "Start", null, false);
         }

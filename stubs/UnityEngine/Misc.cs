@@ -156,7 +156,7 @@ namespace UnityEngine.SceneManagement
             try { build(); }
             finally { loading = null; }
             // As in the engine, a scene loaded during a frame takes part from the next one.
-            EngineLoop.loadedThisFrame = scenePath;
+            EngineLoop.loadedThisFrame.Add(scenePath);
         }
 
         public static AsyncOperation UnloadSceneAsync(string scenePath)
