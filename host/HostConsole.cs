@@ -98,6 +98,11 @@ public class HostConsole
                 EngineLoop.RunFrame();
                 break;
             case "goals":
+                if (!scene.gameManager)
+                {
+                    output.WriteLine("no world is loaded");
+                    break;
+                }
                 foreach (var goal in scene.gameManager.goalManager.goals)
                 {
                     output.WriteLine("goal " + goal.goalInfo.goalName + " (" + goal.goalInfo.goalList + "): " + (goal.awarded ? "awarded" : "not awarded"));
@@ -156,6 +161,11 @@ public class HostConsole
         {
             output.WriteLine("  " + c.GetType().Name + (c.enabled ? "" : " (disabled)"));
         }
+        var camera = go.GetComponent<Camera>();
+        if (camera != null)
+        {
+            output.WriteLine("  Camera" + (camera.enabled ? "" : " (disabled)") + (camera.orthographic ? ", size " + camera.orthographicSize.ToString("F2", CultureInfo.InvariantCulture) : ""));
+        }
         var volume = go.GetComponent<PostProcessVolume>();
         foreach (var effect in volume != null ? volume.profile.settings : Enumerable.Empty<PostProcessEffectSettings>())
         {
@@ -171,7 +181,8 @@ public class HostConsole
         {
             var g = scene.goose;
             output.WriteLine("  state " + g.currentState + ", running " + g.isRunning + ", sneaking " + g.isSneaking + ", swimming " + g.isSwimming
-                + ", flapping " + g.gooseWings.isFlapping + ", holding " + (g.holder.holding ? g.holder.holding.name : "nothing"));
+                + ", flapping " + g.gooseWings.isFlapping + ", holding " + (g.holder.holding ? g.holder.holding.name : "nothing")
+                + (pad != null ? ", light bar " + PS4LightBar.colors[pad.id] : ""));
         }
     }
 }

@@ -50,7 +50,7 @@ public partial class Scene
         var profile = postProcessing.postProcessVolume.profile;
         profile.GetSetting<AmbientOcclusion>().enabled.value = true;
         profile.GetSetting<AmbientOcclusion>().intensity.value = 1;
-        profile.AddSettings<DepthOfField>();
+        profile.AddSettings<DepthOfField>().enabled.value = true;
         var depthOfField = rig.AddComponent<DepthOfFieldController>();
         depthOfField.multiplyApertureValue = true;
         depthOfField.scalar = 0.1f;
@@ -69,5 +69,6 @@ public partial class Scene
         var ui = Make("UICamera", null, new Vector3(0, 100, 0));
         ui.AddComponent<Camera>().orthographic = true;
         ui.AddComponent<UICameraResizer>();
+        ui.AddComponent<UICameraManager>().menuCamera = ui.GetComponent<Camera>();
     }
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 /// The sound of the scene: the ambience with two areas (Intro east, Garden west, overlapping
 /// around x = -4) felt by the camera, a fountain and chimes that loop by distance, the goose's
 /// feet (lifted in turn by the walk, as the engine's animation would), a foot on the gardener,
-/// impact sounds on the props, the goose's flap clip and the gardener's animation sounds, and the
+/// impact sounds on the props, the goose's flap clip and the gardener's whistle clip, and the
 /// basic sound prefab.
 /// </summary>
 public partial class Scene
@@ -54,6 +54,13 @@ public partial class Scene
         flap.sound = "event:/goose/flap";
         AddFoot("GardenerFoot", person.gameObject, person.transform.position + Vector3.up * 0.03f, steps);
         person.gameObject.AddComponent<AudioEventCatcher>();
+        // His animator's controller loops a whistle while he stands, whose event the catcher plays.
+        var whistle = person.gameObject.AddComponent<SoundClip>();
+        whistle.animator = person.gameObject.AddComponent<Animator>();
+        whistle.animator.SetBool(whistle.parameter = "standing", true);
+        whistle.clip = new AnimationClip { name = "Whistle", length = 5 };
+        whistle.sound = "event:/gardener/whistle";
+        whistle.stringParameter = true;
 
         carryProp.gameObject.AddComponent<CollisionSounds>().impactSound.impactEvent = "event:/props/bell_hit";
         dragProp.gameObject.AddComponent<CollisionSounds>().impactSound.impactEvent = "event:/props/crate_hit";
@@ -115,13 +122,15 @@ public partial class Scene
 
     /// <summary>
     /// The engine's part of a looping clip with a sound event: while the animator's bool is on, the
-    /// clip plays and, at its start and each loop, sends PlayAudioEvent to the animator's object.
+    /// clip plays and, at its start and each loop, sends PlayAudioEvent to the animator's object,
+    /// with the event, or with its string where the receiver takes that.
     /// </summary>
     class SoundClip : MonoBehaviour
     {
         public Animator animator;
         public string parameter, sound;
         public AnimationClip clip;
+        public bool stringParameter;
         float time = -1;
 
         void Update()
@@ -133,7 +142,7 @@ public partial class Scene
             else if (time < 0 || (time += Time.deltaTime) >= clip.length)
             {
                 time = 0;
-                animator.SendMessage("PlayAudioEvent", new AnimationEvent { functionName = "PlayAudioEvent", stringParameter = sound, animatorClipInfo = new AnimatorClipInfo { clip = clip } });
+                animator.SendMessage("PlayAudioEvent", stringParameter ? sound : (object)new AnimationEvent { functionName = "PlayAudioEvent", stringParameter = sound, animatorClipInfo = new AnimatorClipInfo { clip = clip } });
             }
         }
     }

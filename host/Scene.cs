@@ -195,15 +195,22 @@ public partial class Scene
         postProcessing.postProcessLayer = cam.AddComponent<UnityEngine.Rendering.PostProcessing.PostProcessLayer>();
     }
 
-    /// <summary>Two triangles of angle samples over the village, fenced by one box.</summary>
+    /// <summary>
+    /// Two triangles of angle samples over the village, fenced by one box: lower and turned one way
+    /// to the south-east, higher and turned the other to the north-west, so that the two meet at the
+    /// start as a plain view from the south; the other corners limit the zoom.
+    /// </summary>
     void BuildCameraAngles(CameraAngleManager manager)
     {
+        var angles = new[] { new Vector3(50, 0, 0), new Vector3(35, -20, 0), new Vector3(45, 20, 0), new Vector3(40, 0, 0) };
+        var zoomLimits = new[] { 0.5f, 0, 0, 1 };
         var corners = new CameraAngleSample[4];
         for (int i = 0; i < 4; i++)
         {
             corners[i] = Add<CameraAngleSample>("AngleSample" + i);
             corners[i].transform.position = new Vector3(i % 2 == 0 ? -50 : 50, 0, i < 2 ? -50 : 50);
-            corners[i].angle = new Vector3(40, 0, 0);
+            corners[i].angle = angles[i];
+            corners[i].zoomLimit = zoomLimits[i];
         }
         var fence = new CameraFence { cameraFenceColliders = new Collider[] { Make("CameraFence", null, Vector3.zero, typeof(BoxCollider)).GetComponent<BoxCollider>() } };
         ((BoxCollider)fence.cameraFenceColliders[0]).size = new Vector3(100, 100, 100);
@@ -347,6 +354,8 @@ public partial class Scene
         goose.holdParent = Make("HoldParent", head, new Vector3(0, 0.8f, 0.5f), typeof(Grasper)).transform;
         goose.lookTarget = Make("LookTarget", go, new Vector3(0, 0.8f, 1));
         goose.targetHighlightPrefab = new GameObject("TargetHighlight");
+        goose.gooseCameraHelper.distance = 1;
+        goose.gooseLightBarHelper.flashDuration = 0.5f;
         go.SetActive(true);
     }
 }

@@ -145,7 +145,7 @@ public class BeakTests : TestEngine, IDisposable
     }
 
     [Fact]
-    public void GrabReleaseAndHonkRumbleThePad()
+    public void GrabReleaseAndHonkRumbleThePadAndTheHonkFlashesItsLightBar()
     {
         StartGame();
         Play("pad in");
@@ -155,6 +155,9 @@ public class BeakTests : TestEngine, IDisposable
         Assert.Equal(new[] { 0.3f, 0.3f }, new[] { pad.GetVibration(0), pad.GetVibration(1) });
         Play("press honk");
         Assert.Equal(new[] { 0.5f, 0.2f }, new[] { pad.GetVibration(0), pad.GetVibration(1) });
+        Assert.Equal(LightBarColor.LightBarOrange, PS4LightBar.colors[pad.id]);
+        Play("frames 30");
+        Assert.Equal(LightBarColor.LightBarWhite, PS4LightBar.colors[pad.id]);
         SettingsWardrobe.Instance.Vibration.Value = 1;
         Play("press grab");
         Assert.Null(G.holder.holding);

@@ -21,7 +21,10 @@ public class CameraTests : TestEngine
     public void CameraFollowsTheWalkingGooseFromBehind()
     {
         StartGame();
-        Play("stick 1 0", "frames 100", "stick 0 0", "frames 50");
+        Play("hold run", "stick 1 0", "frames 100");
+        // Running, the frame leads the goose.
+        Assert.InRange(Manager.transform.position.x - scene.goose.transform.position.x, 0.5f, 1.5f);
+        Play("stick 0 0", "frames 50");
         var goose = scene.goose.transform.position;
         Assert.True(goose.x > 3);
         // The head, 0.3 ahead of the goose, is framed too.
@@ -76,8 +79,8 @@ public class CameraTests : TestEngine
         Sample(1).angle = new Vector3(40, 90, 0);
         Sample(1).zoomLimit = 1;
         Play("hold zoomout", "frames 60");
-        // The goose stands about halfway between corners 1 and 2.
-        Assert.InRange(Manager.transform.eulerAngles.y, 44.5f, 45.5f);
+        // The goose stands about halfway between corners 1 and 2 (turned 20).
+        Assert.InRange(Manager.transform.eulerAngles.y, 54.5f, 55.5f);
         Assert.InRange(Back, -36.5f, -36f);
 
         var view = new GameObject("Override").AddComponent<OverrideCamera>();
@@ -95,6 +98,18 @@ public class CameraTests : TestEngine
         Play("release zoomout", "frames 60");
         Assert.Equal(-30f, Back, 1);
         Assert.Equal(60f, Manager.rotationPivot.eulerAngles.x, 1);
+    }
+
+    [Fact]
+    public void TheViewTurnsAndTiltsAsTheGooseCrossesTheVillage()
+    {
+        StartGame();
+        Assert.Equal(0f, Manager.transform.eulerAngles.y, 1);
+        Assert.Equal(40f, Manager.rotationPivot.eulerAngles.x, 1);
+        scene.goose.transform.position = new Vector3(30, 0, -30);
+        Play("frames 100");
+        Assert.Equal(348f, Manager.transform.eulerAngles.y, 1);
+        Assert.Equal(37f, Manager.rotationPivot.eulerAngles.x, 1);
     }
 
     [Fact]
@@ -196,6 +211,7 @@ public class CameraTests : TestEngine
         var depthOfField = Profile.GetSetting<DepthOfField>();
         // From the near plane to where the view's centre meets the pivot's level, both from the camera.
         Play("frames 30");
+        Assert.True(depthOfField.enabled.value);
         Assert.Equal((0.3f + 22.5f) / 2, depthOfField.focusDistance.value, 1);
         Assert.Equal(0.1f * (22.5f - 0.3f), depthOfField.aperture.value, 1);
         Play("hold zoomin", "frames 60");
@@ -236,7 +252,8 @@ public class CameraTests : TestEngine
     {
         StartScene();
         var ui = scene.named["UICamera"].GetComponent<Camera>();
-        ui.aspect = 4f / 3;
+        SettingsWardrobe.Instance.ScreenResolution.Value = 0;
+        SettingsWardrobe.Instance.ScreenResolution.Apply();
         Play("frames 1");
         Assert.Equal(5f / 0.75f, ui.orthographicSize, 3);
     }

@@ -21,8 +21,9 @@ public class MenuTests : TestEngine
     public void SplashThenMainMenuMovesWithoutWrappingAndBeginStartsTheGame()
     {
         StartScene();
+        var uiCamera = scene.named["UICamera"].GetComponent<Camera>();
         Assert.True(menus.splashScreenMenu.enabled && menus.gameObject.activeSelf);
-        Assert.True(scene.baseManager.isInMenu);
+        Assert.True(scene.baseManager.isInMenu && uiCamera.enabled);
         Assert.Equal("main menu", RichPresenceManager.presence);
         Assert.Equal(1, CountLines("[sound] event:/music/menu"));
 
@@ -39,7 +40,7 @@ public class MenuTests : TestEngine
         Play("press confirm", "frames 2");
         Assert.Equal(0, SaveManager.instance.currentSlot);
         Assert.False(menus.gameObject.activeSelf);
-        Assert.False(scene.baseManager.isInMenu);
+        Assert.False(scene.baseManager.isInMenu || uiCamera.enabled);
         Assert.Equal(1, CountLines("Setting controller maps to Gameplay Mode"));
         Assert.Equal(1, CountLines("[sound] event:/music/main"));
         Assert.Equal(0, CountLines("Exception"));

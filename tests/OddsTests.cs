@@ -10,9 +10,14 @@ public class OddsTests : TestEngine
     bool PeopleActive(bool active) => GameCollections.Instance.allBrains.All(b => b.gameObject.activeSelf == active);
 
     [Fact]
-    public void CheatKeySetsEveryoneOppositeToTheFirstPersonOnlyWhenAllowed()
+    public void CheatKeySetsEveryoneOppositeToTheFirstPersonOnlyWhenAllowedAndOnlyInTheWorld()
     {
-        StartGame();
+        StartScene();
+        GameSettings.currentSettings.allowCheats = true;
+        Play("press cheat");
+        Assert.Equal(0, CountLines("Exception"));
+        GameSettings.currentSettings.allowCheats = false;
+        Play("press confirm", "press confirm", "press confirm", "frames 2");
         var other = Object.Instantiate(scene.person.gameObject);
         EngineLoop.RunFrame();
         other.SetActive(false);

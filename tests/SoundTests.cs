@@ -31,6 +31,7 @@ public class SoundTests : TestEngine
         Assert.Equal(1, CountLines("[sound] event:/gardener/grumble at (6.0, 0.0, 6.0)"));
         Assert.Equal(1, CountLines("playing FMOD event: +event:/gardener/grumble from: Gardener"));
         Assert.Equal(1, CountLines("[sound] event:/goose/flap at (0.0, 0.0, 0.0)"));
+        Assert.Equal(1, CountLines("[sound] event:/gardener/whistle at (6.0, 0.0, 6.0)"));
     }
 
     [Fact]

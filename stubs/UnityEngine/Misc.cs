@@ -81,7 +81,7 @@ namespace UnityEngine
         public int height { get; set; }
     }
 
-    /// <summary>A 1920x1080 screen that keeps what is set.</summary>
+    /// <summary>A 1920x1080 screen that keeps what is set; a 4:3 resolution is on offer beside the 16:9 ones.</summary>
     public static class Screen
     {
         public static int width { get; private set; } = 1920;
@@ -91,6 +91,7 @@ namespace UnityEngine
         /// <summary>The resolutions on offer, lowest first.</summary>
         public static Resolution[] resolutions => new[]
         {
+            new Resolution { width = 1024, height = 768 },
             new Resolution { width = 1280, height = 720 },
             new Resolution { width = 1600, height = 900 },
             new Resolution { width = 1920, height = 1080 },
