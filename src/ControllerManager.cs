@@ -138,9 +138,6 @@ public class ControllerManager : MonoBehaviour
         {
             LoadOrCopyMapping(args.controller);
         }
-        
-        // A new controller gets the maps of the current mode, not its default enabled state.
-        ApplyCurrentMapsToAllControllers();
 
         // A joystick becomes active on connect only when it is the sole joystick and none is
         // active.
@@ -150,6 +147,9 @@ public class ControllerManager : MonoBehaviour
             JoystickChangedEvent?.Invoke(ActiveJoystick);
             JoystickHardwareTypeChangedEvent?.Invoke(ActiveJoystick);
         }
+
+        // A new controller gets the maps of the current mode, not its default enabled state.
+        ApplyCurrentMapsToAllControllers();
 
         if(args.controller.type == ControllerType.Joystick)
         {

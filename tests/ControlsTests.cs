@@ -158,6 +158,20 @@ public class ControlsTests : SessionTest
     }
 
     [Fact]
+    public void PadWithSavedRebindsPluggedInDuringPlayWalksTheGoose()
+    {
+        StartScene();
+        Play("pad in");
+        OpenRebindMenu(false);
+        Play(Times(4, "press down"));
+        Play("press confirm", "press honk", "frames 10", "press back", "press back");
+        BeginFromMainMenu();
+        Play("pad out", "pad in", "stick 0 1", "frames 20");
+
+        Assert.True(scene.goose.transform.position.z > 0.5f);
+    }
+
+    [Fact]
     public void PadInBeforeTheFirstFrameInitialisesInUIMode()
     {
         scene = Scene.Build();
