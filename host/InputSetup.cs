@@ -27,7 +27,7 @@ public static class InputSetup
         }
         ReInput.DefineInputBehavior(1, "UI");
         ReInput.DefinePlayer(0, "Player0");
-        string[] categories = { "Default", "", "", "UI", "Confirm", "ConfirmSwapped", "", "", "RightStickUI", "LeftStickMove", "RightStickMove" };
+        string[] categories = { "Default", "", "", "UI", "Confirm", "ConfirmSwapped", "", "ProtectedButtons", "RightStickUI", "LeftStickMove", "RightStickMove" };
         for (int i = 0; i < categories.Length; i++)
         {
             if (categories[i] != "") ReInput.DefineMapCategory(i, categories[i]);
@@ -45,6 +45,9 @@ public static class InputSetup
         uiKeys.AddKey(KeyboardKeyCode.LeftArrow, 17); uiKeys.AddKey(KeyboardKeyCode.DownArrow, 18);
         uiKeys.AddKey(KeyboardKeyCode.Return, 32); uiKeys.AddKey(KeyboardKeyCode.Backspace, 33);
         uiKeys.AddKey(KeyboardKeyCode.Delete, 37); uiKeys.AddKey(KeyboardKeyCode.Escape, 40); uiKeys.AddKey(KeyboardKeyCode.P, 13);
+        // Buttons the menus can't do without, which the rebinder refuses: off, as the UI maps act on them.
+        var protectedKeys = ReInput.DefineMap(0, ControllerType.Keyboard, 7, 0, false);
+        protectedKeys.AddKey(KeyboardKeyCode.Return, 32); protectedKeys.AddKey(KeyboardKeyCode.Escape, 40);
         ReInput.DefineMap(0, ControllerType.Mouse, 0, 0, true).AddElement(4, 35);
         ReInput.DefineMap(ReInput.SystemPlayerId, ControllerType.Keyboard, 0, 0, true).AddKey(KeyboardKeyCode.C, 34);
 
@@ -56,6 +59,7 @@ public static class InputSetup
         PadMap(4, true, 4, 32, 5, 33);
         PadMap(5, false, 5, 32, 4, 33);
         PadMap(8, false, 2, 28, 3, 26);
+        PadMap(7, false, 15, 13);
         ReInput.Initialize();
     }
 

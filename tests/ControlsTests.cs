@@ -138,6 +138,21 @@ public class ControlsTests : SessionTest
     }
 
     [Fact]
+    public void ReturnIsRefusedForHonkSoItStillPassesTheSplashAfterRestart()
+    {
+        StartScene();
+        OpenRebindMenu(true);
+        Rebind(8, "Return");
+        Play("key H", "frames 10", "press back");
+        Restart();
+        Play("key Return");
+        BeginFromMainMenu();
+        Play("key H");
+
+        Assert.Equal(1, Honks);
+    }
+
+    [Fact]
     public void StickSwapChosenInThePadMenuStaysAfterRestart()
     {
         StartScene();
