@@ -138,6 +138,21 @@ public class ControlsTests : SessionTest
     }
 
     [Fact]
+    public void ReturnIsRefusedForHonkSoItStillPassesTheSplashAfterRestart()
+    {
+        StartScene();
+        OpenRebindMenu(true);
+        Rebind(8, "Return");
+        Play("key H", "frames 10", "press back");
+        Restart();
+        Play("key Return");
+        BeginFromMainMenu();
+        Play("key H");
+
+        Assert.Equal(1, Honks);
+    }
+
+    [Fact]
     public void StickSwapChosenInThePadMenuStaysAfterRestart()
     {
         StartScene();
@@ -154,6 +169,20 @@ public class ControlsTests : SessionTest
         Play("stick 0 0");
         pad.SetAxis(3, 1);
         Play("frames 20");
+        Assert.True(scene.goose.transform.position.z > 0.5f);
+    }
+
+    [Fact]
+    public void PadWithSavedRebindsPluggedInDuringPlayWalksTheGoose()
+    {
+        StartScene();
+        Play("pad in");
+        OpenRebindMenu(false);
+        Play(Times(4, "press down"));
+        Play("press confirm", "press honk", "frames 10", "press back", "press back");
+        BeginFromMainMenu();
+        Play("pad out", "pad in", "stick 0 1", "frames 20");
+
         Assert.True(scene.goose.transform.position.z > 0.5f);
     }
 
