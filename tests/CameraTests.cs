@@ -216,14 +216,8 @@ public class CameraTests : TestEngine
         Assert.Equal(0.1f * (22.5f - 0.3f), depthOfField.aperture.value, 1);
         Play("hold zoomin", "frames 60");
         Assert.Equal((0.01f + 15f) / 2, depthOfField.focusDistance.value, 1);
-    }
-
-    [Fact]
-    public void ZoomedOutTheFocalRangeIsOrderedAndTheAperturePositive()
-    {
-        StartGame();
-        var depthOfField = Profile.GetSetting<DepthOfField>();
-        Play("hold zoomout", "frames 60");
+        // Zoomed out, the near plane moves out, and the focal range stays ordered.
+        Play("release zoomin", "hold zoomout", "frames 60");
         Assert.Equal((27.8f + 50f) / 2, depthOfField.focusDistance.value, 1);
         Assert.Equal(0.1f * (50f - 27.8f), depthOfField.aperture.value, 1);
     }

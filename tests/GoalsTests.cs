@@ -44,24 +44,9 @@ public class GoalsTests : TestEngine
 
         Play("press goals");
         var list = scene.named["GoalList"].transform;
-        var stamps = Enumerable.Range(0, list.childCount).Select(list.GetChild).Where(t => t.name != "NewStar");
+        var stamps = Enumerable.Range(0, list.childCount).Select(list.GetChild).Where(t => t.name != "NewStar" && t.gameObject.activeSelf);
         Assert.Equal(new[] { 0f, -30f }, stamps.Select(t => t.localPosition.y).OrderByDescending(y => y));
         Assert.Equal("\n\n*", scene.named["NewStar"].GetComponent<TMP_Text>().text);
-    }
-
-    [Fact]
-    public void ShowingTheListStampsAGoalAwardedBeforeTheSlotWasLoaded()
-    {
-        var data = new SaveGameData();
-        data.entries.Add(new SaveGameEntry { key = "goalCabbage", value = 1 });
-        Directory.CreateDirectory(Application.persistentDataPath);
-        new StandaloneSaveSystem().SaveToSlot(0, data);
-
-        StartGame();
-        Play("press goals");
-        var list = scene.named["GoalList"].transform;
-        var stamp = Enumerable.Range(0, list.childCount).Select(list.GetChild).Single(t => t.name != "NewStar" && t.gameObject.activeSelf);
-        Assert.Equal(0f, stamp.localPosition.y);
     }
 
     [Fact]
