@@ -151,8 +151,6 @@ namespace Rewired
         public void SetVibration(int motorIndex, float motorLevel, float duration) => SetVibration(motorIndex, motorLevel);
         public float GetVibration(int motorIndex) => vibrationMotorLevels[motorIndex];
 
-        /// <summary>Stand-in (host): press or release a button element.</summary>
-        public void SetButton(int elementIdentifierId, bool down) => SetElementValue(elementIdentifierId, down ? 1f : 0f);
         /// <summary>Stand-in (host): set an axis element (-1..1; triggers 0..1).</summary>
         public void SetAxis(int elementIdentifierId, float value) => SetElementValue(elementIdentifierId, value);
     }

@@ -12,9 +12,9 @@
 //       map.AddElement(elementId, actionId, AxisRange, Pole, invert) (mouse/joystick element ids: see Mouse, Joystick)
 //   ReInput.Initialize()   // isReady; every player gets the keyboard and the mouse with its default maps; InitializedEvent
 // Input, each frame:
-//   ReInput.controllers.Keyboard.SetKey(KeyboardKeyCode, bool); ReInput.controllers.Mouse.SetButton(int, bool) / SetAxis(int, float)
+//   ReInput.controllers.Keyboard.SetKey(KeyboardKeyCode, bool); any controller's SetElementValue(int elementId, float)
 //   ReInput.ConnectJoystick(string name, Guid hardwareTypeGuid) -> Joystick (to the first non-system player; ControllerConnectedEvent,
-//       then it becomes the last active controller); joystick.SetButton(int elementId, bool) / SetAxis(int elementId, float)
+//       then it becomes the last active controller); joystick.SetAxis(int elementId, float)
 //   ReInput.DisconnectJoystick(int joystickId)   // ControllerPreDisconnectEvent, removal, ControllerDisconnectedEvent
 //   ReInput.Update()       // once per frame before the scripts' Update: takes the values set since the last call, works out
 //                          // press edges, the last active controller (delegates fire when it changes), and runs InputMappers

@@ -24,17 +24,12 @@ namespace UnityEngine
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
         public float depth;
         public DepthTextureMode depthTextureMode;
-        float aspectOverride = -1f;
 
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
 
-        /// <summary>Width over height: pixelWidth/pixelHeight unless set.</summary>
-        public float aspect
-        {
-            get => aspectOverride > 0f ? aspectOverride : (float)pixelWidth / pixelHeight;
-            set => aspectOverride = value;
-        }
+        /// <summary>Width over height.</summary>
+        public float aspect => (float)pixelWidth / pixelHeight;
 
         /// <summary>Half the view's height and width at distance z in front of the camera.</summary>
         Vector2 HalfSize(float z)
@@ -71,7 +66,7 @@ namespace UnityEngine
         public void CopyFrom(Camera other)
         {
             fieldOfView = other.fieldOfView; nearClipPlane = other.nearClipPlane; farClipPlane = other.farClipPlane;
-            orthographic = other.orthographic; orthographicSize = other.orthographicSize; aspectOverride = other.aspectOverride;
+            orthographic = other.orthographic; orthographicSize = other.orthographicSize;
             cullingMask = other.cullingMask; clearFlags = other.clearFlags; backgroundColor = other.backgroundColor;
             depth = other.depth; depthTextureMode = other.depthTextureMode;
             transform.position = other.transform.position;
