@@ -30,7 +30,8 @@ public partial class Scene
         Object.DestroyImmediate(head.GetComponent<SphereCollider>());
         Make("HeadCollider", head, head.transform.position, typeof(SphereCollider)).GetComponent<SphereCollider>().radius = 0.15f;
 
-        goose.tuningData.tuningSet.dragTuning = new DragTuning { allowCorrection = true, correctionAngle = 45, freeAimDistance = 0.5f, fullyCorrectedDistance = 1.5f, speed = 1 };
+        // The joint keeps the goose within 0.35 of the handle: the stick toward it bends from 0.1 out.
+        goose.tuningData.tuningSet.dragTuning = new DragTuning { allowCorrection = true, correctionAngle = 45, freeAimDistance = 0.1f, fullyCorrectedDistance = 0.3f, speed = 1 };
         foreach (var prop in new[] { carryProp, dragProp })
         {
             prop.propSounds.grabSound = "event:/props/" + prop.name.ToLower() + "_grab";

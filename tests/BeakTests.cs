@@ -101,6 +101,16 @@ public class BeakTests : TestEngine, IDisposable
     }
 
     [Fact]
+    public void DraggingWithTheStickTowardTheCrateBendsThePathAroundIt()
+    {
+        StartGame();
+        Play(ToCrate);
+        float z = G.transform.position.z;
+        Play("press grab", "stick -1 0", "frames 20");
+        Assert.True(Mathf.Abs(G.transform.position.z - z) > 0.05f);
+    }
+
+    [Fact]
     public void APeckStepsTheSwitchAndTellsItsEffects()
     {
         StartGame();
