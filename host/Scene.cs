@@ -342,9 +342,13 @@ public partial class Scene
         tuning.tuningSet.walking = new GooseTuning { maxSpeed = 2, turnSpeedAtStationary = 720, turnSpeedAtMaxSpeed = 360, accelerationUp = 8, accelerationDown = 12 };
         tuning.tuningSet.running = new GooseTuning { maxSpeed = 4, turnSpeedAtStationary = 720, turnSpeedAtMaxSpeed = 240, accelerationUp = 10, accelerationDown = 12 };
         goose.tuningData = tuning;
+        // The head bone's beak is along its local -x, as the dragger's head turn takes it; the hold
+        // point keeps the goose's axes, for what it carries.
         var head = Make("Head", go, new Vector3(0, 0.8f, 0.3f));
+        head.transform.rotation = Quaternion.Euler(90, 90, 0);
         head.AddComponent<SphereCollider>().radius = 0.15f;
         goose.holdParent = Make("HoldParent", head, new Vector3(0, 0.8f, 0.5f), typeof(Grasper)).transform;
+        goose.holdParent.rotation = Quaternion.identity;
         goose.lookTarget = Make("LookTarget", go, new Vector3(0, 0.8f, 1));
         goose.targetHighlightPrefab = new GameObject("TargetHighlight");
         go.SetActive(true);
