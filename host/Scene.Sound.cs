@@ -47,6 +47,7 @@ public partial class Scene
         var walk = goose.gameObject.AddComponent<WalkCycle>();
         walk.goose = goose;
         walk.feet = new[] { AddFoot("LeftFoot", goose.gameObject, new Vector3(-0.1f, 0.03f, 0), steps), AddFoot("RightFoot", goose.gameObject, new Vector3(0.1f, 0.03f, 0), steps) };
+        walk.posed = new[] { goose.holdParent.parent, named["FootL"].transform, named["FootR"].transform };
         var flap = goose.gameObject.AddComponent<SoundClip>();
         flap.animator = goose.GetComponent<Animator>();
         flap.parameter = GooseAnimationParameters.wingsBool;
@@ -94,15 +95,32 @@ public partial class Scene
         return foot.transform;
     }
 
-    /// <summary>The engine's part of the walk animation: while the goose moves, its feet lift in turn.</summary>
+    /// <summary>
+    /// The engine's part of the walk animation: each frame, before the IK and the fixers (in
+    /// LateUpdate), the head and the grounded feet are put back in their pose, as they were when
+    /// the world woke; while the goose moves, its feet lift in turn.
+    /// </summary>
     class WalkCycle : MonoBehaviour
     {
         public Goose goose;
-        public Transform[] feet;
+        public Transform[] feet, posed;
+        Vector3[] positions;
+        Quaternion[] rotations;
         float phase;
+
+        void Awake()
+        {
+            positions = System.Array.ConvertAll(posed, t => t.localPosition);
+            rotations = System.Array.ConvertAll(posed, t => t.localRotation);
+        }
 
         void Update()
         {
+            for (int i = 0; i < posed.Length; i++)
+            {
+                posed[i].localPosition = positions[i];
+                posed[i].localRotation = rotations[i];
+            }
             phase += goose.lateralVelocity * Time.deltaTime * 6f;
             for (int i = 0; i < feet.Length; i++)
             {

@@ -111,6 +111,17 @@ public class BeakTests : TestEngine, IDisposable
     }
 
     [Fact]
+    public void WhileDraggingTheBeakPointsAtTheHandleAndAfterTheDropTheHeadIsStraight()
+    {
+        StartGame();
+        Play(ToCrate);
+        Play("press grab", "stick 1 0", "frames 30");
+        Assert.True(Vector3.Angle(G.holdParent.position - G.head.position, Handle("Crate").position - G.fabrik.solver.IKPosition) < 1);
+        Play("stick 0 0", "press grab", "frames 30");
+        Assert.Equal(G.head.position.y, G.holdParent.position.y, 3);
+    }
+
+    [Fact]
     public void APeckStepsTheSwitchAndTellsItsEffects()
     {
         StartGame();

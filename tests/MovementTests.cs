@@ -154,6 +154,14 @@ public class MovementTests : TestEngine
     }
 
     [Fact]
+    public void OffTheKerbTheFeetComeDownAgain()
+    {
+        StartGame();
+        Play("stick 0 -1", "frames 90");
+        Assert.Equal(0, scene.named["FootL"].transform.position.y, 3);
+    }
+
+    [Fact]
     public void WithTheToggleSettingsAPressLatchesRunBendAndFlapAndSneakingIsOnlyAtAWalk()
     {
         foreach (var key in new[] { "SETTING_RUN_TOGGLE", "SETTING_BEND_TOGGLE", "SETTING_WINGS_TOGGLE" }) PlayerPrefs.SetInt(key, 1);
