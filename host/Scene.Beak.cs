@@ -26,6 +26,7 @@ public partial class Scene
         var body = goose.GetComponent<CapsuleCollider>();
         body.radius *= 10;
         body.height *= 10;
+        body.center = Vector3.up * body.height / 2;
         var head = goose.holdParent.parent.gameObject;
         Object.DestroyImmediate(head.GetComponent<SphereCollider>());
         Make("HeadCollider", head, head.transform.position, typeof(SphereCollider)).GetComponent<SphereCollider>().radius = 0.15f;

@@ -62,7 +62,10 @@ public partial class Scene
         controller.shouldThrowParameter = "shouldThrow";
         controller.readyForThrowCondition = launchSwitch.AddComponent<SwitchConditionOtherSwitch>();
         controller.readyForThrowCondition.otherSwitch = peckSwitch;
-        Make("EdgeOfTheWorld", null, new Vector3(11, 1, 0), typeof(BoxCollider), typeof(EdgeOfTheWorld)).GetComponent<BoxCollider>().size = new Vector3(1, 4, 3);
+        // A kinematic body, so that the goose walks on past it (it is held out of bodiless solids only) and props still hit it.
+        var edge = Make("EdgeOfTheWorld", null, new Vector3(11, 1, 0), typeof(Rigidbody), typeof(BoxCollider), typeof(EdgeOfTheWorld));
+        edge.GetComponent<BoxCollider>().size = new Vector3(1, 4, 3);
+        edge.GetComponent<Rigidbody>().isKinematic = true;
 
         var shed = MakeZone("Shed", new Vector3(3.5f, 0.5f, -2), new Vector3(2, 2, 2));
         var switcheroo = shed.AddComponent<SwitcherooAdoptGroup>();

@@ -215,7 +215,17 @@ public partial class Scene
 
     void BuildWorld()
     {
-        Make("Ground", null, new Vector3(0, -0.5f, 0), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+        // The ground, a metre thick with its top at 0, round the pond's hollow (x -2..2, z -11..-5.5): a steep edge to
+        // the north, a floor under the water, and to the south a bank that falls from the ground at 15° for 2.5 m.
+        MakeSolid("Ground", new Vector3(-50, -1, -5.5f), new Vector3(50, 0, 50));
+        MakeSolid("GroundSouth", new Vector3(-50, -1, -50), new Vector3(50, 0, -11));
+        MakeSolid("GroundWest", new Vector3(-50, -1, -11), new Vector3(-2, 0, -5.5f));
+        MakeSolid("GroundEast", new Vector3(2, -1, -11), new Vector3(50, 0, -5.5f));
+        MakeSolid("PondFloor", new Vector3(-2, -2.5f, -11), new Vector3(2, -1.5f, -5.5f));
+        var bank = Make("PondBank", null, new Vector3(0, 0, -11), typeof(BoxCollider)).GetComponent<BoxCollider>();
+        bank.size = new Vector3(4, 1, 2.5f);
+        bank.center = new Vector3(0, -0.5f, 1.25f);
+        bank.transform.rotation = Quaternion.Euler(15, 0, 0);
         carryProp = MakeProp("Bell", new Vector3(0, 0.1f, 1.2f), false);
         dragProp = MakeProp("Crate", new Vector3(-3, 0.3f, 0), true);
 
@@ -223,6 +233,8 @@ public partial class Scene
         var personObject = Make("Gardener", null, new Vector3(6, 0, 6));
         personObject.SetActive(false);
         personObject.AddComponent<CapsuleCollider>();
+        // A kinematic body, as a person who moves has: the goose is held out of bodiless solids only, so it can reach him.
+        personObject.AddComponent<Rigidbody>().isKinematic = true;
         personObject.AddComponent<Holder>();
         personObject.AddComponent<SpecificPerson>().who = Folk.gardener;
         person = personObject.AddComponent<Brain>();
@@ -232,6 +244,8 @@ public partial class Scene
 
         // A switch to peck.
         var switchObject = Make("Switch", null, new Vector3(2, 0.3f, 0), typeof(BoxCollider));
+        // A kinematic body, so that the goose walks on past it (it is held out of bodiless solids only) and props still hit it.
+        switchObject.AddComponent<Rigidbody>().isKinematic = true;
         peckSwitch = switchObject.AddComponent<PeckSwitch>();
 
         // Water, a zone the gardener shoos the goose from, and a zone that keeps props.
@@ -294,6 +308,12 @@ public partial class Scene
     static void SetField(object target, string field, object value)
     {
         target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    /// <summary>A solid box from corner min to corner max.</summary>
+    void MakeSolid(string name, Vector3 min, Vector3 max)
+    {
+        Make(name, null, (min + max) / 2, typeof(BoxCollider)).GetComponent<BoxCollider>().size = max - min;
     }
 
     /// <summary>A trigger box: the plain form of a zone.</summary>

@@ -89,6 +89,24 @@ public class MovementTests : TestEngine
     }
 
     [Fact]
+    public void WalkingOutOfThePondUpItsBankBringsTheGooseBackOntoTheGround()
+    {
+        StartGame();
+        Play("stick 0 -1", "frames 320");
+        Assert.True(At.z < -11 && !G.isSwimming);
+        Assert.Equal(0, At.y, 2);
+    }
+
+    [Fact]
+    public void AfterADragAndADropTheGooseWalksOnOnTheGround()
+    {
+        StartGame();
+        Play("stick -1 0", "frames 60", "stick 0 0", "frames 30", "press grab", "stick 1 0", "frames 40", "stick 0 0", "press grab");
+        Play("stick 0 1", "frames 250");
+        Assert.Equal(0, At.y, 2);
+    }
+
+    [Fact]
     public void DroppingIntoThePondFiresTheFlap()
     {
         StartGame();
@@ -150,7 +168,8 @@ public class MovementTests : TestEngine
         StartGame();
         Play("stick 0 -1", "frames 60");
         Assert.Equal(0.05f, scene.named["FootL"].transform.position.y, 3);
-        Assert.Equal(0, At.y, 3);
+        // The goose's body steps up onto it as well.
+        Assert.Equal(0.05f, At.y, 3);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
-// Stand-in for the UnityEngine engine API (not the real engine): Physics — rigidbodies move by their velocity,
-// trigger/collision enter and exit messages when collider shapes start and stop overlapping, ray and sphere casts.
+// Stand-in for the UnityEngine engine API (not the real engine): Physics — rigidbodies move by their velocity and are
+// moved out of static solids, trigger/collision enter and exit messages when collider shapes start and stop overlapping,
+// ray and sphere casts.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
@@ -16,7 +17,7 @@ namespace UnityEngine
         // Overlapping collider pairs of the last step; the value is true for a trigger pair.
         static Dictionary<KeyValuePair<Collider, Collider>, bool> pairs = new Dictionary<KeyValuePair<Collider, Collider>, bool>(new PairComparer());
 
-        /// <summary>One fixed step: moves rigidbodies, holds jointed bodies within their limit, sends enter/exit messages.</summary>
+        /// <summary>One fixed step: moves rigidbodies, holds jointed bodies within their limit, moves bodies out of static solids, sends enter/exit messages.</summary>
         public static void Simulate(float step)
         {
             foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>())
@@ -27,9 +28,33 @@ namespace UnityEngine
             var cols = new List<Collider>();
             foreach (Collider c in Object.FindObjectsOfType<Collider>())
                 if (c.enabled && c.gameObject.activeInHierarchy) cols.Add(c);
-            var shapes = new Collider.Shape[cols.Count];
             var bodies = new Rigidbody[cols.Count];
-            for (int i = 0; i < cols.Count; i++) { shapes[i] = cols[i].GetShape(); bodies[i] = cols[i].attachedRigidbody; }
+            for (int i = 0; i < cols.Count; i++) bodies[i] = cols[i].attachedRigidbody;
+            // Contacts: a moving body's solid collider that ends the step inside a solid collider with no body is moved
+            // back out the shortest way and loses its velocity into it; with no gravity to bring it down, it gains no lift.
+            var statics = new List<Collider.Shape>();
+            for (int i = 0; i < cols.Count; i++)
+                if (!cols[i].isTrigger && bodies[i] == null) statics.Add(cols[i].GetShape());
+            for (int i = 0; i < cols.Count; i++)
+            {
+                Rigidbody body = bodies[i];
+                if (cols[i].isTrigger || body == null || body.isKinematic) continue;
+                Collider.Shape shape = cols[i].GetShape();
+                foreach (Collider.Shape s in statics)
+                {
+                    Vector3 n;
+                    float depth = Collider.Penetration(shape, s, out n), into = Vector3.Dot(body.velocity, n);
+                    if (depth <= 0) continue;
+                    body.transform.position += n * depth;
+                    shape = cols[i].GetShape();
+                    if (into >= 0) continue;
+                    Vector3 v = body.velocity - n * into;
+                    v.y = Mathf.Min(v.y, Mathf.Max(body.velocity.y, 0));
+                    body.velocity = v;
+                }
+            }
+            var shapes = new Collider.Shape[cols.Count];
+            for (int i = 0; i < cols.Count; i++) shapes[i] = cols[i].GetShape();
             var now = new Dictionary<KeyValuePair<Collider, Collider>, bool>(new PairComparer());
             var messages = new List<System.Action>();
             for (int i = 0; i < cols.Count; i++)
@@ -142,7 +167,7 @@ namespace UnityEngine
         {
             collider = other;
             Rigidbody a = self.attachedRigidbody, b = other.attachedRigidbody;
-            relativeVelocity = (b != null ? b.velocity : Vector3.zero) - (a != null ? a.velocity : Vector3.zero);
+            relativeVelocity = (b != null ? b.stepVelocity : Vector3.zero) - (a != null ? a.stepVelocity : Vector3.zero);
         }
     }
 

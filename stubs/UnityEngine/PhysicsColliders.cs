@@ -1,5 +1,5 @@
 // Stand-in for the UnityEngine engine API (not the real engine): colliders (box, sphere, capsule) as shapes in world space,
-// with closest-point, overlap and cast tests; PhysicMaterial is plain.
+// with closest-point, overlap, penetration and cast tests; PhysicMaterial is plain.
 namespace UnityEngine
 {
     public class PhysicMaterial : Object { }
@@ -51,6 +51,27 @@ namespace UnityEngine
             return dist - a.rad - b.rad;
         }
 
+        /// <summary>How far a must move, and which way (unit n), to come out of b the shortest way; 0 or less when they do
+        /// not overlap. Apart inner shapes give it by their nearest points; crossing ones by the boxes' face axes.</summary>
+        internal static float Penetration(Shape a, Shape b, out Vector3 n)
+        {
+            Vector3 pa, pb;
+            n = Vector3.zero;
+            if (!Overlap(a, b)) return 0;
+            float gap = Nearest(a, b, out pa, out pb, out n);
+            n = -n;
+            if (gap + a.rad + b.rad > 1e-6f) return -gap;
+            float depth = float.PositiveInfinity;
+            foreach (Quaternion r in new[] { a.r, b.r })
+                foreach (Vector3 axis in new[] { Vector3.right, Vector3.up, Vector3.forward })
+                {
+                    Vector3 l = r * axis;
+                    float s = Vector3.Dot(a.c - b.c, l), o = a.Reach(l) + b.Reach(l) - Mathf.Abs(s);
+                    if (o < depth) { depth = o; n = s < 0 ? -l : l; }
+                }
+            return depth;
+        }
+
         /// <summary>A box (centre c, rotation r, half extents e; zero extents make a point or a segment) grown by radius rad.</summary>
         internal struct Shape
         {
@@ -74,10 +95,12 @@ namespace UnityEngine
                 return d.magnitude <= rad ? p : q + d.normalized * rad;
             }
 
-            public Vector3 Extents()
+            public Vector3 Extents() { return new Vector3(Reach(Vector3.right), Reach(Vector3.up), Reach(Vector3.forward)); }
+
+            /// <summary>How far the shape reaches from its centre along the unit direction l.</summary>
+            public float Reach(Vector3 l)
             {
-                Vector3 x = r * new Vector3(e[0], 0, 0), y = r * new Vector3(0, e[1], 0), z = r * new Vector3(0, 0, e[2]);
-                return new Vector3(Mathf.Abs(x.x) + Mathf.Abs(y.x) + Mathf.Abs(z.x) + rad, Mathf.Abs(x.y) + Mathf.Abs(y.y) + Mathf.Abs(z.y) + rad, Mathf.Abs(x.z) + Mathf.Abs(y.z) + Mathf.Abs(z.z) + rad);
+                return Mathf.Abs(Vector3.Dot(r * new Vector3(e[0], 0, 0), l)) + Mathf.Abs(Vector3.Dot(r * new Vector3(0, e[1], 0), l)) + Mathf.Abs(Vector3.Dot(r * new Vector3(0, 0, e[2]), l)) + rad;
             }
 
             /// <summary>Sweeps a sphere of the given radius (0: a ray) from origin along the unit direction dir.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for the UnityEngine engine API (not the real engine): Rigidbody — moves by its velocity each fixed step
-// (no gravity, drag or collision response); a force changes the velocity; the other settings are kept.
+// (no gravity or drag; Physics.Simulate moves it out of static solids); a force changes the velocity; the other settings are kept.
 namespace UnityEngine
 {
     public class Rigidbody : Component
@@ -9,6 +9,8 @@ namespace UnityEngine
         Quaternion targetRotation;
 
         public Vector3 velocity { get; set; }
+        /// <summary>The velocity it moved by in the last step, before contacts dropped any: what a collision reports.</summary>
+        internal Vector3 stepVelocity;
         /// <summary>Radians per second about the world axes.</summary>
         public Vector3 angularVelocity { get; set; }
         public bool isKinematic { get; set; }
@@ -31,6 +33,7 @@ namespace UnityEngine
         /// <summary>One fixed step, run by Physics.Simulate.</summary>
         internal void Step(float step)
         {
+            stepVelocity = velocity;
             if (hasTargetPosition) transform.position = targetPosition;
             else if (!isKinematic) transform.position += velocity * step;
             if (hasTargetRotation) transform.rotation = targetRotation;
