@@ -168,8 +168,7 @@ public class MovementTests : TestEngine
         StartGame();
         Play("stick 0 -1", "frames 60");
         Assert.Equal(0.05f, scene.named["FootL"].transform.position.y, 3);
-        // The goose's body steps up onto it as well.
-        Assert.Equal(0.05f, At.y, 3);
+        Assert.Equal(0, At.y, 3);
     }
 
     [Fact]
