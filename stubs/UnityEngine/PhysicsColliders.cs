@@ -95,7 +95,11 @@ namespace UnityEngine
                 return d.magnitude <= rad ? p : q + d.normalized * rad;
             }
 
-            public Vector3 Extents() { return new Vector3(Reach(Vector3.right), Reach(Vector3.up), Reach(Vector3.forward)); }
+            public Vector3 Extents()
+            {
+                Vector3 x = r * new Vector3(e[0], 0, 0), y = r * new Vector3(0, e[1], 0), z = r * new Vector3(0, 0, e[2]);
+                return new Vector3(Mathf.Abs(x.x) + Mathf.Abs(y.x) + Mathf.Abs(z.x) + rad, Mathf.Abs(x.y) + Mathf.Abs(y.y) + Mathf.Abs(z.y) + rad, Mathf.Abs(x.z) + Mathf.Abs(y.z) + Mathf.Abs(z.z) + rad);
+            }
 
             /// <summary>How far the shape reaches from its centre along the unit direction l.</summary>
             public float Reach(Vector3 l)
