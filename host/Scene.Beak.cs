@@ -1,13 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// The beak's part of the scene. Nothing here bends the neck down, so the bell and the switch stand
-/// at beak height and the crate's handle sits on its top. The goose's model is a tenth of a unit
-/// to the metre, as the drag joint's anchor (0,6,0) and the head collider's drag place (0,4,0) in
-/// its space assume, and the head collider is a child of the head, as the dragger moves it on its
-/// own; the goose's parts keep their places and sizes. The goose drags at a walk; the props sound
-/// when grabbed and let go; a hall changes the honk, and walls on the HonkBlocking layer stop it;
-/// the post-IK pass (the target marker, feet, depth of field) runs on the managers.
+/// The beak's part of the scene. Nothing here bends the neck down, so the switch stands at beak
+/// height, the small props stand on the ground as tall as that, and the crate's handle sits
+/// on its top. The goose's model is a tenth of a unit to the metre, as the drag joint's anchor
+/// (0,6,0) and the head collider's drag place (0,4,0) in its space assume, and the head collider
+/// is a child of the head, as the dragger moves it on its own; the goose's parts keep their places
+/// and sizes. The goose drags at a walk; the props sound when grabbed and let go; a hall changes
+/// the honk, and walls on the HonkBlocking layer stop it; the post-IK pass (the target marker,
+/// feet, depth of field) runs on the managers.
 /// </summary>
 public partial class Scene
 {

@@ -28,11 +28,9 @@ public partial class Scene
             foot.maxTranslation = 0.1f;
             foot.translateFoot = true;
         }
-        // The feet step up onto the kerb; it carries a kinematic body, so the goose's body passes over
-        // it (contacts hold it out of bodiless solids only), as nothing would bring it down again.
-        var kerb = Make("Kerb", null, new Vector3(0, -0.45f, -2), typeof(Rigidbody), typeof(BoxCollider));
+        // The feet step up onto the kerb.
+        var kerb = Make("Kerb", null, new Vector3(0, -0.45f, -2), typeof(BoxCollider));
         kerb.GetComponent<BoxCollider>().size = new Vector3(2, 1, 1);
-        kerb.GetComponent<Rigidbody>().isKinematic = true;
         goose.gameObject.AddComponent<GooseFeelings>().draggingEmoter.system = Make("StrainPuffs", goose.gameObject, Vector3.zero).AddComponent<ParticleSystem>();
         Make("Flower", null, new Vector3(0, 0.3f, -3.5f)).AddComponent<GooseIdleLookTarget>();
         Add<GoosePositionShader>("GoosePositionShader");

@@ -333,12 +333,17 @@ public partial class Scene
         return zone;
     }
 
-    /// <summary>A prop: a rigidbody with a collider and a beak handle on top.</summary>
+    /// <summary>
+    /// A prop: a rigidbody with a collider and a beak handle on top. A small one's box reaches 0.6
+    /// down from its top, so that it stands on the ground with its handle at beak height.
+    /// </summary>
     Prop MakeProp(string name, Vector3 position, bool needsToBeDragged)
     {
         var go = Make(name, null, position, typeof(Rigidbody), typeof(BoxCollider));
         go.SetActive(false);
-        go.GetComponent<BoxCollider>().size = Vector3.one * (needsToBeDragged ? 0.6f : 0.2f);
+        var box = go.GetComponent<BoxCollider>();
+        box.size = needsToBeDragged ? Vector3.one * 0.6f : new Vector3(0.2f, 0.7f, 0.2f);
+        box.center = needsToBeDragged ? Vector3.zero : Vector3.down * 0.25f;
         var prop = go.AddComponent<Prop>();
         prop.needsToBeDragged = needsToBeDragged;
         Make(name + "Handle", go, position + Vector3.up * 0.1f).AddComponent<BeakHandle>();

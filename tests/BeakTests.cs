@@ -192,6 +192,7 @@ public class BeakTests : TestEngine, IDisposable
     {
         StartGame();
         Bell.transform.position = new Vector3(0, 0.1f, 1.2f);
+        Bell.rb.isKinematic = true;
         Play(ToBell);
         Play("press grab");
         Assert.Same(Handle("Bell").gameObject, G.isLookingAtItem);
@@ -203,9 +204,9 @@ public class BeakTests : TestEngine, IDisposable
     public void WithDropOnButtonUpLettingGoDropsAndAPropWithNoCollidersDropsCleanly()
     {
         StartGame();
-        UnityEngine.Object.DestroyImmediate(Bell.GetComponent<BoxCollider>());
         G.dropOnButtonUp = true;
         Play(ToBell);
+        UnityEngine.Object.DestroyImmediate(Bell.GetComponent<BoxCollider>());
         Play("hold grab", "frames 2");
         Assert.Same(Bell, G.holder.holding);
         Play("release grab", "frames 2");

@@ -138,8 +138,8 @@ public class CameraTests : TestEngine
     public void RunningPastTheTrianglesLogsNoExceptionAndTheViewStaysInTheBounds()
     {
         StartGame();
-        Play("hold run", "stick 1 0", "frames 800");
-        Assert.True(scene.goose.transform.position.x > 55);
+        Play("hold run", "stick 1 0", "frames 700");
+        Assert.True(scene.goose.transform.position.x > 52);
         Assert.Equal(0, CountLines("Exception"));
         Assert.InRange(OnGround(1, 0.5f).x, 49.5f, 50.01f);
     }

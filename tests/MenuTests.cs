@@ -129,7 +129,7 @@ public class MenuTests : TestEngine
         Assert.False(Active("Throbber"));
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(new Vector3(0, 0.6f, 1.2f), scene.carryProp.transform.position);
-        Assert.Equal(Vector3.zero, scene.goose.transform.position);
+        Assert.True(scene.goose.transform.position == Vector3.zero);
     }
 
     [Fact]

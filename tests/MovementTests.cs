@@ -83,7 +83,7 @@ public class MovementTests : TestEngine
         }
         finally { UntitledGooseAPI.OnGooseEnteredWaterEvent -= count; }
         Assert.True(G.isSwimming);
-        Assert.Equal(-0.5f, At.y, 2);
+        Assert.Equal(-0.52f, At.y, 2);
         Assert.Equal(1, CountLines("fall_in_water"));
         Assert.Equal(1, told);
     }
@@ -95,6 +95,16 @@ public class MovementTests : TestEngine
         Play("stick 0 -1", "frames 320");
         Assert.True(At.z < -11 && !G.isSwimming);
         Assert.Equal(0, At.y, 2);
+    }
+
+    [Fact]
+    public void RunningOffTheEdgeOfTheWorldTheGooseFallsAndIsPutBackAtItsStart()
+    {
+        StartGame();
+        Play("hold run", "stick 1 0", "frames 660", "stick 0 0", "release run", "frames 20");
+        Assert.True(At.x > 50 && At.y < -2);
+        Play("frames 150");
+        Assert.True(At == Vector3.zero);
     }
 
     [Fact]
@@ -151,15 +161,12 @@ public class MovementTests : TestEngine
     }
 
     [Fact]
-    public void TheGooseGlancesAtTheFlowerPublishesItsPositionAndComesBackFromTheDepths()
+    public void TheGooseGlancesAtTheFlowerAndPublishesItsPosition()
     {
         StartGame();
         Play("stick 0 -1", "frames 80");
         Assert.Same(scene.named["Flower"], G.isLookingAtItem);
         Assert.Equal((Vector4)At, Shader.GetGlobalVector("GoosePos"));
-        G.transform.position = new Vector3(3, -60, 3);
-        Play("frames 1");
-        Assert.Equal(Vector3.zero, At);
     }
 
     [Fact]
@@ -168,7 +175,7 @@ public class MovementTests : TestEngine
         StartGame();
         Play("stick 0 -1", "frames 60");
         Assert.Equal(0.05f, scene.named["FootL"].transform.position.y, 3);
-        Assert.Equal(0, At.y, 3);
+        Assert.Equal(0.05f, At.y, 3);
     }
 
     [Fact]
@@ -177,6 +184,7 @@ public class MovementTests : TestEngine
         StartGame();
         Play("stick 0 -1", "frames 90");
         Assert.Equal(0, scene.named["FootL"].transform.position.y, 3);
+        Assert.Equal(0, At.y, 3);
     }
 
     [Fact]

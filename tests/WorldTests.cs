@@ -46,7 +46,7 @@ public class WorldTests : TestEngine
         Play("stick 1 0", "frames 40", "stick 0 0", "frames 20", "press grab", "frames 20");
         Assert.Equal(0, Mod("Ball PropThrow"));
         Play("stick 0 1", "frames 20", "stick 0 0", "frames 30", "press grab", "frames 60");
-        Assert.Equal(new[] { 1, 1 }, new[] { Mod("Ball PropThrow"), Mod("Ball PropImpact") });
+        Assert.Equal(new[] { 1, 2 }, new[] { Mod("Ball PropThrow"), Mod("Ball PropImpact") });
         Assert.Equal(1, CountLines("[sound] event:/props/ball_hit at (10.4"));
         Assert.InRange(vanishedAt.x, 10, 11);
         Assert.Equal(new Vector3(3.64f, 0.6f, 0), Get<Prop>("Ball").transform.position);
@@ -220,7 +220,7 @@ public class WorldTests : TestEngine
         var ball = Get<Prop>("Ball");
         foreach (var speed in new[] { 0.5f, 3f })
         {
-            ball.transform.position = scene.peckSwitch.transform.position + Vector3.left * 0.7f;
+            ball.transform.position = new Vector3(1.3f, 0.6f, 0);
             ball.rb.velocity = Vector3.right * speed;
             Play("frames 20");
         }

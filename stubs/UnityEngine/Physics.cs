@@ -1,5 +1,5 @@
-// Stand-in for the UnityEngine engine API (not the real engine): Physics — rigidbodies move by their velocity and are
-// moved out of static solids, trigger/collision enter and exit messages when collider shapes start and stop overlapping,
+// Stand-in for the UnityEngine engine API (not the real engine): Physics — rigidbodies fall, move by their velocity and
+// are moved out of static solids, trigger/collision enter and exit messages when collider shapes start and stop overlapping,
 // ray and sphere casts.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -17,7 +17,7 @@ namespace UnityEngine
         // Overlapping collider pairs of the last step; the value is true for a trigger pair.
         static Dictionary<KeyValuePair<Collider, Collider>, bool> pairs = new Dictionary<KeyValuePair<Collider, Collider>, bool>(new PairComparer());
 
-        /// <summary>One fixed step: moves rigidbodies, holds jointed bodies within their limit, moves bodies out of static solids, sends enter/exit messages.</summary>
+        /// <summary>One fixed step: moves rigidbodies under gravity, holds jointed bodies within their limit, moves bodies out of static solids, sends enter/exit messages.</summary>
         public static void Simulate(float step)
         {
             foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>())
@@ -31,7 +31,7 @@ namespace UnityEngine
             var bodies = new Rigidbody[cols.Count];
             for (int i = 0; i < cols.Count; i++) bodies[i] = cols[i].attachedRigidbody;
             // Contacts: a moving body's solid collider that ends the step inside a solid collider with no body is moved
-            // back out the shortest way and loses its velocity into it; with no gravity to bring it down, it gains no lift.
+            // back out the shortest way and loses its velocity into it; it gains no lift, the move out alone takes it up a slope.
             var statics = new List<Collider.Shape>();
             for (int i = 0; i < cols.Count; i++)
                 if (!cols[i].isTrigger && bodies[i] == null) statics.Add(cols[i].GetShape());
