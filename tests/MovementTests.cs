@@ -170,19 +170,13 @@ public class MovementTests : TestEngine
     }
 
     [Fact]
-    public void AfterTheIkTheFeetStepUpOntoTheKerb()
+    public void AfterTheIkTheFeetStepUpOntoTheKerbAndOffItComeDownAgain()
     {
         StartGame();
         Play("stick 0 -1", "frames 60");
         Assert.Equal(0.05f, scene.named["FootL"].transform.position.y, 3);
         Assert.Equal(0.05f, At.y, 3);
-    }
-
-    [Fact]
-    public void OffTheKerbTheFeetComeDownAgain()
-    {
-        StartGame();
-        Play("stick 0 -1", "frames 90");
+        Play("frames 30");
         Assert.Equal(0, scene.named["FootL"].transform.position.y, 3);
         Assert.Equal(0, At.y, 3);
     }
