@@ -19,5 +19,8 @@ public static class Program
         while ((line = Console.ReadLine()) != null && console.Execute(line))
         {
         }
+        // The runtime runs the game's finalizers as it shuts down (~Rebinder logs as it stops its mappers), when the
+        // console's stream may already be closed: from here on, output goes nowhere.
+        Console.SetOut(System.IO.TextWriter.Null);
     }
 }

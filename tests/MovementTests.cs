@@ -65,6 +65,7 @@ public class MovementTests : TestEngine
         Assert.Same(G.poseState, G.currentState);
         Assert.True((At - scene.named["PoseSpot"].transform.position).magnitude < 0.02f);
         Assert.True(G.gooseEngine.GetBool("IsPosing"));
+        Assert.False(G.mover.IsFalling());
         Play("stick 0 1", "frames 10");
         Assert.Same(G.normalState, G.currentState);
         Assert.False(G.gooseEngine.GetBool("IsPosing"));

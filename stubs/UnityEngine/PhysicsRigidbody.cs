@@ -1,5 +1,6 @@
 // Stand-in for the UnityEngine engine API (not the real engine): Rigidbody — gains gravity and moves by its velocity each
-// fixed step (no drag; Physics.Simulate moves it out of static solids); a force changes the velocity; the other settings are kept.
+// fixed step, unless MovePosition places it (no drag; Physics.Simulate moves it out of static solids); a force changes the
+// velocity; the other settings are kept.
 namespace UnityEngine
 {
     public class Rigidbody : Component
@@ -30,10 +31,11 @@ namespace UnityEngine
             velocity += mode == ForceMode.Force ? force * (dt / mass) : mode == ForceMode.Acceleration ? force * dt : mode == ForceMode.Impulse ? force / mass : force;
         }
 
-        /// <summary>One fixed step, run by Physics.Simulate: a non-kinematic body gains the engine's default gravity, then moves.</summary>
+        /// <summary>One fixed step, run by Physics.Simulate: a non-kinematic body gains the engine's default gravity, then moves;
+        /// a body that MovePosition places gains none, as nothing under it would take that speed away.</summary>
         internal void Step(float step)
         {
-            if (!isKinematic) velocity += new Vector3(0, -9.81f, 0) * step;
+            if (!isKinematic && !hasTargetPosition) velocity += new Vector3(0, -9.81f, 0) * step;
             stepVelocity = velocity;
             if (hasTargetPosition) transform.position = targetPosition;
             else if (!isKinematic) transform.position += velocity * step;
