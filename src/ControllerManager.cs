@@ -415,9 +415,8 @@ public class ControllerManager : MonoBehaviour
     {
         Controller lastActive = player.controllers.GetLastActiveController();
 
-        // Because IsValidControllerType always returns true, this branch never returns, and the
-        // search falls through to joystick, keyboard, then mouse.
-        if (lastActive != null && lastActive != excludeController && !IsValidControllerType(lastActive))
+        // The last active controller comes first, then joystick, keyboard and mouse.
+        if (lastActive != null && lastActive != excludeController && IsValidControllerType(lastActive))
         {
             return lastActive;
         }
@@ -452,9 +451,8 @@ public class ControllerManager : MonoBehaviour
         var list = new List<Controller>();
         Guid guid = joystick.hardwareTypeGuid;
         
-        for (int i = 0, count = player.controllers.joystickCount; i < count; i++)
+        foreach (Joystick unknownJoystick in player.controllers.Joysticks)
         {
-            Joystick unknownJoystick = player.controllers.GetController<Joystick>(i);
             if (unknownJoystick != null && unknownJoystick.hardwareTypeGuid == guid)
             {
                 if (!includeSelf && unknownJoystick.id == controller.id)

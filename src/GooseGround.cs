@@ -49,8 +49,8 @@ public struct GooseGround
 		propCollisions = new List<Prop>();
 		staticCollisionCount = 0;
 		// Damping restarts at 1 on every drag, so movement begins free and then eases toward the
-		// raw value.
-		goose.dragger.onStartDrag += ResetDampening;
+		// raw value. The handler resets the goose's own field, not a boxed copy of this struct.
+		goose.dragger.onStartDrag += g => g.gooseGround.ResetDampening(g);
 	}
 
 	public void ResetDampening(Goose goose)
@@ -96,9 +96,11 @@ public struct GooseGround
 		Transform[] array = castPoints;
 		foreach (Transform transform in array)
 		{
-			// The hit result is not checked; a miss leaves distance 0, or a stale value, in hit.
-			Physics.SphereCast(transform.position, radius, Vector3.down, out hit, rayDistance, groundLayers, QueryTriggerInteraction.Ignore);
-			num = Mathf.Min(hit.distance, num);
+			// A miss leaves the result as it was, at most rayDistance.
+			if (Physics.SphereCast(transform.position, radius, Vector3.down, out hit, rayDistance, groundLayers, QueryTriggerInteraction.Ignore))
+			{
+				num = Mathf.Min(hit.distance, num);
+			}
 		}
 		// The result is 0 to 1, for example a closest hit at 0.3 with rayDistance 0.6 gives 0.5.
 		return num / rayDistance;

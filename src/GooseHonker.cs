@@ -61,6 +61,10 @@ public class GooseHonker
 
 	public void PlayPropHonkSound(Prop prop)
 	{
+		if (GameSettings.currentSettings.muteHonks)
+		{
+			return;
+		}
 		if (prop.propSounds.hasCustomHonkInsideSound && (bool)honkOverrideZone && honkOverrideZone.shouldOverride)
 		{
 			AudioManager.TriggerOneShotEvent(prop.propSounds.customHonkInsideSound, goose.head);

@@ -77,8 +77,8 @@ public static class ModLoader
             try
             {
                 var basePath = Path.GetDirectoryName(args.RequestingAssembly.Location);
-                Log(Path.Combine(Path.Combine(Environment.CurrentDirectory, "Untitled_Data"), args.Name));
-                return Assembly.ReflectionOnlyLoadFrom(Path.Combine(Path.Combine(Environment.CurrentDirectory, "Untitled_Data"), args.Name));
+                Log(Path.Combine(Path.Combine(Environment.CurrentDirectory, "Untitled_Data"), new AssemblyName(args.Name).Name + ".dll"));
+                return Assembly.ReflectionOnlyLoadFrom(Path.Combine(Path.Combine(Environment.CurrentDirectory, "Untitled_Data"), new AssemblyName(args.Name).Name + ".dll"));
             } catch(Exception)
             {
 

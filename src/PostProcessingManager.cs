@@ -66,8 +66,10 @@ public class PostProcessingManager : MonoBehaviour
 		{
 			SetToTAA();
 			instance.postProcessVolume.enabled = true;
-			instance.isUsingCustomAOScalar = false;
+			// Custom scaling is on for the call, so AO goes back to full strength, then it is off.
+			instance.isUsingCustomAOScalar = true;
 			instance.SetCustomAOScalar(1);
+			instance.isUsingCustomAOScalar = false;
 		}
 	}
 

@@ -147,10 +147,11 @@ public class RebindMenu : Menu
                     int currentOptionsIndex = this.options.Count;
                     rebind.OnSettingHoveredEvent += (Action<bool>) (val => this.OnOptionHovered(currentOptionsIndex, val));
                     this.options.Add((SettingsButton) rebind);
-                    // RebindableMenuOption does not add subNexts/subPreviouses/optionsEnabledState
-                    // entries, so those lists are not aligned with menuCommands.
                     rebind.buttonCommand = (LittleMenu.MenuCommand) (() => this.StartToRebind(rebind));
                     this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(rebind.Select));
+                    this.littleMenu.subNexts.Add(new LittleMenu.MenuCommand(this.Dummy));
+                    this.littleMenu.subPreviouses.Add(new LittleMenu.MenuCommand(this.Dummy));
+                    this.littleMenu.optionsEnabledState.Add(true);
                 }
                 else if (current.GetType() == typeof (SettingsOption))
                 {
@@ -263,8 +264,8 @@ public class RebindMenu : Menu
             if (option.GetType().IsSubclassOf(typeof (SettingsOption)) || option.GetType() == typeof(SettingsOption))
                 ((SettingsOption) option).ResetToDefault();
         }
-        // The stick swap is reset only when the active glyphs are not keyboard ones.
-        if (!ControllerText.isKeyboard)
+        // The stick swap is reset only on the pad's page.
+        if (this.rebindType == Rebinder.RebindType.Joystick)
         {
             SettingsWardrobe instance = SettingsWardrobe.Instance;
             instance.SwappedMoveStick.ResetToDefault(this.controller);

@@ -4,11 +4,11 @@ public class ReedClump : MonoBehaviour
 {
     public int numberOfReeds;
 
-    // Update is called once per frame
-    void Update ()
+    // Start is called once, before the first frame
+    void Start ()
     {
-        // Reseeds Unity's global random state every frame, so later Random calls in the frame
-        // repeat the same sequence.
+        // Seeds Unity's global random state once, so other scripts' values still vary from frame
+        // to frame.
         Random.InitState(24);
     }
 }

@@ -99,10 +99,11 @@ public class SettingsOption : SettingsButton
 			Debug.LogWarning("selection choices null or 0 length for option" + this.labelString);
 			return;
 		}
-		// Only warns; an out-of-range value still throws on the array index below.
+		// An out-of-range value is warned of and the row shows the nearest option.
 		if (this.Menu.currentSelection < 0 || this.Menu.currentSelection >= this.selectionChoices.Length)
 		{
 			Debug.LogWarning("menu current selection is out of bounds with " + this.Menu.currentSelection + " on " + this.labelString);
+			this.Menu.currentSelection = Mathf.Clamp(this.Menu.currentSelection, 0, this.selectionChoices.Length - 1);
 		}
 		this.settingUI.SetValue(this.selectionChoices[this.Menu.currentSelection]);
 		this.settingUI.SetLabel(this.labelString);

@@ -112,7 +112,11 @@ public class SettingsWardrobe : MonoBehaviour
 
     void Awake()
     {
-        _instance = this;
+        // A later wardrobe builds no settings (see Start), so the first one stays the instance.
+        if (_instance == null)
+        {
+            _instance = this;
+        }
     }
 
     /// <summary>

@@ -89,8 +89,8 @@ public class ShooZone : MonoBehaviour
                 goose.shooZones.Remove(this);
             }
         }
-        // Clearing without onRemove means hasGoose keeps its last value.
         triggerTracker.Clear();
+        hasGoose = false;
     }
 
     public bool GooseIsHiding(Goose goose)

@@ -29,7 +29,7 @@ public class WorldCameraTarget : MonoBehaviour
 			return false;
 		}
 		var testDist = Mathf.Sqrt(testDistSq);
-		var t = Mathf.InverseLerp(startBlendDistance, includeDistance, testDist);
+		var t = testDist <= includeDistance ? 1f : Mathf.InverseLerp(startBlendDistance, includeDistance, testDist);
 		blendedPositon = Vector3.Lerp(position, worldPosition, t);
 		return true;
 	}

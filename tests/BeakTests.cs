@@ -87,8 +87,11 @@ public class BeakTests : TestEngine, IDisposable
     {
         StartGame();
         Play(ToCrate);
+        G.gooseGround.smoothTime = 10;
         Play("press grab", "stick 1 0", "frames 40");
         Assert.True(G.dragger.active && scene.dragProp.propPhysics.isDragging);
+        // The drag's start reset the goose's damping to 1, from where it eases slowly.
+        Assert.True(G.gooseGround.AmountICanMoveDuringDrag() > 0.9f);
         Assert.NotNull(G.GetComponent<ConfigurableJoint>());
         var crate = scene.dragProp.transform.position;
         Assert.True(crate.x > -2.2f && Mathf.Abs(crate.y - 0.3f) < 0.1f);
@@ -240,6 +243,11 @@ public class BeakTests : TestEngine, IDisposable
         Play("press honk");
         Assert.Equal(1, CountLines("event:/props/bell_ring"));
         Assert.Equal(1, CountLines("event:/goose/honk_muffled"));
+        // Muted honks mute the prop's own honk too.
+        Handle("Bell").GetComponent<BeakHandle>().forceNormalHonk = false;
+        GameSettings.currentSettings.muteHonks = true;
+        Play("press honk");
+        Assert.Equal(1, CountLines("event:/props/bell_ring"));
     }
 
     [Fact]

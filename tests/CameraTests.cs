@@ -44,6 +44,11 @@ public class CameraTests : TestEngine
         Play("frames 2");
         Assert.Contains(scene.person, Manager.cameraTargets.peopleInFocus);
         Assert.Contains(Manager.pointsOfInterest, p => p.x < -2 && p.x > -3);
+        // With the defaults, a target within includeDistance is framed where it stands.
+        well.includeDistance = 4;
+        well.startBlendDistance = -1;
+        Play("frames 2");
+        Assert.Contains(Manager.pointsOfInterest, p => Mathf.Abs(p.x + 3) < 0.01f);
 
         SettingsWardrobe.Instance.CameraFocus.Value = 1;
         well.transform.position = new Vector3(-7, 0, 0);
@@ -183,6 +188,8 @@ public class CameraTests : TestEngine
         StartGame();
         var quality = SettingsWardrobe.Instance.GraphicsQuality;
         var processing = PostProcessingManager.instance;
+        var ambientOcclusion = Profile.GetSetting<AmbientOcclusion>();
+        float fullAO = ambientOcclusion.intensity.value;
         try
         {
             quality.Value = 1;
@@ -192,7 +199,7 @@ public class CameraTests : TestEngine
             quality.Apply();
             Assert.Equal(PostProcessLayer.Antialiasing.FastApproximateAntialiasing, processing.postProcessLayer.antialiasingMode);
             Play("hold zoomout", "frames 60");
-            Assert.InRange(Profile.GetSetting<AmbientOcclusion>().intensity.value, 0f, 0.01f);
+            Assert.InRange(ambientOcclusion.intensity.value, 0f, 0.01f);
         }
         finally
         {
@@ -200,6 +207,9 @@ public class CameraTests : TestEngine
             quality.Apply();
         }
         Assert.True(processing.postProcessVolume.enabled);
+        // Above level 3, AO is back at full strength.
+        Assert.True(ambientOcclusion.enabled.value);
+        Assert.Equal(fullAO, ambientOcclusion.intensity.value);
         BaseManager.SetIsInMenu(true);
         Assert.False(processing.postProcessVolume.enabled);
     }

@@ -192,6 +192,8 @@ public class OddsTests : TestEngine
     public void RovingTargetJumpsNowAndThenOnTheGroundWithinRange()
     {
         Random.InitState(1);
+        // A reed clump seeds the random state, but not every frame.
+        new GameObject("Reeds").AddComponent<ReedClump>();
         var target = new GameObject("Roving").AddComponent<RovingTarget>();
         target.Range = 5;
         var spots = Enumerable.Range(0, 2000).Select(i => { EngineLoop.RunFrame(); return target.transform.position; }).Distinct().ToList();

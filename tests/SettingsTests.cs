@@ -41,6 +41,8 @@ public class SettingsTests : SessionTest
         Play(Times(6, "press down"));
         Play("press right", "press back");
         Restart();
+        // A second wardrobe leaves the first, with its settings, the instance.
+        new GameObject("Wardrobe").AddComponent<SettingsWardrobe>();
         Play("press confirm");
         BeginFromMainMenu();
         Play("press run", "stick 0 1", "frames 20");
@@ -84,6 +86,8 @@ public class SettingsTests : SessionTest
     {
         PlayerPrefs.SetInt("SETTING_RESOLUTION", 7);
         PlayerPrefs.SetInt("SETTING_LANGUAGE", 9);
+        // A quality past the list is kept; its row shows the last option.
+        PlayerPrefs.SetInt("SETTING_QUALITY", 9);
         Screen.SetResolution(1280, 720, true);
         LocalizationManager.language = LocalizationLanguage.German;
         StartScene();
@@ -93,5 +97,6 @@ public class SettingsTests : SessionTest
         Assert.Equal(1f, BusVolume("Bus:/music"));
         OpenOptions();
         Assert.DoesNotContain(scene.mainMenuBase.optionsMenu.GetComponentsInChildren<LocalizedText>(), t => t.text == "UNSET");
+        Assert.Contains(scene.mainMenuBase.optionsMenu.GetComponentsInChildren<LocalizedText>(), t => t.text == "Ultra");
     }
 }
