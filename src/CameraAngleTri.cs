@@ -32,8 +32,8 @@ public struct CameraAngleTri
 		if (coordinatesOfTri.u > 1f || coordinatesOfTri.v > 1f || coordinatesOfTri.w > 1f || coordinatesOfTri.u < 0f || coordinatesOfTri.v < 0f || coordinatesOfTri.w < 0f)
 		{
 			Debug.LogWarning("camera uvw is out of range: this is most likely caused by bad winding in the tri: \n " + cornerA + " " + cornerB + " " + cornerC + "\n the flattened point is" + Flatten(point).ToString("F4"));
-			Vector3 vector = coordinatesOfTri.Interpolate(cornerA.transform.position, cornerB.transform.position, cornerC.transform.position);
-			Debug.DrawLine(point, vector, Color.black);
+			Vector3 interpolated = coordinatesOfTri.Interpolate(cornerA.transform.position, cornerB.transform.position, cornerC.transform.position);
+			Debug.DrawLine(point, interpolated, Color.black);
 			Debug.DrawLine(point, point + Vector3.up * 0.1f, Color.red);
 		}
 		return new CombinedCameraAngleData(CameraAngleData.TriLerp(cornerA.GetTransformedCameraAngleData(), cornerB.GetTransformedCameraAngleData(), cornerC.GetTransformedCameraAngleData(), coordinatesOfTri), polygonData);

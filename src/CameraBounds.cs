@@ -43,17 +43,17 @@ public class CameraBounds : MonoBehaviour
 	public Vector3 Sample(Vector3 point)
 	{
 		Vector3 result = default(Vector3);
-		float num = float.PositiveInfinity;
+		float closestSqrDistance = float.PositiveInfinity;
 		foreach (Collider collider in colliders)
 		{
 			if (collider.enabled)
 			{
-				Vector3 vector = collider.ClosestPoint(point);
-				float sqrMagnitude = (vector - point).sqrMagnitude;
-				if (sqrMagnitude < num)
+				Vector3 closestPoint = collider.ClosestPoint(point);
+				float sqrMagnitude = (closestPoint - point).sqrMagnitude;
+				if (sqrMagnitude < closestSqrDistance)
 				{
-					result = vector;
-					num = sqrMagnitude;
+					result = closestPoint;
+					closestSqrDistance = sqrMagnitude;
 				}
 			}
 		}
@@ -79,9 +79,9 @@ public class CameraBounds : MonoBehaviour
 	/// </summary>
 	private Vector3 PutOneCornerInBounds(Vector3 cornerPosition, Vector3 targetPosition, ref Vector3 rayOffset)
 	{
-		Vector3 vector = cornerPosition - Sample(cornerPosition);
-		rayOffset -= vector;
-		return targetPosition - vector;
+		Vector3 overshoot = cornerPosition - Sample(cornerPosition);
+		rayOffset -= overshoot;
+		return targetPosition - overshoot;
 	}
 
 	/// <summary>
@@ -94,25 +94,25 @@ public class CameraBounds : MonoBehaviour
 		Vector3 rayOffset = Vector3.zero;
 		Camera camera = cameraManager.myCamera;
 		Vector3 position = cameraManager.transform.position;
-		Vector3 vector = position;
+		Vector3 boundedPosition = position;
 		for (int i = 0; i < iterations; i++)
 		{
-			vector = PutOneCornerInBounds(GetPointOnHorizontalZero(0f, camera.pixelHeight / 2, camera, rayOffset), vector, ref rayOffset);
-			vector = PutOneCornerInBounds(GetPointOnHorizontalZero(camera.pixelWidth, camera.pixelHeight / 2, camera, rayOffset), vector, ref rayOffset);
-			vector = PutOneCornerInBounds(GetPointOnHorizontalZero(camera.pixelWidth / 2, 0f, camera, rayOffset), vector, ref rayOffset);
-			vector = PutOneCornerInBounds(GetPointOnHorizontalZero(camera.pixelWidth / 2, camera.pixelHeight, camera, rayOffset), vector, ref rayOffset);
+			boundedPosition = PutOneCornerInBounds(GetPointOnHorizontalZero(0f, camera.pixelHeight / 2, camera, rayOffset), boundedPosition, ref rayOffset);
+			boundedPosition = PutOneCornerInBounds(GetPointOnHorizontalZero(camera.pixelWidth, camera.pixelHeight / 2, camera, rayOffset), boundedPosition, ref rayOffset);
+			boundedPosition = PutOneCornerInBounds(GetPointOnHorizontalZero(camera.pixelWidth / 2, 0f, camera, rayOffset), boundedPosition, ref rayOffset);
+			boundedPosition = PutOneCornerInBounds(GetPointOnHorizontalZero(camera.pixelWidth / 2, camera.pixelHeight, camera, rayOffset), boundedPosition, ref rayOffset);
 		}
-		if (vector != position)
+		if (boundedPosition != position)
 		{
 			hasMovedDueToBounds = true;
 			preBoundsPosition = position;
-			postBoundsPosition = vector;
+			postBoundsPosition = boundedPosition;
 		}
 		else
 		{
 			hasMovedDueToBounds = false;
 		}
-		return vector;
+		return boundedPosition;
 	}
 
 	public void DrawGizmosSelected()

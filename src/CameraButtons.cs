@@ -28,24 +28,23 @@ public class CameraButtons
 		}
 		if (SettingsWardrobe.ZoomIsToggle)
 		{
-			bool flag = false;
-			bool flag2 = false;
+			bool zoomOutPressed = false;
+			bool zoomInPressed = false;
 			for (int i = 0; i < players.Count; i++)
 			{
-				// Input from any player counts. Action 7 drives zoomed out and 22 drives zoomed
-				// in, per the branches below.
-				if (players[i].GetButtonDown(7))
+				// Input from any player counts.
+				if (players[i].GetButtonDown(MGR.INPUTS.ACTION_ZOOMOUT))
 				{
-					flag = true;
+					zoomOutPressed = true;
 				}
-				if (players[i].GetButtonDown(22))
+				if (players[i].GetButtonDown(MGR.INPUTS.ACTION_ZOOMIN))
 				{
-					flag2 = true;
+					zoomInPressed = true;
 				}
 			}
 			// When both are pressed in the same frame, zoom-in wins. Pressing either while zoomed
 			// returns to Default instead of switching directly.
-			if (flag2)
+			if (zoomInPressed)
 			{
 				switch (cameraZoomPreference)
 				{
@@ -60,7 +59,7 @@ public class CameraButtons
 					break;
 				}
 			}
-			else if (flag)
+			else if (zoomOutPressed)
 			{
 				switch (cameraZoomPreference)
 				{
@@ -78,27 +77,27 @@ public class CameraButtons
 		}
 		else
 		{
-			bool flag3 = false;
-			bool flag4 = false;
+			bool zoomOutHeld = false;
+			bool zoomInHeld = false;
 			for (int j = 0; j < players.Count; j++)
 			{
-				if (players[j].GetButton(7))
+				if (players[j].GetButton(MGR.INPUTS.ACTION_ZOOMOUT))
 				{
-					flag3 = true;
+					zoomOutHeld = true;
 				}
-				if (players[j].GetButton(22))
+				if (players[j].GetButton(MGR.INPUTS.ACTION_ZOOMIN))
 				{
-					flag4 = true;
+					zoomInHeld = true;
 				}
 			}
 			// Held mode: exactly one button held picks that zoom; none or both means Default.
-			if (flag3 != flag4)
+			if (zoomOutHeld != zoomInHeld)
 			{
-				if (flag4)
+				if (zoomInHeld)
 				{
 					cameraZoomPreference = CameraZoomPreference.ZoomedIn;
 				}
-				else if (flag3)
+				else if (zoomOutHeld)
 				{
 					cameraZoomPreference = CameraZoomPreference.ZoomedOut;
 				}

@@ -25,14 +25,14 @@ public class CameraDistances
 		originalFarPlane = cameraManager.myCamera.farClipPlane;
 		// The camera sits on local -Z, so this is the starting distance back, measured in positive
 		// units.
-		originalDistanceToTargetFrame = 0f - cameraManager.myCamera.transform.localPosition.z;
+		originalDistanceToTargetFrame = -cameraManager.myCamera.transform.localPosition.z;
 	}
 
 	private void AddFocus(Vector3 cameraPosition, Transform newObject)
 	{
-		float num = Vector3.Distance(cameraPosition, newObject.position);
-		focusAreaMin = Mathf.Min(num, focusAreaMin);
-		focusAreaMax = Mathf.Max(num, focusAreaMax);
+		float distance = Vector3.Distance(cameraPosition, newObject.position);
+		focusAreaMin = Mathf.Min(distance, focusAreaMin);
+		focusAreaMax = Mathf.Max(distance, focusAreaMax);
 	}
 
 	/// <summary>
@@ -41,12 +41,10 @@ public class CameraDistances
 	/// </summary>
 	public void SetFocalArea()
 	{
-		Vector3 position = cameraManager.myCamera.transform.position;
-		Vector3 pos = cameraManager.targetFrame.center + cameraManager.transform.TransformVector(cameraManager.myCamera.transform.localPosition);
-		float num = DistanceAtBottomCorners();
+		float bottomCornerDistance = DistanceAtBottomCorners();
 		focusAreaMin = currentNearPlane;
-		focusAreaMax = num;
-		focusAreaMax = Mathf.Max(num, DistanceAtCenter());
+		focusAreaMax = bottomCornerDistance;
+		focusAreaMax = Mathf.Max(bottomCornerDistance, DistanceAtCenter());
 	}
 
 	private float DistanceAtScreenPoint(float x, float y)
@@ -70,12 +68,12 @@ public class CameraDistances
 
 	public void Update()
 	{
-		float num = 0f - cameraManager.myCamera.transform.localPosition.z;
+		float distanceBack = -cameraManager.myCamera.transform.localPosition.z;
 		// Keeps the clip planes at the same offsets from the target as at start while distanceBack
 		// changes. Example: near 0.3 with start distance 22.5 and current 50 gives 27.8. The 0.01
 		// floor keeps the near plane above zero.
-		currentNearPlane = Mathf.Max(0.01f, num + (originalNearPlane - originalDistanceToTargetFrame));
-		currentFarPlane = Mathf.Max(0.01f, num + (originalFarPlane - originalDistanceToTargetFrame));
+		currentNearPlane = Mathf.Max(0.01f, distanceBack + (originalNearPlane - originalDistanceToTargetFrame));
+		currentFarPlane = Mathf.Max(0.01f, distanceBack + (originalFarPlane - originalDistanceToTargetFrame));
 		cameraManager.myCamera.nearClipPlane = currentNearPlane;
 		cameraManager.myCamera.farClipPlane = currentFarPlane;
 		// Shadows reach only as far as the far plane.

@@ -31,18 +31,17 @@ public class CameraFence
 	{
 		// With no enabled colliders this returns the world origin, not the sample.
 		Vector3 result = default(Vector3);
-		float num = float.PositiveInfinity;
-		Collider[] array = cameraFenceColliders;
-		foreach (Collider collider in array)
+		float closestSqrDistance = float.PositiveInfinity;
+		foreach (Collider collider in cameraFenceColliders)
 		{
 			if (collider.enabled)
 			{
-				Vector3 vector = collider.ClosestPoint(samplePosition);
-				float sqrMagnitude = (vector - samplePosition).sqrMagnitude;
-				if (sqrMagnitude < num)
+				Vector3 closestPoint = collider.ClosestPoint(samplePosition);
+				float sqrMagnitude = (closestPoint - samplePosition).sqrMagnitude;
+				if (sqrMagnitude < closestSqrDistance)
 				{
-					result = vector;
-					num = sqrMagnitude;
+					result = closestPoint;
+					closestSqrDistance = sqrMagnitude;
 				}
 			}
 		}
@@ -56,8 +55,7 @@ public class CameraFence
 	private Vector3 GetClosestPointIntersection(Vector3 samplePosition)
 	{
 		Vector3 result = samplePosition;
-		Collider[] array = cameraFenceColliders;
-		foreach (Collider collider in array)
+		foreach (Collider collider in cameraFenceColliders)
 		{
 			result = collider.ClosestPoint(result);
 		}

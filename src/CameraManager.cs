@@ -164,28 +164,28 @@ public class CameraManager : MonoBehaviour
 	{
 		// pos is replaced by the nearest bounds point when bounds are used.
 		pos = GetPositionOnBounds(pos);
-		Vector3 vector = center - pos;
-		Vector3 vector2 = Quaternion.Inverse(cameraRotation) * vector;
-		float num = Mathf.Abs(vector2.y);
-		float num2 = Mathf.Abs(vector2.x);
-		num = Mathf.Max(num, num2 / myCamera.aspect);
-		float num3 = num / Mathf.Tan(myCamera.fieldOfView * 0.5f * ((float)Math.PI / 180f));
+		Vector3 toCenter = center - pos;
+		Vector3 localOffset = Quaternion.Inverse(cameraRotation) * toCenter;
+		float halfHeight = Mathf.Abs(localOffset.y);
+		float halfWidth = Mathf.Abs(localOffset.x);
+		halfHeight = Mathf.Max(halfHeight, halfWidth / myCamera.aspect);
+		float distance = halfHeight / Mathf.Tan(myCamera.fieldOfView * 0.5f * Mathf.Deg2Rad);
 		if (useMargins)
 		{
-			num3 *= marginScalar;
+			distance *= marginScalar;
 		}
-		return num3;
+		return distance;
 	}
 
 	private float DistanceBackToFit(Vector3 center, Quaternion cameraRotation, List<Vector3> pointsOfInterest)
 	{
 		// With no points of interest this gives 0, so the default distance decides.
-		float num = 0f;
+		float distance = 0f;
 		foreach (Vector3 point in pointsOfInterest)
 		{
-			num = Mathf.Max(num, DistanceBackToFit(center, cameraRotation, point, marginScalar));
+			distance = Mathf.Max(distance, DistanceBackToFit(center, cameraRotation, point, marginScalar));
 		}
-		return num;
+		return distance;
 	}
 
 	private Frame GetFrame(CameraZoomPreference zoomPreference)
@@ -195,24 +195,23 @@ public class CameraManager : MonoBehaviour
 		pointsOfInterest.Clear();
 		cameraTargets.AddPrimaryTargets(pointsOfInterest, out var gooseCenterHeight, followWhenIdle, nonHumanFallbackTarget);
 		result.centerOfPrimaryTargets = CameraTargets.GetCenterOfPoints(pointsOfInterest, Quaternion.identity);
-		Vector3 value = result.centerOfPrimaryTargets;
+		Vector3 samplePosition = result.centerOfPrimaryTargets;
 		// The angle is sampled at the primary center but at the height reported by the targets, so
 		// height-bounded triangles pick the right layer.
-		value.y = gooseCenterHeight;
-		CombinedCameraAngleData combinedCameraAngleData = CameraAngleManager.Instance.SamplePosition(value);
+		samplePosition.y = gooseCenterHeight;
+		CombinedCameraAngleData combinedCameraAngleData = CameraAngleManager.Instance.SamplePosition(samplePosition);
 		result.angle = combinedCameraAngleData.cameraAngleData.angle;
-		Vector3 vector = combinedCameraAngleData.cameraAngleData.angle;
-		Quaternion quaternion = Quaternion.Euler(vector.x, vector.y, vector.z);
+		Quaternion rotation = Quaternion.Euler(result.angle);
 		cameraTargets.AddSecondaryTargets(result.centerOfPrimaryTargets, pointsOfInterest, zoomPreference);
-		Quaternion cameraRotation = Quaternion.Inverse(quaternion);
+		Quaternion cameraRotation = Quaternion.Inverse(rotation);
 		result.centerOfTargets = CameraTargets.GetCenterOfPoints(pointsOfInterest, cameraRotation);
-		Vector3 vector2 = offset;
+		Vector3 centerOffset = offset;
 		if (zoomPreference == CameraZoomPreference.ZoomedIn)
 		{
-			vector2 = offsetZoomedIn;
+			centerOffset = offsetZoomedIn;
 		}
-		result.center = result.centerOfTargets + quaternion * vector2;
-		float num = defaultDistanceStandard;
+		result.center = result.centerOfTargets + rotation * centerOffset;
+		float defaultDistance = defaultDistanceStandard;
 		if (zoomPreference == CameraZoomPreference.ZoomedOut)
 		{
 			if (logZoomLimit)
@@ -220,20 +219,20 @@ public class CameraManager : MonoBehaviour
 				Debug.Log("zoom limit: " + combinedCameraAngleData.cameraAngleData.zoomLimit);
 			}
 			// zoomLimit 0 gives the full zoom distance and 1 the standard distance.
-			num = Mathf.Lerp(defaultDistanceZoom, defaultDistanceStandard, combinedCameraAngleData.cameraAngleData.zoomLimit);
+			defaultDistance = Mathf.Lerp(defaultDistanceZoom, defaultDistanceStandard, combinedCameraAngleData.cameraAngleData.zoomLimit);
 		}
 		else if (zoomPreference == CameraZoomPreference.ZoomedIn)
 		{
-			num = defaultDistanceZoomedIn;
+			defaultDistance = defaultDistanceZoomedIn;
 		}
 		// On screens narrower than 16:9 the distance grows to keep the horizontal view. Example:
 		// aspect 4/3 divides by 0.75, so 22.5 becomes 30.
-		float num2 = 16f / 9f;
-		if (myCamera.aspect < num2)
+		float widescreenAspect = 16f / 9f;
+		if (myCamera.aspect < widescreenAspect)
 		{
-			num /= myCamera.aspect / num2;
+			defaultDistance /= myCamera.aspect / widescreenAspect;
 		}
-		result.distanceBack = Mathf.Max(num, DistanceBackToFit(result.center, quaternion, pointsOfInterest));
+		result.distanceBack = Mathf.Max(defaultDistance, DistanceBackToFit(result.center, rotation, pointsOfInterest));
 		// The fence is read by the shepherd later in LateUpdate.
 		activeFence = combinedCameraAngleData.cameraAnglePolygonData.cameraFence;
 		if (combinedCameraAngleData.cameraAngleData.overrideCameraStrength > 0f)
@@ -305,7 +304,7 @@ public class CameraManager : MonoBehaviour
 		// center.
 		if (updatePosition)
 		{
-			myCamera.transform.localPosition = new Vector3(0f, 0f, 0f - currentFrame.distanceBack);
+			myCamera.transform.localPosition = new Vector3(0f, 0f, -currentFrame.distanceBack);
 			base.transform.position = currentFrame.center;
 		}
 		if (updateRotation)
@@ -364,7 +363,7 @@ public class CameraManager : MonoBehaviour
 				Gizmos.DrawWireSphere(point, 0.02f);
 			}
 		}
-		if ((bool)cameraBounds)
+		if (cameraBounds)
 		{
 			cameraBounds.DrawGizmosSelected();
 		}
@@ -380,7 +379,7 @@ public class CameraManager : MonoBehaviour
 	{
 		// When the camera goes away, the FMOD listener goes back under the base manager if one
 		// still exists.
-		if ((bool)BaseManager.instance)
+		if (BaseManager.instance)
 		{
 			BaseManager.SetListenerParent(BaseManager.instance.transform);
 		}

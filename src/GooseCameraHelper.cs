@@ -25,10 +25,10 @@ public class GooseCameraHelper
 		}
 		// Only horizontal velocity is used, and speed is capped at 3, so the offset never exceeds
 		// 3 * distance.
-		Vector3 vector = Lateral.LateralVector(goose.rb.velocity);
-		Vector3 normalized = vector.normalized;
-		float num = Mathf.Clamp(vector.magnitude, 0f, 3f);
-		position = goose.transform.position + normalized * num * distance;
+		Vector3 lateralVelocity = goose.rb.velocity.LateralVector();
+		Vector3 direction = lateralVelocity.normalized;
+		float speed = Mathf.Clamp(lateralVelocity.magnitude, 0f, 3f);
+		position = goose.transform.position + direction * speed * distance;
 	}
 
 	public void OnDrawGizmosSelected()

@@ -38,7 +38,7 @@ public class GooseShooer
         }
         if (hasTarget)
         {
-            shooDirection = Lateral.LateralVector(shooTarget - goose.transform.position);
+            shooDirection = (shooTarget - goose.transform.position).LateralVector();
         }
         if (Time.time >= shooEndTime || !goose.safeToShoo || (hasTarget && shooDirection.magnitude < arriveDistance))
         {
@@ -82,7 +82,7 @@ public class GooseShooer
 
     void StartShoo(object shooer, Vector3 direction, bool showParticles, bool towards)
     {
-        direction = Lateral.LateralVector(direction);
+        direction = direction.LateralVector();
         if (direction.magnitude < 0.001f)
         {
             direction = goose.transform.forward;

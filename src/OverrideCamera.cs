@@ -21,11 +21,11 @@ public class OverrideCamera : MonoBehaviour
 		result.center = position;
 		result.centerOfTargets = position;
 		result.centerOfPrimaryTargets = position;
-		Vector3 vector = angle;
+		Vector3 worldAngle = angle;
 		// The yaw is relative to the parent, so rotating the parent turns the override view with
 		// it.
-		vector.y += base.transform.parent.rotation.eulerAngles.y;
-		result.angle = vector;
+		worldAngle.y += base.transform.parent.rotation.eulerAngles.y;
+		result.angle = worldAngle;
 		result.distanceBack = distanceBack;
 		if (zoomedOut && customZoomedOutDistance)
 		{
