@@ -269,11 +269,11 @@ public class Goose : MonoBehaviour, IPostIKUpdatable
         {
             return Vector3.zero;
         }
-        float x = player.GetAxis(2);
-        float z = player.GetAxis(3);
+        float x = player.GetAxis(MGR.INPUTS.ACTION_MOVE_X);
+        float z = player.GetAxis(MGR.INPUTS.ACTION_MOVE_Y);
 
         // MOUSE OVERLAY:
-        if (useMouseAim && player.GetButton(35))
+        if (useMouseAim && player.GetButton(MGR.INPUTS.Mouse_Move_Button))
         {
             float centerX = 0.5f;
             float centerY = 0.5f;

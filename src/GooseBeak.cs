@@ -59,25 +59,25 @@ public class GooseBeak
 		inReach = false;
 		// These targets come from the previous LateUpdate, so reach is judged one frame behind
 		// target selection.
-		if ((bool)lookingAtPeckSwitch || (bool)lookingAtHandle)
+		if (lookingAtPeckSwitch || lookingAtHandle)
 		{
-			Vector3 a = targetGameObject.transform.position - goose.holdParent.transform.position;
+			Vector3 toTarget = targetGameObject.transform.position - goose.holdParent.transform.position;
 			// Distance is measured from holdParent, not the head, so the target must be within
 			// maxHandleBeakDistance of the hold point.
-			if (IsInVerticalLimit(a) && a.magnitude < maxHandleBeakDistance)
+			if (IsInVerticalLimit(toTarget) && toTarget.magnitude < maxHandleBeakDistance)
 			{
-				Vector3 position = targetGameObject.transform.position;
-				Vector3 position2 = goose.holdParent.transform.position;
+				Vector3 rayStart = targetGameObject.transform.position;
+				Vector3 rayEnd = goose.holdParent.transform.position;
 				// Swapping the ends changes which side the ray starts from, which matters when one
 				// end sits inside a blocking collider.
 				if (startAtBeak)
 				{
-					Vector3 vector = position2;
-					position2 = position;
-					position = vector;
+					Vector3 swap = rayEnd;
+					rayEnd = rayStart;
+					rayStart = swap;
 				}
-				Vector3 a2 = position2 - position;
-				if (!Physics.Raycast(position, a2, a2.magnitude, beakBlockingLayers, QueryTriggerInteraction.Ignore))
+				Vector3 rayDirection = rayEnd - rayStart;
+				if (!Physics.Raycast(rayStart, rayDirection, rayDirection.magnitude, beakBlockingLayers, QueryTriggerInteraction.Ignore))
 				{
 					inReach = true;
 				}
@@ -103,22 +103,22 @@ public class GooseBeak
 		}
 		if (inReach)
 		{
-			if ((bool)lookingAtHandle)
+			if (lookingAtHandle)
 			{
 				goose.targetHighlighter.RequestHere(lookingAtHandle);
 			}
-			else if ((bool)lookingAtPeckSwitch)
+			else if (lookingAtPeckSwitch)
 			{
 				goose.targetHighlighter.RequestHere(lookingAtPeckSwitch);
 			}
 		}
 		// Presses are ignored while paused, but releases are not, so a hold can still end during a
 		// pause.
-		if (goose.player.GetButtonDown(0) && Time.timeScale > 0f)
+		if (goose.player.GetButtonDown(MGR.INPUTS.ACTION_GRAB) && Time.timeScale > 0f)
 		{
 			OnButtonDown(inReach, lookingAtHandle, lookingAtPeckSwitch);
 		}
-		if (goose.player.GetButtonUp(0))
+		if (goose.player.GetButtonUp(MGR.INPUTS.ACTION_GRAB))
 		{
 			OnButtonUp();
 		}
@@ -143,43 +143,44 @@ public class GooseBeak
 
 	public bool AmIFacing(Vector3 position, float tolerance)
 	{
-		Vector3 vector = position - goose.transform.position;
-		vector.y = 0f;
+		Vector3 toPosition = position - goose.transform.position;
+		toPosition.y = 0f;
 		// A target within 0.1 units horizontally counts as faced, because the angle to a near-zero
 		// vector is unreliable.
-		if (vector.sqrMagnitude < 0.01f)
+		if (toPosition.sqrMagnitude < 0.01f)
 		{
 			return true;
 		}
-		return Vector3.Angle(goose.transform.forward, vector) < tolerance;
+		return Vector3.Angle(goose.transform.forward, toPosition) < tolerance;
 	}
 
 	public void LateUpdate()
 	{
-		GameObject gameObject = null;
+		GameObject lookTarget = null;
 		BeakHandle beakHandle = null;
 		PeckSwitch peckSwitch = null;
-		// num holds the best squared distance found so far; each later pass has to beat it.
-		float num;
-		Vector3 position = goose.transform.position;
-		Vector3 position2 = goose.transform.position;
+		// closestSqrDistance holds the best squared distance found so far; each later pass has to
+		// beat it.
+		float closestSqrDistance;
+		Vector3 feetPosition = goose.transform.position;
+		Vector3 headHeightPosition = goose.transform.position;
 		// Distance is taken from the goose's position at head height, while the facing angle is
 		// taken from the feet position.
-		position2.y = goose.head.transform.position.y;
+		headHeightPosition.y = goose.head.transform.position.y;
 		Vector3 forward = goose.transform.forward;
 		// The bound is squared to compare with sqrMagnitude, for example 1.2 gives 1.44.
-		num = maxHandleLookDistance * maxHandleLookDistance;
+		closestSqrDistance = maxHandleLookDistance * maxHandleLookDistance;
 		foreach (BeakHandle allBeakHandle in GameCollections.Instance.allBeakHandles)
 		{
 			if (!allBeakHandle.prop.isDistant)
 			{
-				Vector3 position3 = allBeakHandle.transform.position;
-				float sqrMagnitude = (position3 - position2).sqrMagnitude;
-				if (sqrMagnitude < num && allBeakHandle.beakableByGoose && Vector3.Angle(forward, position3 - position) < 90f)
+				Vector3 handlePosition = allBeakHandle.transform.position;
+				float sqrDistance = (handlePosition - headHeightPosition).sqrMagnitude;
+				if (sqrDistance < closestSqrDistance && allBeakHandle.beakableByGoose && Vector3.Angle(forward, handlePosition - feetPosition) < 90f)
 				{
-					gameObject = allBeakHandle.gameObject;
+					lookTarget = allBeakHandle.gameObject;
 					beakHandle = allBeakHandle;
-					num = sqrMagnitude;
+					closestSqrDistance = sqrDistance;
 				}
 			}
 		}
@@ -187,58 +188,58 @@ public class GooseBeak
 		// handle chosen earlier.
 		foreach (PeckSwitch allBeakablePeckSwitch in GameCollections.Instance.allBeakablePeckSwitches)
 		{
-			Vector3 position4 = allBeakablePeckSwitch.transform.position;
-			float sqrMagnitude2 = (position4 - position2).sqrMagnitude;
-			if (sqrMagnitude2 < num && allBeakablePeckSwitch.isActiveAndEnabled && Vector3.Angle(forward, position4 - position) < 90f)
+			Vector3 switchPosition = allBeakablePeckSwitch.transform.position;
+			float sqrDistance = (switchPosition - headHeightPosition).sqrMagnitude;
+			if (sqrDistance < closestSqrDistance && allBeakablePeckSwitch.isActiveAndEnabled && Vector3.Angle(forward, switchPosition - feetPosition) < 90f)
 			{
-				gameObject = allBeakablePeckSwitch.gameObject;
+				lookTarget = allBeakablePeckSwitch.gameObject;
 				beakHandle = null;
 				peckSwitch = allBeakablePeckSwitch;
-				num = sqrMagnitude2;
+				closestSqrDistance = sqrDistance;
 			}
 		}
-		if (gameObject == null)
+		if (lookTarget == null)
 		{
 			// This is effectively no cap; each idle target's own watchDistance limits it.
-			num = 10000f;
+			closestSqrDistance = 10000f;
 			foreach (GooseIdleLookTarget allGooseIdleLookTarget in GameCollections.Instance.allGooseIdleLookTargets)
 			{
-				Vector3 position5 = allGooseIdleLookTarget.transform.position;
-				float sqrMagnitude3 = (position5 - position2).sqrMagnitude;
+				Vector3 idleTargetPosition = allGooseIdleLookTarget.transform.position;
+				float sqrDistance = (idleTargetPosition - headHeightPosition).sqrMagnitude;
 				// watchDistance is compared against a squared distance, so a watchDistance of 1.5
 				// admits targets within about 1.22 units.
-				if (allGooseIdleLookTarget.isActiveAndEnabled && sqrMagnitude3 < allGooseIdleLookTarget.watchDistance && sqrMagnitude3 < num && AmIFacing(allGooseIdleLookTarget.transform.position, 90f))
+				if (allGooseIdleLookTarget.isActiveAndEnabled && sqrDistance < allGooseIdleLookTarget.watchDistance && sqrDistance < closestSqrDistance && AmIFacing(allGooseIdleLookTarget.transform.position, 90f))
 				{
-					gameObject = allGooseIdleLookTarget.gameObject;
-					num = sqrMagnitude3;
+					lookTarget = allGooseIdleLookTarget.gameObject;
+					closestSqrDistance = sqrDistance;
 				}
 			}
 		}
-		if (gameObject == null)
+		if (lookTarget == null)
 		{
 			// 20.25 is 4.5 squared, so brains within 4.5 units are looked at.
-			num = 20.25f;
+			closestSqrDistance = 20.25f;
 			foreach (Brain allBrain in GameCollections.Instance.allBrains)
 			{
-				float sqrMagnitude4 = (allBrain.transform.position - position2).sqrMagnitude;
-				if (allBrain.isActiveAndEnabled && sqrMagnitude4 < num)
+				float sqrDistance = (allBrain.transform.position - headHeightPosition).sqrMagnitude;
+				if (allBrain.isActiveAndEnabled && sqrDistance < closestSqrDistance)
 				{
-					gameObject = allBrain.lookTarget;
-					num = sqrMagnitude4;
+					lookTarget = allBrain.lookTarget;
+					closestSqrDistance = sqrDistance;
 				}
 			}
 		}
 		// An object can carry both a handle and a switch, so both are resolved from whichever one
 		// was chosen.
-		if ((bool)beakHandle)
+		if (beakHandle)
 		{
 			peckSwitch = beakHandle.GetComponent<PeckSwitch>();
-			if ((bool)peckSwitch && peckSwitch.notForGoose)
+			if (peckSwitch && peckSwitch.notForGoose)
 			{
 				peckSwitch = null;
 			}
 		}
-		else if ((bool)peckSwitch)
+		else if (peckSwitch)
 		{
 			beakHandle = peckSwitch.GetComponent<BeakHandle>();
 		}
@@ -246,39 +247,39 @@ public class GooseBeak
 		// pecked.
 		if (goose.dragger.active)
 		{
-			gameObject = goose.dragger.handle.gameObject;
+			lookTarget = goose.dragger.handle.gameObject;
 			beakHandle = null;
 			peckSwitch = null;
 		}
-		else if ((bool)goose.holder.holding)
+		else if (goose.holder.holding)
 		{
-			gameObject = null;
+			lookTarget = null;
 			beakHandle = null;
 			peckSwitch = null;
 		}
 		if (goose.goosePoser.poserActive)
 		{
-			gameObject = null;
+			lookTarget = null;
 			beakHandle = null;
 			peckSwitch = null;
 		}
-		else if (gameObject == null)
+		else if (lookTarget == null)
 		{
 			// With no target, the head follows the stick direction, weighted by how far the stick
 			// is pushed.
 			follower.setTargetUsingPosition(goose.head.transform.position + goose.stickAim);
 			follower.weightAim = goose.stickAim.magnitude;
 		}
-		follower.target = gameObject;
+		follower.target = lookTarget;
 		follower.Update();
 		goose.aimIK.solver.IKPosition = follower.pos;
 		goose.aimIK.solver.IKPositionWeight = follower.weight;
 		// IK is switched off at zero weight so it does not pull the head toward a stale position.
 		goose.aimIK.enabled = follower.weight > 0f;
-		goose.isLookingAtItem = gameObject;
+		goose.isLookingAtItem = lookTarget;
 		lookingAtHandle = beakHandle;
 		lookingAtPeckSwitch = peckSwitch;
-		targetGameObject = gameObject;
+		targetGameObject = lookTarget;
 	}
 
 	private void OnButtonDown(bool inReach, BeakHandle beakHandle, PeckSwitch peckSwitch)
@@ -289,14 +290,14 @@ public class GooseBeak
 			goose.dragger.Drop();
 			RumbleManager.TriggerRumbleRelease(goose.player);
 		}
-		else if ((bool)goose.holder.holding)
+		else if (goose.holder.holding)
 		{
 			goose.holder.Drop();
 			RumbleManager.TriggerRumbleRelease(goose.player);
 		}
 		else if (inReach)
 		{
-			if ((bool)beakHandle)
+			if (beakHandle)
 			{
 				if (beakHandle.prop.needsToBeDragged)
 				{
@@ -310,7 +311,7 @@ public class GooseBeak
 				}
 			}
 			// A handle that also has a switch is both picked up and pecked on the same press.
-			if ((bool)peckSwitch)
+			if (peckSwitch)
 			{
 				peckSwitch.Peck(goose.switchUser, -1);
 				RumbleManager.TriggerRumblePeck(goose.player);
@@ -328,7 +329,7 @@ public class GooseBeak
 			{
 				goose.dragger.Drop();
 			}
-			else if ((bool)goose.holder.holding)
+			else if (goose.holder.holding)
 			{
 				goose.holder.Drop();
 			}
@@ -347,7 +348,7 @@ public class GooseBeak
 			goose.dragger.Drop();
 			goose.holder.PickUp(handle);
 		}
-		else if ((bool)goose.holder.holding)
+		else if (goose.holder.holding)
 		{
 			BeakHandle heldHandle = goose.holder.heldHandle;
 			goose.holder.Drop();

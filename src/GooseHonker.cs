@@ -88,7 +88,7 @@ public class GooseHonker
 	public void Update()
 	{
 		justMuffledQuacked.Update();
-		if (goose.player.GetButtonDown(1) && Time.timeScale > 0f)
+		if (goose.player.GetButtonDown(MGR.INPUTS.ACTION_HONK) && Time.timeScale > 0f)
 		{
 			// The API event is raised before any sound, and even when honks are muted.
 			if (UntitledGooseAPI.OnGooseHonkedEvent != null)

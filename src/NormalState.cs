@@ -21,8 +21,8 @@ public class NormalState : IGooseState
     }
     public void Update()
     {
-        // A double press of action 35 starts a run that lasts while that button stays held.
-        if (goose.doubleClickToRun && goose.player.GetButtonDoublePressDown(35))
+        // A double press of the mouse-move button starts a run that lasts while that button stays held.
+        if (goose.doubleClickToRun && goose.player.GetButtonDoublePressDown(MGR.INPUTS.Mouse_Move_Button))
         {
             goose.runState.stayOnWhileClicked = true;
             goose.SwapToState(goose.runState);

@@ -25,14 +25,14 @@ public class RunState : IGooseState
     }
     public void Update()
     {
-        // A double press of action 35 latches running while that button stays held; releasing it
-        // drops back to walking.
-        if (goose.doubleClickToRun && goose.player.GetButtonDoublePressDown(35))
+        // A double press of the mouse-move button latches running while that button stays held;
+        // releasing it drops back to walking.
+        if (goose.doubleClickToRun && goose.player.GetButtonDoublePressDown(MGR.INPUTS.Mouse_Move_Button))
             stayOnWhileClicked = true;
 
         if (stayOnWhileClicked)
         {
-            if (goose.player.GetButtonUp(35))
+            if (goose.player.GetButtonUp(MGR.INPUTS.Mouse_Move_Button))
             {
                 stayOnWhileClicked = false;
                 goose.SwapToState(goose.normalState);

@@ -48,28 +48,28 @@ public class UIInputManager : MonoBehaviour
         {
             // dpad
 
-            if (players[i].GetButtonRepeating(15)) Up();
-            if (players[i].GetButtonRepeating(18)) Down();
-            if (players[i].GetButtonRepeating(17)) Left();
-            if (players[i].GetButtonRepeating(16)) Right();
+            if (players[i].GetButtonRepeating(MGR.INPUTS.ACTION_DPAD_UP)) Up();
+            if (players[i].GetButtonRepeating(MGR.INPUTS.ACTION_DPAD_DOWN)) Down();
+            if (players[i].GetButtonRepeating(MGR.INPUTS.ACTION_DPAD_LEFT)) Left();
+            if (players[i].GetButtonRepeating(MGR.INPUTS.ACTION_DPAD_RIGHT)) Right();
 
             // stick
 
-            if (players[i].GetButtonRepeating(26)) Up();
+            if (players[i].GetButtonRepeating(MGR.INPUTS.UI_STICK_Y)) Up();
             // The stick axis gives up on its positive side and down on its negative side.
-            if (players[i].GetNegativeButtonRepeating(26)) Down();
+            if (players[i].GetNegativeButtonRepeating(MGR.INPUTS.UI_STICK_Y)) Down();
 
-            if (players[i].GetNegativeButtonRepeating(28)) Left();
-            if (players[i].GetButtonRepeating(28)) Right();
+            if (players[i].GetNegativeButtonRepeating(MGR.INPUTS.UI_STICK_X)) Left();
+            if (players[i].GetButtonRepeating(MGR.INPUTS.UI_STICK_X)) Right();
 
             // back/accept
 
-            if (players[i].GetButtonDown(33)) Back();
-            if (players[i].GetButtonDown(32)) Accept();
-            if (players[i].GetButtonDown(37)) Tertiary();
-            if (players[i].GetButtonDown(13)) Pause();
-            if (players[i].GetButtonDown(14)) Goals();
-            if (players[i].GetButtonDown(40)) Esc();
+            if (players[i].GetButtonDown(MGR.INPUTS.UI_BACK)) Back();
+            if (players[i].GetButtonDown(MGR.INPUTS.UI_CONFIRM)) Accept();
+            if (players[i].GetButtonDown(MGR.INPUTS.UI_TERTIARY)) Tertiary();
+            if (players[i].GetButtonDown(MGR.INPUTS.ACTION_PAUSE)) Pause();
+            if (players[i].GetButtonDown(MGR.INPUTS.ACTION_GOALS)) Goals();
+            if (players[i].GetButtonDown(MGR.INPUTS.UI_ESCAPE)) Esc();
         }
     }
 
