@@ -1,6 +1,5 @@
 using Rewired;
 using Rewired.Platforms;
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -46,12 +45,10 @@ public class RebindMenu : Menu
         List<SettingsPadding> elements = this.GenerateMenuOptions();
         this.ProcessElements(elements);
         this.rebinder = new Rebinder(this.rebindType);
-        Rebinder rebinder = this.rebinder;
-        rebinder.onRebindFinishedEvent = rebinder.onRebindFinishedEvent + new Action<bool>(this.OnRebindComplete);
-        Rebinder rebinder1 = this.rebinder;
-        rebinder1.onDisallowedElementPressed = rebinder1.onDisallowedElementPressed + new Action(this.OnDisallowedRebindElement);
+        this.rebinder.onRebindFinishedEvent += this.OnRebindComplete;
+        this.rebinder.onDisallowedElementPressed += this.OnDisallowedRebindElement;
         this.UpdateControllerType();
-        this.littleMenu.onSelectionChange += new LittleMenu.MenuCommand(this.UpdateHighlight);
+        this.littleMenu.onSelectionChange += this.UpdateHighlight;
         this.RefreshAll();
         this.initialized = true;
         this.issuePromptText.gameObject.SetActive(false);
@@ -59,20 +56,20 @@ public class RebindMenu : Menu
 
     private void OnDestroy()
     {
-        this.rebinder.onRebindFinishedEvent -= new Action<bool>(this.OnRebindComplete);
-        this.rebinder.onDisallowedElementPressed -= new Action(this.OnDisallowedRebindElement);
-        this.littleMenu.onSelectionChange -= new LittleMenu.MenuCommand(this.UpdateHighlight);
+        this.rebinder.onRebindFinishedEvent -= this.OnRebindComplete;
+        this.rebinder.onDisallowedElementPressed -= this.OnDisallowedRebindElement;
+        this.littleMenu.onSelectionChange -= this.UpdateHighlight;
         // _moveStickSetting is only set in joystick mode, so the keyboard menu has no stick
         // handler to remove.
         if (_moveStickSetting == null)
             return;
-        this._moveStickSetting.Menu.onSelectionChange -= new LittleMenu.MenuCommand(this.OnStickSelectionChange);
+        this._moveStickSetting.Menu.onSelectionChange -= this.OnStickSelectionChange;
     }
     
     protected override List<SettingsPadding> GenerateMenuOptions()
     {
         List<SettingsPadding> elements = new List<SettingsPadding>();
-        elements.Add((SettingsPadding) new SettingsButton("REBIND_RESET", new LittleMenu.MenuCommand(this.ResetToDefault), ""));
+        elements.Add(new SettingsButton("REBIND_RESET", this.ResetToDefault, ""));
         elements.Add(new SettingsPadding());
         if (this.rebindType == Rebinder.RebindType.Joystick)
         {
@@ -83,7 +80,7 @@ public class RebindMenu : Menu
             this.GenerateKeyboardOptions(elements);
         }
         elements.Add(new SettingsPadding());
-        elements.Add((SettingsPadding) new SettingsButton("BACK", new LittleMenu.MenuCommand(this.TryGoingBack), this.exitMenuSound));
+        elements.Add(new SettingsButton("BACK", this.TryGoingBack, this.exitMenuSound));
         return elements;
     }
 
@@ -92,36 +89,36 @@ public class RebindMenu : Menu
         // The move-stick selector comes first, so selection 0 means left stick and 1 means right
         // stick, matching UpdateControllerType.
         _moveStickSetting = new SettingsOption(SettingsWardrobe.Instance.SwappedMoveStick, true, this.SFXtoggleEvent, true);
-        this._moveStickSetting.Menu.onSelectionChange += new LittleMenu.MenuCommand(this.OnStickSelectionChange);
-        elements.Add((SettingsPadding)this._moveStickSetting);
-        elements.Add((SettingsPadding) new SettingsPadding());
-        elements.Add((SettingsPadding) new RebindableMenuOption(8, "ACTION_RUN"));
-        elements.Add((SettingsPadding) new RebindableMenuOption(0, "ACTION_GRAB"));
-        elements.Add((SettingsPadding) new RebindableMenuOption(1, "ACTION_HONK"));
-        elements.Add((SettingsPadding) new RebindableMenuOption(4, "ACTION_BEND"));
-        elements.Add((SettingsPadding) new RebindableMenuOption(9, "ACTION_FLAP"));
-        elements.Add((SettingsPadding) new RebindableMenuOption(22, "ACTION_ZOOMIN"));
-        elements.Add((SettingsPadding) new RebindableMenuOption(7, "ACTION_ZOOMOUT"));
+        this._moveStickSetting.Menu.onSelectionChange += this.OnStickSelectionChange;
+        elements.Add(this._moveStickSetting);
+        elements.Add(new SettingsPadding());
+        elements.Add(new RebindableMenuOption(MGR.INPUTS.ACTION_RUN, "ACTION_RUN"));
+        elements.Add(new RebindableMenuOption(MGR.INPUTS.ACTION_GRAB, "ACTION_GRAB"));
+        elements.Add(new RebindableMenuOption(MGR.INPUTS.ACTION_HONK, "ACTION_HONK"));
+        elements.Add(new RebindableMenuOption(MGR.INPUTS.ACTION_BEND, "ACTION_BEND"));
+        elements.Add(new RebindableMenuOption(MGR.INPUTS.ACTION_FLAP, "ACTION_FLAP"));
+        elements.Add(new RebindableMenuOption(MGR.INPUTS.ACTION_ZOOMIN, "ACTION_ZOOMIN"));
+        elements.Add(new RebindableMenuOption(MGR.INPUTS.ACTION_ZOOMOUT, "ACTION_ZOOMOUT"));
     }
     
     private void GenerateKeyboardOptions(List<SettingsPadding> elements)
     {
-        // Up/Down share action 3 and Left/Right share action 2, with each direction being one half
-        // of that axis.
-        elements.Add((SettingsPadding) new RebindableMenuOption(3, "REBIND_UP", true, AxisRange.Positive));
-        elements.Add((SettingsPadding) new RebindableMenuOption(3, "REBIND_DOWN", true, AxisRange.Negative));
-        elements.Add((SettingsPadding) new RebindableMenuOption(2, "REBIND_LEFT", true, AxisRange.Negative));
-        elements.Add((SettingsPadding) new RebindableMenuOption(2, "REBIND_RIGHT", true, AxisRange.Positive));
-        elements.Add((SettingsPadding)new SettingsPadding());
-        elements.Add((SettingsPadding) new RebindableMenuOption(35, "REBIND_MOUSE_MOVE", true));
-        elements.Add((SettingsPadding)new SettingsPadding());
-        elements.Add((SettingsPadding) new RebindableMenuOption(8, "ACTION_RUN", true));
-        elements.Add((SettingsPadding) new RebindableMenuOption(0, "ACTION_GRAB", true));
-        elements.Add((SettingsPadding) new RebindableMenuOption(1, "ACTION_HONK", true));
-        elements.Add((SettingsPadding) new RebindableMenuOption(4, "ACTION_BEND", true));
-        elements.Add((SettingsPadding) new RebindableMenuOption(9, "ACTION_FLAP", true));
-        elements.Add((SettingsPadding) new RebindableMenuOption(22, "ACTION_ZOOMIN", true));
-        elements.Add((SettingsPadding) new RebindableMenuOption(7, "ACTION_ZOOMOUT", true));
+        // Up/Down share ACTION_MOVE_Y and Left/Right share ACTION_MOVE_X, with each direction being
+        // one half of that axis.
+        elements.Add(new RebindableMenuOption(MGR.INPUTS.ACTION_MOVE_Y, "REBIND_UP", true, AxisRange.Positive));
+        elements.Add(new RebindableMenuOption(MGR.INPUTS.ACTION_MOVE_Y, "REBIND_DOWN", true, AxisRange.Negative));
+        elements.Add(new RebindableMenuOption(MGR.INPUTS.ACTION_MOVE_X, "REBIND_LEFT", true, AxisRange.Negative));
+        elements.Add(new RebindableMenuOption(MGR.INPUTS.ACTION_MOVE_X, "REBIND_RIGHT", true, AxisRange.Positive));
+        elements.Add(new SettingsPadding());
+        elements.Add(new RebindableMenuOption(MGR.INPUTS.Mouse_Move_Button, "REBIND_MOUSE_MOVE", true));
+        elements.Add(new SettingsPadding());
+        elements.Add(new RebindableMenuOption(MGR.INPUTS.ACTION_RUN, "ACTION_RUN", true));
+        elements.Add(new RebindableMenuOption(MGR.INPUTS.ACTION_GRAB, "ACTION_GRAB", true));
+        elements.Add(new RebindableMenuOption(MGR.INPUTS.ACTION_HONK, "ACTION_HONK", true));
+        elements.Add(new RebindableMenuOption(MGR.INPUTS.ACTION_BEND, "ACTION_BEND", true));
+        elements.Add(new RebindableMenuOption(MGR.INPUTS.ACTION_FLAP, "ACTION_FLAP", true));
+        elements.Add(new RebindableMenuOption(MGR.INPUTS.ACTION_ZOOMIN, "ACTION_ZOOMIN", true));
+        elements.Add(new RebindableMenuOption(MGR.INPUTS.ACTION_ZOOMOUT, "ACTION_ZOOMOUT", true));
     }
 
     /// <summary>
@@ -131,55 +128,51 @@ public class RebindMenu : Menu
     private void ProcessElements(List<SettingsPadding> elements)
     {
         this.options = new List<SettingsButton>();
-        using (List<SettingsPadding>.Enumerator enumerator = elements.GetEnumerator())
+        foreach (SettingsPadding element in elements)
         {
-            while (enumerator.MoveNext())
+            // Types are compared exactly, so a subclass of one of these types would fall
+            // through to the padding branch.
+            if (element.GetType() == typeof(RebindableMenuOption))
             {
-                SettingsPadding current = enumerator.Current;
-                // Types are compared exactly, so a subclass of one of these types would fall
-                // through to the padding branch.
-                if (current.GetType() == typeof (RebindableMenuOption))
-                {
-                    RebindableMenuOption rebind = (RebindableMenuOption) current;
-                    rebind.Initialize(this.settingRebindPrefab, this.settingsUIList.transform);
-                    // The index is copied into a local for each element so that each lambda
-                    // captures its own value instead of the loop's final count.
-                    int currentOptionsIndex = this.options.Count;
-                    rebind.OnSettingHoveredEvent += (Action<bool>) (val => this.OnOptionHovered(currentOptionsIndex, val));
-                    this.options.Add((SettingsButton) rebind);
-                    rebind.buttonCommand = (LittleMenu.MenuCommand) (() => this.StartToRebind(rebind));
-                    this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(rebind.Select));
-                    this.littleMenu.subNexts.Add(new LittleMenu.MenuCommand(this.Dummy));
-                    this.littleMenu.subPreviouses.Add(new LittleMenu.MenuCommand(this.Dummy));
-                    this.littleMenu.optionsEnabledState.Add(true);
-                }
-                else if (current.GetType() == typeof (SettingsOption))
-                {
-                    SettingsOption submenu = (SettingsOption) current;
-                    submenu.Initialize(this.settingOptionPrefab, this.settingsUIList.transform);
-                    this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(submenu.Select));
-                    this.littleMenu.subNexts.Add(new LittleMenu.MenuCommand(submenu.Menu.Next));
-                    this.littleMenu.subPreviouses.Add(new LittleMenu.MenuCommand(submenu.Menu.Previous));
-                    this.littleMenu.optionsEnabledState.Add(true);
-                    int currentOptionsIndex = this.options.Count;
-                    submenu.OnSettingHoveredEvent += (Action<bool>) (val => this.OnOptionHovered(currentOptionsIndex, val));
-                    this.options.Add((SettingsButton) submenu);
-                }
-                else if (current.GetType() == typeof (SettingsButton))
-                {
-                    SettingsButton button = (SettingsButton) current;
-                    button.Initialize(this.settingButtonPrefab, this.settingsUIList.transform);
-                    this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(button.Select));
-                    this.littleMenu.subNexts.Add(new LittleMenu.MenuCommand(this.Dummy));
-                    this.littleMenu.subPreviouses.Add(new LittleMenu.MenuCommand(this.Dummy));
-                    this.littleMenu.optionsEnabledState.Add(true);
-                    int currentOptionsIndex = this.options.Count;
-                    button.OnSettingHoveredEvent += (Action<bool>) (val => this.OnOptionHovered(currentOptionsIndex, val));
-                    this.options.Add(button);
-                }
-                else
-                    current.Initialize(this.settingPaddingPrefab, this.settingsUIList.transform);
+                RebindableMenuOption rebind = (RebindableMenuOption) element;
+                rebind.Initialize(this.settingRebindPrefab, this.settingsUIList.transform);
+                // The index is copied into a local for each element so that each lambda
+                // captures its own value instead of the loop's final count.
+                int currentOptionsIndex = this.options.Count;
+                rebind.OnSettingHoveredEvent += val => this.OnOptionHovered(currentOptionsIndex, val);
+                this.options.Add(rebind);
+                rebind.buttonCommand = () => this.StartToRebind(rebind);
+                this.littleMenu.menuCommands.Add(rebind.Select);
+                this.littleMenu.subNexts.Add(this.Dummy);
+                this.littleMenu.subPreviouses.Add(this.Dummy);
+                this.littleMenu.optionsEnabledState.Add(true);
             }
+            else if (element.GetType() == typeof(SettingsOption))
+            {
+                SettingsOption submenu = (SettingsOption) element;
+                submenu.Initialize(this.settingOptionPrefab, this.settingsUIList.transform);
+                this.littleMenu.menuCommands.Add(submenu.Select);
+                this.littleMenu.subNexts.Add(submenu.Menu.Next);
+                this.littleMenu.subPreviouses.Add(submenu.Menu.Previous);
+                this.littleMenu.optionsEnabledState.Add(true);
+                int currentOptionsIndex = this.options.Count;
+                submenu.OnSettingHoveredEvent += val => this.OnOptionHovered(currentOptionsIndex, val);
+                this.options.Add(submenu);
+            }
+            else if (element.GetType() == typeof(SettingsButton))
+            {
+                SettingsButton button = (SettingsButton) element;
+                button.Initialize(this.settingButtonPrefab, this.settingsUIList.transform);
+                this.littleMenu.menuCommands.Add(button.Select);
+                this.littleMenu.subNexts.Add(this.Dummy);
+                this.littleMenu.subPreviouses.Add(this.Dummy);
+                this.littleMenu.optionsEnabledState.Add(true);
+                int currentOptionsIndex = this.options.Count;
+                button.OnSettingHoveredEvent += val => this.OnOptionHovered(currentOptionsIndex, val);
+                this.options.Add(button);
+            }
+            else
+                element.Initialize(this.settingPaddingPrefab, this.settingsUIList.transform);
         }
         this.OverwriteSpecificSounds();
     }
@@ -204,7 +197,7 @@ public class RebindMenu : Menu
             }
             else
             {
-                controller = (Controller) null;
+                controller = null;
                 controllerGlyphType = ControllerText.GetDefaultControllerGlyphForCurrentPlatform();
             }
             // With no pad present the stick selector falls back to 0, the left stick.
@@ -217,7 +210,7 @@ public class RebindMenu : Menu
         }
         // Only a change of controller object or glyph type counts, so callers can skip needless
         // refreshes.
-        if ((object)controller == (object)this.controller && controllerGlyphType == this.controllerGlyphType)
+        if (controller == this.controller && controllerGlyphType == this.controllerGlyphType)
             return false;
         this.controller = controller;
         this.controllerGlyphType = controllerGlyphType;
@@ -248,7 +241,7 @@ public class RebindMenu : Menu
                 return;
             // Each of the pad's maps is reloaded from its category and layout, which restores its
             // defaults.
-            List<ControllerMap> controllerMapList = new List<ControllerMap>((IEnumerable<ControllerMap>) maps.GetMaps(activeJoystick));
+            List<ControllerMap> controllerMapList = new List<ControllerMap>(maps.GetMaps(activeJoystick));
             if (controllerMapList == null || controllerMapList.Count == 0)
                 return;
             foreach (ControllerMap controllerMap in controllerMapList)
@@ -261,7 +254,7 @@ public class RebindMenu : Menu
         }
         foreach (SettingsButton option in this.options)
         {
-            if (option.GetType().IsSubclassOf(typeof (SettingsOption)) || option.GetType() == typeof(SettingsOption))
+            if (option.GetType().IsSubclassOf(typeof(SettingsOption)) || option.GetType() == typeof(SettingsOption))
                 ((SettingsOption) option).ResetToDefault();
         }
         // The stick swap is reset only on the pad's page.
@@ -338,7 +331,7 @@ public class RebindMenu : Menu
     /// </summary>
     private IEnumerator RenableInputWithDelay(float delay = 0.1f)
     {
-        yield return (object) new WaitForSecondsRealtime(delay);
+        yield return new WaitForSecondsRealtime(delay);
         this.waitingForInput = false;
         for (int index = 0; index < this.options.Count; ++index)
             this.options[index].buttonUI.SetInteractable(true);
@@ -361,17 +354,17 @@ public class RebindMenu : Menu
     {
         if (this.controller == null || this.controller.type != ControllerType.Joystick)
             return;
-        bool flag = false;
+        bool conflictsRemoved = false;
         bool useRightStick = SettingsWardrobe.UseRightStick(controller as Joystick);
         if (useRightStick)
         {
-            flag |= this.rebinder.RemoveStickConflicts(10, this.controller);
+            conflictsRemoved |= this.rebinder.RemoveStickConflicts(10, this.controller);
         }
         else if (!useRightStick)
         {
-            flag |= this.rebinder.RemoveStickConflicts(9, this.controller);
+            conflictsRemoved |= this.rebinder.RemoveStickConflicts(9, this.controller);
         }
-        if (!flag)
+        if (!conflictsRemoved)
             return;
         this.RefreshAll();
     }
@@ -516,18 +509,18 @@ public class RebindMenu : Menu
     {
         // Opening this menu hides the settings menu; BackToOptions shows it again.
         this.gameObject.SetActive(true);
-        UIInputManager.Subscribe((Menu) this);
+        UIInputManager.Subscribe(this);
         this.settingsMenu.gameObject.SetActive(false);
         if (this.rebindType != Rebinder.RebindType.Joystick)
             return;
-        ControllerManager.JoystickChangedEvent += new Action<Controller>(this.OnActiveJoystickChanged);
+        ControllerManager.JoystickChangedEvent += this.OnActiveJoystickChanged;
     }
 
     public void OnDisable()
     {
-        UIInputManager.Unsubscribe((Menu) this);
+        UIInputManager.Unsubscribe(this);
         if (this.rebindType != Rebinder.RebindType.Joystick)
             return;
-        ControllerManager.JoystickChangedEvent -= new Action<Controller>(this.OnActiveJoystickChanged);
+        ControllerManager.JoystickChangedEvent -= this.OnActiveJoystickChanged;
     }
 }
