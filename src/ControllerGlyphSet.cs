@@ -27,35 +27,34 @@ public class ControllerGlyphSet : ScriptableObject
 	/// </summary>
 	public string GetMouseGlyph(string mouseButtonName)
 	{
-		string text = "";
-		string text2 = mouseButtonName;
-		if (text2 != null)
+		string glyph = "";
+		if (mouseButtonName != null)
 		{
-			if (!(text2 == "Button 0"))
+			if (mouseButtonName != "Button 0")
 			{
-				if (!(text2 == "Button 1"))
+				if (mouseButtonName != "Button 1")
 				{
-					if (text2 == "Button 2")
+					if (mouseButtonName == "Button 2")
 					{
-						text = this.mouseStrings.middleButton;
+						glyph = this.mouseStrings.middleButton;
 					}
 				}
 				else
 				{
-					text = this.mouseStrings.rightButton;
+					glyph = this.mouseStrings.rightButton;
 				}
 			}
 			else
 			{
-				text = this.mouseStrings.leftButton;
+				glyph = this.mouseStrings.leftButton;
 			}
 		}
 		// Empty or whitespace glyphs come back untagged so callers can detect a missing glyph.
-		if (string.IsNullOrWhiteSpace(text))
+		if (string.IsNullOrWhiteSpace(glyph))
 		{
-			return text;
+			return glyph;
 		}
-		return this.TaggedString(text);
+		return this.TaggedString(glyph);
 	}
 
 	public string GetGlyph(ControllerText.ControllerGlyphType controllerType, ControllerText.ButtonType buttonType, bool useFallbackString = false)

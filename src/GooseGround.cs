@@ -92,18 +92,17 @@ public struct GooseGround
 
 	public float NormalizedHitDistance()
 	{
-		float num = rayDistance;
-		Transform[] array = castPoints;
-		foreach (Transform transform in array)
+		float shortestDistance = rayDistance;
+		foreach (Transform castPoint in castPoints)
 		{
 			// A miss leaves the result as it was, at most rayDistance.
-			if (Physics.SphereCast(transform.position, radius, Vector3.down, out hit, rayDistance, groundLayers, QueryTriggerInteraction.Ignore))
+			if (Physics.SphereCast(castPoint.position, radius, Vector3.down, out hit, rayDistance, groundLayers, QueryTriggerInteraction.Ignore))
 			{
-				num = Mathf.Min(hit.distance, num);
+				shortestDistance = Mathf.Min(hit.distance, shortestDistance);
 			}
 		}
 		// The result is 0 to 1, for example a closest hit at 0.3 with rayDistance 0.6 gives 0.5.
-		return num / rayDistance;
+		return shortestDistance / rayDistance;
 	}
 
 	public bool IsInLayerMask(LayerMask layerMask, int layer)
@@ -195,12 +194,11 @@ public struct GooseGround
 			return;
 		}
 		Gizmos.color = Color.grey;
-		Transform[] array = castPoints;
-		foreach (Transform transform in array)
+		foreach (Transform castPoint in castPoints)
 		{
-			Gizmos.DrawRay(transform.position, Vector3.down * rayDistance);
-			Gizmos.DrawWireSphere(transform.position, radius);
-			Gizmos.DrawWireSphere(transform.position + Vector3.down * rayDistance, radius);
+			Gizmos.DrawRay(castPoint.position, Vector3.down * rayDistance);
+			Gizmos.DrawWireSphere(castPoint.position, radius);
+			Gizmos.DrawWireSphere(castPoint.position + Vector3.down * rayDistance, radius);
 		}
 	}
 }

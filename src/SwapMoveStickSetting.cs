@@ -150,10 +150,10 @@ public class SwapMoveStickSetting : SettingInfo
 	{
 		// Map categories 8 and 10 are on only for the right-stick option and category 9 only for
 		// left. Exactly one setup is active per controller.
-		bool flag = this.GetValue(controller) == SwapMoveStickSetting.RIGHT_STICK_OPTION;
+		bool useRight = this.GetValue(controller) == SwapMoveStickSetting.RIGHT_STICK_OPTION;
 		Player.ControllerHelper.MapHelper maps = BaseManager.instance.player.controllers.maps;
-		maps.SetMapsEnabled(flag, controller, 8);
-		maps.SetMapsEnabled(!flag, controller, 9);
-		maps.SetMapsEnabled(flag, controller, 10);
+		maps.SetMapsEnabled(useRight, controller, 8);
+		maps.SetMapsEnabled(!useRight, controller, 9);
+		maps.SetMapsEnabled(useRight, controller, 10);
 	}
 }

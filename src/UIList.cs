@@ -22,13 +22,13 @@ public class UIList : MonoBehaviour
 		{
 			this.rt = base.GetComponent<RectTransform>();
 		}
-		float num = 0f;
+		float offset = 0f;
 		for (int i = 0; i < this.rt.childCount; i++)
 		{
-			RectTransform component = this.rt.GetChild(i).GetComponent<RectTransform>();
-			component.anchoredPosition = new Vector2(0f, -num);
-			float num2 = component.rect.height * component.localScale.y;
-			num += num2 + this.padding;
+			RectTransform child = this.rt.GetChild(i).GetComponent<RectTransform>();
+			child.anchoredPosition = new Vector2(0f, -offset);
+			float height = child.rect.height * child.localScale.y;
+			offset += height + this.padding;
 		}
 	}
 
