@@ -18,7 +18,7 @@ public class BackButton : MonoBehaviour, IMenuMouseable
 	private void Start()
 	{
 		this.game = base.gameObject;
-		this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(this.Back));
+		this.littleMenu.menuCommands.Add(this.Back);
 		this.littleMenu.UpdateHighlights();
 		this.littleMenu.currentSelection = -1;
 	}

@@ -29,9 +29,9 @@ public class EraseConfirmMenu : MonoBehaviour, IMenuScreen, IMenuMouseable {
             this.littleMenu.onSelectionChange = null;
         }
 
-        this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(this.Erase));
+        this.littleMenu.menuCommands.Add(this.Erase);
         this.littleMenu.highlightElements.Add(this.confirmElement);
-        this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(this.BackOut));
+        this.littleMenu.menuCommands.Add(this.BackOut);
         this.littleMenu.highlightElements.Add(this.backElement);
         this.initialized = true;
     }

@@ -29,11 +29,11 @@ public class EraseSelectMenu : MonoBehaviour, IMenuScreen, IMenuMouseable {
             this.littleMenu.onSelectionChange = null;
         }
 
-        this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(this.PickSlot1));
-        this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(this.PickSlot2));
-        this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(this.PickSlot3));
-        this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(this.GoToSaveMenu));
-        this.littleMenu.onSelectionChange = new LittleMenu.MenuCommand(this.Refresh);
+        this.littleMenu.menuCommands.Add(this.PickSlot1);
+        this.littleMenu.menuCommands.Add(this.PickSlot2);
+        this.littleMenu.menuCommands.Add(this.PickSlot3);
+        this.littleMenu.menuCommands.Add(this.GoToSaveMenu);
+        this.littleMenu.onSelectionChange = this.Refresh;
         this.initialized = true;
     }
 

@@ -26,15 +26,15 @@ public class GooseEvents
 		this.goose = goose;
 	}
 
-	public void CheckBadCorner(float sitckMagnitude, float stickDot)
+	public void CheckBadCorner(float stickMagnitude, float stickDot)
 	{
 		if (logVerbose)
 		{
-			Debug.Log("stick magnitude: " + sitckMagnitude + " stick dot: " + stickDot);
+			Debug.Log("stick magnitude: " + stickMagnitude + " stick dot: " + stickDot);
 		}
 		// Bad cornering only accumulates while running without dragging, with the stick pushed
 		// hard and turning sharply.
-		if ((object)goose.currentState == goose.runState && !goose.dragger.active && sitckMagnitude > goose.gooseEvents.corneringMinStickMagnitude && stickDot < goose.gooseEvents.corneringMaxDot)
+		if (goose.currentState == goose.runState && !goose.dragger.active && stickMagnitude > goose.gooseEvents.corneringMinStickMagnitude && stickDot < goose.gooseEvents.corneringMaxDot)
 		{
 			timeBadCorneringSoFar += Time.deltaTime;
 			// Once the time passes corneringMinTime, onBadCorner fires every frame until the

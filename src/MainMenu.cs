@@ -33,13 +33,13 @@ public class MainMenu : MonoBehaviour, IMenuScreen, IMenuMouseable {
     /// Runs only once from OnEnable. Running it again would append duplicate commands.
     /// </summary>
     public void Initialize() {
-        this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(this.GoToSaveMenu));
+        this.littleMenu.menuCommands.Add(this.GoToSaveMenu);
         this.littleMenu.highlightElements.Add(this.beginHighlightElement);
-        this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(this.GoToOptionsMenu));
+        this.littleMenu.menuCommands.Add(this.GoToOptionsMenu);
         this.littleMenu.highlightElements.Add(this.optionsHighlightElement);
-        this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(this.GoToCredits));
+        this.littleMenu.menuCommands.Add(this.GoToCredits);
         this.littleMenu.highlightElements.Add(this.creditsHighlightElement);
-        this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(this.GoToQuit));
+        this.littleMenu.menuCommands.Add(this.GoToQuit);
         this.littleMenu.highlightElements.Add(this.quitHighlightElement);
         this.littleMenu.SetCurrentSelection(0, true);
         this.initialized = true;

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using FMODUnity;
 using UnityEngine;
@@ -44,7 +43,7 @@ public abstract class Menu : MonoBehaviour, IMenuScreen
         if (this.littleMenu == null)
             this.littleMenu = new LittleMenu();
         this.BuildRows(this.GenerateMenuOptions(), null);
-        this.littleMenu.onSelectionChange += new LittleMenu.MenuCommand(this.UpdateHighlight);
+        this.littleMenu.onSelectionChange += this.UpdateHighlight;
         this.initialized = true;
     }
 
@@ -76,19 +75,19 @@ public abstract class Menu : MonoBehaviour, IMenuScreen
             if (option != null)
             {
                 option.Initialize(optionPrefab, parent);
-                this.littleMenu.subNexts.Add(new LittleMenu.MenuCommand(option.Menu.Next));
-                this.littleMenu.subPreviouses.Add(new LittleMenu.MenuCommand(option.Menu.Previous));
+                this.littleMenu.subNexts.Add(option.Menu.Next);
+                this.littleMenu.subPreviouses.Add(option.Menu.Previous);
             }
             else
             {
                 button.Initialize(this.settingButtonPrefab, parent);
-                this.littleMenu.subNexts.Add(new LittleMenu.MenuCommand(this.Dummy));
-                this.littleMenu.subPreviouses.Add(new LittleMenu.MenuCommand(this.Dummy));
+                this.littleMenu.subNexts.Add(this.Dummy);
+                this.littleMenu.subPreviouses.Add(this.Dummy);
             }
-            this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(button.Select));
+            this.littleMenu.menuCommands.Add(button.Select);
             this.littleMenu.optionsEnabledState.Add(true);
             int index = this.options.Count;
-            button.OnSettingHoveredEvent += (Action<bool>)(val => this.OnOptionHovered(index, val));
+            button.OnSettingHoveredEvent += val => this.OnOptionHovered(index, val);
             this.options.Add(button);
         }
         this.OverwriteSpecificSounds();

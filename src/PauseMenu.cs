@@ -25,7 +25,7 @@ public class PauseMenu : MonoBehaviour, IMenuScreen, IMenuMouseable
     public void Initialize()
     {
         this.littleMenu.menuCommands.Clear();
-        this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(this.Resume));
+        this.littleMenu.menuCommands.Add(this.Resume);
         this.littleMenu.menuCommands.Add(() => this.GoToWaitMenu(WaitMenu.WaitType.Reset));
         this.littleMenu.menuCommands.Add(() => this.GoToWaitMenu(WaitMenu.WaitType.Quit));
         this.littleMenu.highlightElements.Clear();

@@ -16,8 +16,8 @@ public class QuitConfirmMenu : MonoBehaviour, IMenuScreen, IMenuMouseable {
 
     public void Initialize() {
         this.littleMenu.menuCommands.Clear();
-        this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(this.Quit));
-        this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(this.BackOut));
+        this.littleMenu.menuCommands.Add(this.Quit);
+        this.littleMenu.menuCommands.Add(this.BackOut);
         this.littleMenu.highlightElements.Clear();
         this.littleMenu.highlightElements.Add(this.confirmElement);
         this.littleMenu.highlightElements.Add(this.backElement);

@@ -45,16 +45,16 @@ public class Rebinder
         // another key.
         this.keyboardInputMapper.options.allowKeyboardModifierKeyAsPrimary = true;
         this.keyboardInputMapper.options.allowKeyboardKeysWithModifiers = false;
-        ReInput.ControllerPreDisconnectEvent += new Action<ControllerStatusChangedEventArgs>(this.OnControllerPreDisconnect);
-        this.inputMapper.InputMappedEvent += new Action<InputMapper.InputMappedEventData>(this.OnInputMapped);
-        this.inputMapper.StoppedEvent += new Action<InputMapper.StoppedEventData>(this.OnStopped);
-        this.inputMapper.ConflictFoundEvent += new Action<InputMapper.ConflictFoundEventData>(this.OnConflictFound);
+        ReInput.ControllerPreDisconnectEvent += this.OnControllerPreDisconnect;
+        this.inputMapper.InputMappedEvent += this.OnInputMapped;
+        this.inputMapper.StoppedEvent += this.OnStopped;
+        this.inputMapper.ConflictFoundEvent += this.OnConflictFound;
         // Both mappers share one filter, so the blocked-element rules and the joystick versus
         // keyboard/mouse split apply to both.
         this.inputMapper.options.isElementAllowedCallback = new Predicate<ControllerPollingInfo>(this.OnIsElementAllowed);
-        this.keyboardInputMapper.InputMappedEvent += new Action<InputMapper.InputMappedEventData>(this.OnInputMapped);
-        this.keyboardInputMapper.StoppedEvent += new Action<InputMapper.StoppedEventData>(this.OnStopped);
-        this.keyboardInputMapper.ConflictFoundEvent += new Action<InputMapper.ConflictFoundEventData>(this.OnConflictFound);
+        this.keyboardInputMapper.InputMappedEvent += this.OnInputMapped;
+        this.keyboardInputMapper.StoppedEvent += this.OnStopped;
+        this.keyboardInputMapper.ConflictFoundEvent += this.OnConflictFound;
         this.keyboardInputMapper.options.isElementAllowedCallback = new Predicate<ControllerPollingInfo>(this.OnIsElementAllowed);
         this.player = BaseManager.instance.player;
     }
@@ -70,7 +70,7 @@ public class Rebinder
         this.keyboardInputMapper.Stop();
         this.inputMapper.RemoveAllEventListeners();
         this.keyboardInputMapper.RemoveAllEventListeners();
-        ReInput.ControllerPreDisconnectEvent -= new Action<ControllerStatusChangedEventArgs>(this.OnControllerPreDisconnect);
+        ReInput.ControllerPreDisconnectEvent -= this.OnControllerPreDisconnect;
     }
 
     /// <summary>
@@ -176,7 +176,7 @@ public class Rebinder
         // StoppedEvent, which closes the session as a failure.
         if (controller != this.bindJoystick)
             return;
-        Debug.Log((object)"Rebind Cancelled");
+        Debug.Log("Rebind Cancelled");
         this.inputMapper.Stop();
     }
 
@@ -200,7 +200,7 @@ public class Rebinder
         if (!this.IsBinding)
             return;
         this.IsBinding = false;
-        Debug.Log((object)"Finishing Rebind");
+        Debug.Log("Finishing Rebind");
         this.keyboardInputMapper.Stop();
         this.inputMapper.Stop();
         ControllerManager.SetModeUI();

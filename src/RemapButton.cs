@@ -17,12 +17,12 @@ public class RemapButton : MonoBehaviour, IMenuMouseable
       }
     }
 
-    private void Start() => this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(this.Remap));
+    private void Start() => this.littleMenu.menuCommands.Add(this.Remap);
 
     private void Remap()
     {
         if (this.logVerbose)
-            Debug.Log((object)("" + (object)this + " has been clicked on"));
+            Debug.Log(this + " has been clicked on");
         this.rebindMenuOption.StartToRebind();
     }
 }

@@ -28,7 +28,7 @@ public class SaveMenu : MonoBehaviour, IMenuScreen, IMenuMouseable {
         this.littleMenu.menuCommands.Add(() => this.PickSlot(0));
         this.littleMenu.menuCommands.Add(() => this.PickSlot(1));
         this.littleMenu.menuCommands.Add(() => this.PickSlot(2));
-        this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(this.GoToEraseSelectMenu));
+        this.littleMenu.menuCommands.Add(this.GoToEraseSelectMenu);
         this.littleMenu.highlightElements.Clear();
         this.littleMenu.highlightElements.AddRange(this.highlightElements);
         this.initialized = true;

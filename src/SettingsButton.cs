@@ -42,15 +42,15 @@ public class SettingsButton : SettingsPadding
 			Debug.LogError("Empty ButtonUI");
 		}
 		this.buttonUI.Initialize(this.labelString);
-		this.buttonUI.OnButtonClickEvent += new Action<int>(this.OnButtonClicked);
-		this.buttonUI.OnButtonHoverChangedEvent += new Action<bool>(this.OnButtonHovered);
+		this.buttonUI.OnButtonClickEvent += this.OnButtonClicked;
+		this.buttonUI.OnButtonHoverChangedEvent += this.OnButtonHovered;
 		this.initialised = true;
 	}
 
 	~SettingsButton()
 	{
-		this.buttonUI.OnButtonClickEvent -= new Action<int>(this.OnButtonClicked);
-		this.buttonUI.OnButtonHoverChangedEvent -= new Action<bool>(this.OnButtonHovered);
+		this.buttonUI.OnButtonClickEvent -= this.OnButtonClicked;
+		this.buttonUI.OnButtonHoverChangedEvent -= this.OnButtonHovered;
 	}
 
 	public virtual void Select()

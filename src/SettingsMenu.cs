@@ -24,7 +24,7 @@ public class SettingsMenu : Menu
         if (this.littleMenu == null)
             this.littleMenu = new LittleMenu();
         this.BuildRows(this.GenerateMenuOptions(), this.settingOptionPrefab);
-        this.littleMenu.onSelectionChange += new LittleMenu.MenuCommand(this.UpdateHighlight);
+        this.littleMenu.onSelectionChange += this.UpdateHighlight;
         this.initialized = true;
     }
 
@@ -42,7 +42,7 @@ public class SettingsMenu : Menu
         if (this.keyboardRebindMenu != null)
             elements.Add(new SettingsButton("REBIND_KEYBOARD_TITLE", () => this.OpenRebindMenu(this.keyboardRebindMenu)));
         elements.Add(new SettingsPadding());
-        elements.Add(new SettingsButton("BACK", new LittleMenu.MenuCommand(this.GoBack), this.exitMenuSound));
+        elements.Add(new SettingsButton("BACK", this.GoBack, this.exitMenuSound));
         return elements;
     }
 

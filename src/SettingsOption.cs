@@ -57,7 +57,7 @@ public class SettingsOption : SettingsButton
 			}
 			else
 			{
-				this.Menu.menuCommands.Add(new LittleMenu.MenuCommand(this.Select));
+				this.Menu.menuCommands.Add(this.Select);
 			}
 		}
 	}
@@ -85,7 +85,7 @@ public class SettingsOption : SettingsButton
 			}
 			else
 			{
-				this.Menu.menuCommands.Add(new LittleMenu.MenuCommand(this.Select));
+				this.Menu.menuCommands.Add(this.Select);
 			}
 		}
 		this.Refresh();

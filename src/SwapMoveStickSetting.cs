@@ -1,7 +1,6 @@
 using FMODUnity;
 using Rewired;
 using Rewired.Data;
-using System;
 using System.Collections.Generic;
 
 /// <summary>
@@ -26,7 +25,7 @@ public class SwapMoveStickSetting : SettingInfo
 		base._defaultValue = LEFT_STICK_OPTION;
 		// Subscribes before loading so controllers that connect later also get their saved choice
 		// applied.
-		ReInput.ControllerConnectedEvent += new Action<ControllerStatusChangedEventArgs>(this.OnControllerConnected);
+		ReInput.ControllerConnectedEvent += this.OnControllerConnected;
 		this.Load();
 	}
 
@@ -35,7 +34,7 @@ public class SwapMoveStickSetting : SettingInfo
 	{
 		// The finalizer runs only once nothing references this object, so the static event
 		// subscription keeps it alive until the handler is removed elsewhere.
-		ReInput.ControllerConnectedEvent -= new Action<ControllerStatusChangedEventArgs>(this.OnControllerConnected);
+		ReInput.ControllerConnectedEvent -= this.OnControllerConnected;
 	}
 
 	public void SetValue(Rewired.Controller controller, int value)

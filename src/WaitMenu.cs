@@ -25,8 +25,8 @@ public class WaitMenu : MonoBehaviour, IMenuScreen, IMenuMouseable {
     private void Awake() {
         // The order of commands must match the order of the elements array, because selection
         // indexes line up across both.
-        this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(this.PerformAction));
-        this.littleMenu.menuCommands.Add(new LittleMenu.MenuCommand(this.GoToPauseMenu));
+        this.littleMenu.menuCommands.Add(this.PerformAction);
+        this.littleMenu.menuCommands.Add(this.GoToPauseMenu);
         this.littleMenu.highlightElements.AddRange((System.Collections.Generic.IEnumerable<GameObject>)this.elements);
         this.littleMenu.OnSelectionChange();
     }
