@@ -54,7 +54,7 @@ public class Closest
   }
   public static Transform GetClosest(Transform[] transforms, Vector3 position, bool mustBeEnabled = false)
   {
-    Transform transform = null;
+    Transform closest = null;
     float smallestSqrMagnitude = float.PositiveInfinity;
 
     foreach (var trans in transforms)
@@ -66,11 +66,11 @@ public class Closest
       float sqrMag = (trans.transform.position - position).sqrMagnitude;
       if (sqrMag < smallestSqrMagnitude)
       {
-        transform = trans;
+        closest = trans;
         smallestSqrMagnitude = sqrMag;
       }
     }
 
-    return transform;
+    return closest;
   }
 }

@@ -170,31 +170,31 @@ public class GooseBeak
 		Vector3 forward = goose.transform.forward;
 		// The bound is squared to compare with sqrMagnitude, for example 1.2 gives 1.44.
 		closestSqrDistance = maxHandleLookDistance * maxHandleLookDistance;
-		foreach (BeakHandle allBeakHandle in GameCollections.Instance.allBeakHandles)
+		foreach (BeakHandle handle in GameCollections.Instance.allBeakHandles)
 		{
-			if (!allBeakHandle.prop.isDistant)
+			if (!handle.prop.isDistant)
 			{
-				Vector3 handlePosition = allBeakHandle.transform.position;
+				Vector3 handlePosition = handle.transform.position;
 				float sqrDistance = (handlePosition - headHeightPosition).sqrMagnitude;
-				if (sqrDistance < closestSqrDistance && allBeakHandle.beakableByGoose && Vector3.Angle(forward, handlePosition - feetPosition) < 90f)
+				if (sqrDistance < closestSqrDistance && handle.beakableByGoose && Vector3.Angle(forward, handlePosition - feetPosition) < 90f)
 				{
-					lookTarget = allBeakHandle.gameObject;
-					beakHandle = allBeakHandle;
+					lookTarget = handle.gameObject;
+					beakHandle = handle;
 					closestSqrDistance = sqrDistance;
 				}
 			}
 		}
 		// A peck switch only replaces a handle when it is strictly closer, and it clears the
 		// handle chosen earlier.
-		foreach (PeckSwitch allBeakablePeckSwitch in GameCollections.Instance.allBeakablePeckSwitches)
+		foreach (PeckSwitch beakableSwitch in GameCollections.Instance.allBeakablePeckSwitches)
 		{
-			Vector3 switchPosition = allBeakablePeckSwitch.transform.position;
+			Vector3 switchPosition = beakableSwitch.transform.position;
 			float sqrDistance = (switchPosition - headHeightPosition).sqrMagnitude;
-			if (sqrDistance < closestSqrDistance && allBeakablePeckSwitch.isActiveAndEnabled && Vector3.Angle(forward, switchPosition - feetPosition) < 90f)
+			if (sqrDistance < closestSqrDistance && beakableSwitch.isActiveAndEnabled && Vector3.Angle(forward, switchPosition - feetPosition) < 90f)
 			{
-				lookTarget = allBeakablePeckSwitch.gameObject;
+				lookTarget = beakableSwitch.gameObject;
 				beakHandle = null;
-				peckSwitch = allBeakablePeckSwitch;
+				peckSwitch = beakableSwitch;
 				closestSqrDistance = sqrDistance;
 			}
 		}
@@ -202,15 +202,15 @@ public class GooseBeak
 		{
 			// This is effectively no cap; each idle target's own watchDistance limits it.
 			closestSqrDistance = 10000f;
-			foreach (GooseIdleLookTarget allGooseIdleLookTarget in GameCollections.Instance.allGooseIdleLookTargets)
+			foreach (GooseIdleLookTarget idleLookTarget in GameCollections.Instance.allGooseIdleLookTargets)
 			{
-				Vector3 idleTargetPosition = allGooseIdleLookTarget.transform.position;
+				Vector3 idleTargetPosition = idleLookTarget.transform.position;
 				float sqrDistance = (idleTargetPosition - headHeightPosition).sqrMagnitude;
 				// watchDistance is compared against a squared distance, so a watchDistance of 1.5
 				// admits targets within about 1.22 units.
-				if (allGooseIdleLookTarget.isActiveAndEnabled && sqrDistance < allGooseIdleLookTarget.watchDistance && sqrDistance < closestSqrDistance && AmIFacing(allGooseIdleLookTarget.transform.position, 90f))
+				if (idleLookTarget.isActiveAndEnabled && sqrDistance < idleLookTarget.watchDistance && sqrDistance < closestSqrDistance && AmIFacing(idleLookTarget.transform.position, 90f))
 				{
-					lookTarget = allGooseIdleLookTarget.gameObject;
+					lookTarget = idleLookTarget.gameObject;
 					closestSqrDistance = sqrDistance;
 				}
 			}
@@ -219,12 +219,12 @@ public class GooseBeak
 		{
 			// 20.25 is 4.5 squared, so brains within 4.5 units are looked at.
 			closestSqrDistance = 20.25f;
-			foreach (Brain allBrain in GameCollections.Instance.allBrains)
+			foreach (Brain brain in GameCollections.Instance.allBrains)
 			{
-				float sqrDistance = (allBrain.transform.position - headHeightPosition).sqrMagnitude;
-				if (allBrain.isActiveAndEnabled && sqrDistance < closestSqrDistance)
+				float sqrDistance = (brain.transform.position - headHeightPosition).sqrMagnitude;
+				if (brain.isActiveAndEnabled && sqrDistance < closestSqrDistance)
 				{
-					lookTarget = allBrain.lookTarget;
+					lookTarget = brain.lookTarget;
 					closestSqrDistance = sqrDistance;
 				}
 			}

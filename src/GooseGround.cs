@@ -113,19 +113,19 @@ public struct GooseGround
 
 	public Prop GetPropOnConnectedGameObject(GameObject go)
 	{
-		Rigidbody componentInParent = go.GetComponentInParent<Rigidbody>();
-		if (componentInParent == null)
+		Rigidbody body = go.GetComponentInParent<Rigidbody>();
+		if (body == null)
 		{
 			Debug.LogWarning("error: this collider doesn't seem to be part of a prop?: " + go);
 			return null;
 		}
-		BeakHandle componentInChildren = componentInParent.GetComponentInChildren<BeakHandle>();
-		if (componentInChildren == null)
+		BeakHandle handle = body.GetComponentInChildren<BeakHandle>();
+		if (handle == null)
 		{
-			Debug.LogWarning(this + " collider doesn't seem to have a beak handle: " + componentInParent);
+			Debug.LogWarning(this + " collider doesn't seem to have a beak handle: " + body);
 			return null;
 		}
-		return componentInChildren.prop;
+		return handle.prop;
 	}
 
 	public void OnCollisionEnter(Collision col)
@@ -144,12 +144,12 @@ public struct GooseGround
 			{
 				return;
 			}
-			Prop componentInParent = col.collider.GetComponentInParent<Prop>();
-			if (componentInParent == null)
+			Prop prop = col.collider.GetComponentInParent<Prop>();
+			if (prop == null)
 			{
-				componentInParent = GetPropOnConnectedGameObject(col.collider.gameObject);
+				prop = GetPropOnConnectedGameObject(col.collider.gameObject);
 			}
-			if (componentInParent == null)
+			if (prop == null)
 			{
 				Debug.LogWarning("Couldn't find connected prop: " + col.collider);
 			}
@@ -157,7 +157,7 @@ public struct GooseGround
 			{
 				// A prop touched through several colliders is added once per collider, and each
 				// exit removes one entry.
-				propCollisions.Add(componentInParent);
+				propCollisions.Add(prop);
 			}
 		}
 	}
@@ -175,14 +175,14 @@ public struct GooseGround
 		}
 		if (IsInLayerMask(propLayers, col.collider.gameObject.layer))
 		{
-			Prop componentInParent = col.collider.GetComponentInParent<Prop>();
-			if (componentInParent == null)
+			Prop prop = col.collider.GetComponentInParent<Prop>();
+			if (prop == null)
 			{
-				componentInParent = GetPropOnConnectedGameObject(col.collider.gameObject);
+				prop = GetPropOnConnectedGameObject(col.collider.gameObject);
 			}
-			if (componentInParent != null)
+			if (prop != null)
 			{
-				propCollisions.Remove(componentInParent);
+				propCollisions.Remove(prop);
 			}
 		}
 	}

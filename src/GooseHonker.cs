@@ -44,7 +44,7 @@ public class GooseHonker
 		if (!GameSettings.currentSettings.muteHonks)
 		{
 			// An active override zone replaces both the normal and the muffled honk.
-			if ((bool)honkOverrideZone && honkOverrideZone.shouldOverride)
+			if (honkOverrideZone && honkOverrideZone.shouldOverride)
 			{
 				honkOverrideZone.PlaySound(goose);
 			}
@@ -65,7 +65,7 @@ public class GooseHonker
 		{
 			return;
 		}
-		if (prop.propSounds.hasCustomHonkInsideSound && (bool)honkOverrideZone && honkOverrideZone.shouldOverride)
+		if (prop.propSounds.hasCustomHonkInsideSound && honkOverrideZone && honkOverrideZone.shouldOverride)
 		{
 			AudioManager.TriggerOneShotEvent(prop.propSounds.customHonkInsideSound, goose.head);
 		}
@@ -97,7 +97,7 @@ public class GooseHonker
 			}
 			// A honk with something in the beak is muffled: it plays no honk animation and uses
 			// the prop's custom sound unless the handle forces the normal one.
-			if ((bool)goose.holder.holding || goose.dragger.active)
+			if (goose.holder.holding || goose.dragger.active)
 			{
 				Prop prop;
 				if (goose.dragger.active)
@@ -114,7 +114,7 @@ public class GooseHonker
 				}
 				justMuffledQuacked.request(newValue: true);
 				BeakHandle beakHandle;
-				if ((bool)goose.holder.holding)
+				if (goose.holder.holding)
 				{
 					beakHandle = goose.holder.heldHandle;
 				}
@@ -142,11 +142,11 @@ public class GooseHonker
 			RumbleManager.TriggerRumbleHonk(goose.player);
 			// Every brain that can hear at this distance is told, whether or not the honk was
 			// muffled.
-			foreach (Brain allBrain in GameCollections.Instance.allBrains)
+			foreach (Brain brain in GameCollections.Instance.allBrains)
 			{
-				if (goose.honkHearAtDistance.CanBeHeardBy(allBrain))
+				if (goose.honkHearAtDistance.CanBeHeardBy(brain))
 				{
-					allBrain.knows.knowsGoose.HearHonk(goose.honkHearAtDistance);
+					brain.knows.knowsGoose.HearHonk(goose.honkHearAtDistance);
 				}
 			}
 			goose.gooseLightBarHelper.Flash(LightBarColor.LightBarOrange);

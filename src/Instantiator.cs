@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class Instantiator : MonoBehaviour
@@ -8,10 +7,10 @@ public class Instantiator : MonoBehaviour
 		// Runs in Awake so the child exists before sibling Start methods run. Without the
 		// override, the child keeps the prefab's own position as a local offset, because
 		// Instantiate with a parent keeps local values.
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.prefab, base.transform);
+		GameObject instance = Instantiate(this.prefab, base.transform);
 		if (this.overridePosition)
 		{
-			gameObject.transform.localPosition = this.position;
+			instance.transform.localPosition = this.position;
 		}
 	}
 
