@@ -51,48 +51,46 @@ public class CreditsMenu : MonoBehaviour {
     private void Update() {
         float newSpeed = normalSpeed;
 
-        bool rewind = false;
+        bool fastForward = false;
 
         if (fastForwardButtons == FastForwardButtons.Accept || fastForwardButtons == FastForwardButtons.Both)
         {
-            // Despite the name, holding these actions gives fastForwardSpeed, and holding action
-            // 33 gives rewindSpeed, as the branches below show.
-            if (UIInputManager.AnyHodlingAction(32))
+            if (UIInputManager.AnyHodlingAction(MGR.INPUTS.UI_CONFIRM))
             {
-                rewind = true;
+                fastForward = true;
             }
         }
 
         if (fastForwardButtons == FastForwardButtons.Start || fastForwardButtons == FastForwardButtons.Both)
         {
-            if (UIInputManager.AnyHodlingAction(13))
+            if (UIInputManager.AnyHodlingAction(MGR.INPUTS.ACTION_PAUSE))
             {
-                rewind = true;
+                fastForward = true;
             }
         }
 
-        bool fastForward = UIInputManager.AnyHodlingAction(33);
+        bool rewind = UIInputManager.AnyHodlingAction(MGR.INPUTS.UI_BACK);
 
-        if (!rewind)
+        if (!fastForward)
         {
             forwardCleared = true;
         }
 
-        if (!fastForward)
+        if (!rewind)
         {
             backcleared = true;
         }
 
         // Holding both kinds of button cancels out to normal speed.
-        if (rewind && fastForward)
+        if (fastForward && rewind)
         {
             newSpeed = normalSpeed;
         }
-        else if (forwardCleared && rewind)
+        else if (forwardCleared && fastForward)
         {
              newSpeed = fastForwardSpeed;
         }
-        else if (backcleared && fastForward)
+        else if (backcleared && rewind)
         {
             newSpeed = rewindSpeed;
         }

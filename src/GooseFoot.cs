@@ -52,9 +52,9 @@ public class GooseFoot : MonoBehaviour
 	{
 		if (!collider.isTrigger || collider == myMagicFloor)
 		{
-			if (collider.gameObject.layer != 8)
+			if (collider.gameObject.layer != gooseLayer)
 			{
-				return collider.gameObject.CompareTag("NoFootstep");
+				return collider.gameObject.CompareTag(noFootstepTag);
 			}
 			return true;
 		}
