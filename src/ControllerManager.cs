@@ -482,27 +482,27 @@ public class ControllerManager : MonoBehaviour
 
         ControllerMap defaultMap = ReInput.mapping.GetControllerMapInstance(controller, 0, 0);
 
-        List<ActionElementMap> a1 = new List<ActionElementMap>();
-        a1.AddRange(defaultMap.AllMaps);
+        List<ActionElementMap> defaultElementMaps = new List<ActionElementMap>();
+        defaultElementMaps.AddRange(defaultMap.AllMaps);
 
-        List<ActionElementMap> a2 = new List<ActionElementMap>();
+        List<ActionElementMap> playerElementMaps = new List<ActionElementMap>();
         foreach (ControllerMap map in player.controllers.maps.GetMaps(controller))
         {
             if (map.categoryId != 0 || map.layoutId != 0)
                 continue;
 
-            a2.AddRange(map.AllMaps);
+            playerElementMaps.AddRange(map.AllMaps);
         }
 
-        if (a1.Count != a2.Count)
+        if (defaultElementMaps.Count != playerElementMaps.Count)
             return false;
 
-        for(int i = 0; i < a2.Count; i++)
+        for(int i = 0; i < playerElementMaps.Count; i++)
         {
             int foundIndex = -1;
-            for (int j = a1.Count - 1; j >= 0; j--)
+            for (int j = defaultElementMaps.Count - 1; j >= 0; j--)
             {
-                if (ActionElementMapEquals(a2[i], a1[j]))
+                if (ActionElementMapEquals(playerElementMaps[i], defaultElementMaps[j]))
                 {
                     foundIndex = j;
                     break;
@@ -512,9 +512,9 @@ public class ControllerManager : MonoBehaviour
                 return false;
 
             // A matched default entry is removed, so duplicate bindings each need their own match.
-            a1.RemoveAt(foundIndex);
+            defaultElementMaps.RemoveAt(foundIndex);
         }
-        if(a1.Count != 0)
+        if(defaultElementMaps.Count != 0)
             return false;
 
         return true;

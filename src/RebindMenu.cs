@@ -260,8 +260,7 @@ public class RebindMenu : Menu
         // The stick swap is reset only on the pad's page.
         if (this.rebindType == Rebinder.RebindType.Joystick)
         {
-            SettingsWardrobe instance = SettingsWardrobe.Instance;
-            instance.SwappedMoveStick.ResetToDefault(this.controller);
+            SettingsWardrobe.Instance.SwappedMoveStick.ResetToDefault(this.controller);
         }
         // The default maps load all enabled, so the menu's mode is applied to them again.
         ControllerManager.SetModeUI();

@@ -51,11 +51,11 @@ public class Rebinder
         this.inputMapper.ConflictFoundEvent += this.OnConflictFound;
         // Both mappers share one filter, so the blocked-element rules and the joystick versus
         // keyboard/mouse split apply to both.
-        this.inputMapper.options.isElementAllowedCallback = new Predicate<ControllerPollingInfo>(this.OnIsElementAllowed);
+        this.inputMapper.options.isElementAllowedCallback = this.OnIsElementAllowed;
         this.keyboardInputMapper.InputMappedEvent += this.OnInputMapped;
         this.keyboardInputMapper.StoppedEvent += this.OnStopped;
         this.keyboardInputMapper.ConflictFoundEvent += this.OnConflictFound;
-        this.keyboardInputMapper.options.isElementAllowedCallback = new Predicate<ControllerPollingInfo>(this.OnIsElementAllowed);
+        this.keyboardInputMapper.options.isElementAllowedCallback = this.OnIsElementAllowed;
         this.player = BaseManager.instance.player;
     }
 
@@ -114,7 +114,7 @@ public class Rebinder
     public void StartRebind(RebindableMenuOption rebindable, Controller controller)
     {
         this.rebindOption = rebindable;
-        this.bindJoystick = (Controller)null;
+        this.bindJoystick = null;
         this.lastDisallowedElementIndex = -1;
         ControllerManager.SetModeRebind();
         this.IsBinding = true;
@@ -148,7 +148,7 @@ public class Rebinder
         context.actionId = action;
         // Passing no map to replace means the new element is added; the old binding is removed by
         // ReplaceOldMaps.
-        context.actionElementMapToReplace = (ActionElementMap)null;
+        context.actionElementMapToReplace = null;
         switch (controllerType)
         {
             case ControllerType.Keyboard:
@@ -206,8 +206,8 @@ public class Rebinder
         ControllerManager.SetModeUI();
         // Cleared after the mappers are stopped, so OnInputMapped has already used it by this
         // point.
-        this.rebindOption = (RebindableMenuOption)null;
-        this.bindJoystick = (Controller)null;
+        this.rebindOption = null;
+        this.bindJoystick = null;
         if (this.onRebindFinishedEvent == null)
             return;
         this.onRebindFinishedEvent(success);
@@ -251,10 +251,10 @@ public class Rebinder
     /// </summary>
     private bool OnIsElementAllowed(ControllerPollingInfo info)
     {
-        List<ControllerMap> controllerMapList = new List<ControllerMap>();
+        List<ControllerMap> reservedMaps = new List<ControllerMap>();
         ControllerMap firstMapInCategory = BaseManager.instance.player.controllers.maps.GetFirstMapInCategory(info.controller, 7);
         if (firstMapInCategory != null)
-            controllerMapList.Add(firstMapInCategory);
+            reservedMaps.Add(firstMapInCategory);
         if (info.controllerType == ControllerType.Joystick)
         {
             // The stick category is 10 when the right stick moves the character and 9 otherwise,
@@ -263,18 +263,18 @@ public class Rebinder
             {
                 ControllerMap map = BaseManager.instance.player.controllers.maps.GetFirstMapInCategory(info.controller, 10);
                 if (map != null)
-                    controllerMapList.Add(map);
+                    reservedMaps.Add(map);
             }
             else
             {
                 ControllerMap map = BaseManager.instance.player.controllers.maps.GetFirstMapInCategory(info.controller, 9);
                 if (map != null)
-                    controllerMapList.Add(map);
+                    reservedMaps.Add(map);
             }
         }
-        for (int index = 0; index < controllerMapList.Count; ++index)
+        for (int index = 0; index < reservedMaps.Count; ++index)
         {
-            if (controllerMapList[index].ContainsElementIdentifier(info.elementIdentifierId))
+            if (reservedMaps[index].ContainsElementIdentifier(info.elementIdentifierId))
             {
                 // Blocked axes are refused silently, so stick drift does not keep playing the fail
                 // sound; only buttons and keys raise the disallowed event.
@@ -311,31 +311,31 @@ public class Rebinder
         if (BaseManager.instance.player.controllers.joystickCount == 0)
             return false;
         Player.ControllerHelper.MapHelper maps = BaseManager.instance.player.controllers.maps;
-        ControllerMap map1 = maps.GetMap(controller, "Default", "Default");
-        if (map1 == null)
+        ControllerMap defaultMap = maps.GetMap(controller, "Default", "Default");
+        if (defaultMap == null)
             return false;
-        IList<ActionElementMap> allMaps1 = map1.AllMaps;
-        ControllerMap map2 = maps.GetMap(controller, stickMapCatID, 0);
-        if (map2 == null)
+        IList<ActionElementMap> defaultElementMaps = defaultMap.AllMaps;
+        ControllerMap stickMap = maps.GetMap(controller, stickMapCatID, 0);
+        if (stickMap == null)
             return false;
-        IList<ActionElementMap> allMaps2 = map2.AllMaps;
-        List<int> intList = new List<int>();
-        for (int index1 = 0; index1 < allMaps2.Count; ++index1)
+        IList<ActionElementMap> stickElementMaps = stickMap.AllMaps;
+        List<int> elementMapIdsToDelete = new List<int>();
+        for (int stickIndex = 0; stickIndex < stickElementMaps.Count; ++stickIndex)
         {
-            if (map1.ContainsElementIdentifier(allMaps2[index1].elementIdentifierId))
+            if (defaultMap.ContainsElementIdentifier(stickElementMaps[stickIndex].elementIdentifierId))
             {
-                for (int index2 = 0; index2 < allMaps1.Count; ++index2)
+                for (int defaultIndex = 0; defaultIndex < defaultElementMaps.Count; ++defaultIndex)
                 {
-                    if (allMaps2[index1].elementIdentifierId == allMaps1[index2].elementIdentifierId)
-                        intList.Add(allMaps1[index2].id);
+                    if (stickElementMaps[stickIndex].elementIdentifierId == defaultElementMaps[defaultIndex].elementIdentifierId)
+                        elementMapIdsToDelete.Add(defaultElementMaps[defaultIndex].id);
                 }
             }
         }
         // IDs are gathered first and deleted afterwards so that AllMaps is not changed while the
         // loops are reading it.
-        for (int index = 0; index < intList.Count; ++index)
-            map1.DeleteElementMap(intList[index]);
-        if (intList.Count > 0)
+        for (int index = 0; index < elementMapIdsToDelete.Count; ++index)
+            defaultMap.DeleteElementMap(elementMapIdsToDelete[index]);
+        if (elementMapIdsToDelete.Count > 0)
             return true;
         return false;
     }

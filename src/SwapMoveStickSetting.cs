@@ -131,8 +131,8 @@ public class SwapMoveStickSetting : SettingInfo
 	{
 		// An unsaved controller gets the default, and that default is then stored in the
 		// dictionary, so it will be saved from then on.
-		int number = SettingsWardrobe.LoadPreference(base.Label + saveName, this._defaultValue);
-		this.SetValue(saveName, number);
+		int value = SettingsWardrobe.LoadPreference(base.Label + saveName, this._defaultValue);
+		this.SetValue(saveName, value);
 	}
 
 	private void OnControllerConnected(ControllerStatusChangedEventArgs args)
