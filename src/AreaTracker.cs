@@ -21,11 +21,11 @@ public class AreaTracker
 
     public AreaTracker()
     {
-        SwitchEventManager.AddListener("enterAreaGarden", new SwitchEvent(EnterGarden));
-        SwitchEventManager.AddListener("enterAreaHighstreet", new SwitchEvent(EnterHighstreet));
-        SwitchEventManager.AddListener("enterAreaBackyards", new SwitchEvent(EnterBackyards));
-        SwitchEventManager.AddListener("enterAreaPub", new SwitchEvent(EnterPub));
-        SwitchEventManager.AddListener("enterAreaFinale", new SwitchEvent(EnterFinale));
+        SwitchEventManager.AddListener("enterAreaGarden", EnterGarden);
+        SwitchEventManager.AddListener("enterAreaHighstreet", EnterHighstreet);
+        SwitchEventManager.AddListener("enterAreaBackyards", EnterBackyards);
+        SwitchEventManager.AddListener("enterAreaPub", EnterPub);
+        SwitchEventManager.AddListener("enterAreaFinale", EnterFinale);
 
         //check for save, set to spawn area if no save
         //set music

@@ -9,18 +9,18 @@ public class CameraBoundsColliders : MonoBehaviour
 	/// </summary>
 	public void OnEnable()
 	{
-		Collider[] componentsInChildren = GetComponentsInChildren<Collider>(includeInactive: true);
+		Collider[] childColliders = GetComponentsInChildren<Collider>(includeInactive: true);
 		// Enabling twice without disabling adds duplicates; Remove takes out only one copy each
 		// time.
-		CameraBounds.colliders.AddRange(componentsInChildren);
+		CameraBounds.colliders.AddRange(childColliders);
 	}
 
 	public void OnDisable()
 	{
-		Collider[] componentsInChildren = GetComponentsInChildren<Collider>(includeInactive: true);
-		foreach (Collider item in componentsInChildren)
+		Collider[] childColliders = GetComponentsInChildren<Collider>(includeInactive: true);
+		foreach (Collider collider in childColliders)
 		{
-			CameraBounds.colliders.Remove(item);
+			CameraBounds.colliders.Remove(collider);
 		}
 	}
 }

@@ -315,11 +315,9 @@ public class CameraManager : MonoBehaviour
 		cameraDistances.SetFocalArea();
 		if (useBounds)
 		{
-			_ = base.transform.position;
 			// Bounds correction runs before the fence shepherd, so the fence gets the last say on
 			// position.
 			base.transform.position = cameraBounds.PutFullViewInBounds(this);
-			_ = base.transform.position;
 		}
 		base.transform.position += cameraShepherd.GetCorrectionForCamera(base.transform.position, activeFence);
 		currentCenter = currentFrame.center;

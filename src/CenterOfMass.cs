@@ -20,11 +20,11 @@ public class CenterOfMass : MonoBehaviour
 	private void OnDrawGizmosSelected()
 	{
 		Gizmos.color = new Color(1, 0, 0, 0.75F);
-		var tempOfffset = offset;
+		var tempOffset = offset;
 		if (rb)
 		{
-			tempOfffset = rb.centerOfMass;
+			tempOffset = rb.centerOfMass;
 		}
-		Gizmos.DrawSphere(transform.position + transform.TransformDirection(tempOfffset), 0.05f);
+		Gizmos.DrawSphere(transform.position + transform.TransformDirection(tempOffset), 0.05f);
 	}
 }

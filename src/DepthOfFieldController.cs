@@ -19,8 +19,6 @@ public class DepthOfFieldController : MonoBehaviour, IPostIKUpdatable
 		var postProcessingVolume = GetComponent<PostProcessVolume>();
 		profile = postProcessingVolume.profile;
 		depthOfFieldSettings = profile.GetSetting<DepthOfField>();
-
-		var level = QualitySettings.GetQualityLevel();
 	}
 
 	public void PostIKUpdate()

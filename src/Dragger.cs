@@ -102,10 +102,10 @@ public class Dragger
 		GameObject.Destroy(joint);
 		active = false;
 		follower.target = null;
-		Rigidbody useEtRb = handle.rb;
+		Rigidbody handleRb = handle.rb;
 		// A small impulse from goose toward head nudges the prop on release.
 		Vector3 boopVector = (goose.head.position - goose.transform.position).normalized * 0.1f;
-		useEtRb.AddForceAtPosition(boopVector, goose.holdParent.position, ForceMode.Impulse);
+		handleRb.AddForceAtPosition(boopVector, goose.holdParent.position, ForceMode.Impulse);
 		headcollider.transform.parent = originalHeadolliderParent;
 		headcollider.transform.localPosition = Vector3.zero;
 		headcollider.transform.localRotation = Quaternion.identity;

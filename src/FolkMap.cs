@@ -41,11 +41,11 @@ public class FolkMap : ScriptableObject
 	}
 
 	/// <summary>
-	/// Steps through the people of the area that lists currentTargt, wrapping at either end; e.g.
+	/// Steps through the people of the area that lists currentTarget, wrapping at either end; e.g.
 	/// index 0 with delta -1 in a list of 3 gives index 2. Deltas below minus the length are not
 	/// handled, and someone who is in no list stays unchanged.
 	/// </summary>
-	public static Folk CyclePeople(Folk currentTargt, int delta)
+	public static Folk CyclePeople(Folk currentTarget, int delta)
 	{
 		Folk[] folksToRotateThrough = null;
 		int currentIdx = 0;
@@ -53,7 +53,7 @@ public class FolkMap : ScriptableObject
 		{
 			for (int i = 0; i < fa.people.Length; i++)
 			{
-				if (fa.people[i] == currentTargt)
+				if (fa.people[i] == currentTarget)
 				{
 					folksToRotateThrough = fa.people;
 					currentIdx = i;
@@ -62,7 +62,7 @@ public class FolkMap : ScriptableObject
 		}
 		if (folksToRotateThrough == null)
 		{
-			return currentTargt;
+			return currentTarget;
 		}
 		var newIndex = (currentIdx + delta + folksToRotateThrough.Length) % folksToRotateThrough.Length;
 		return folksToRotateThrough[newIndex];

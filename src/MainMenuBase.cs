@@ -88,7 +88,7 @@ public class MainMenuBase : MonoBehaviour {
         PS4LightBar.SetColorAll(LightBarColor.LightBarWhite);
         // currentScreen is set directly so the Activate call below does not fire the GoToMainMenu
         // trigger.
-        instance.currentScreen = (IMenuScreen) instance.mainMenu;
+        instance.currentScreen = instance.mainMenu;
         if (splashScreenHasPlayed) {
             instance.mainMenu.Activate();
         } else {

@@ -21,8 +21,8 @@ public static class ModLoader
     {
         
         // Throws if the Mods folder does not exist, before any mod loads.
-        var arr = Directory.GetFiles(modsDirectory, "*.dll");
-        foreach (var item in arr)
+        var dllPaths = Directory.GetFiles(modsDirectory, "*.dll");
+        foreach (var item in dllPaths)
         {
             try
             {

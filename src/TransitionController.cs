@@ -47,9 +47,9 @@ public class TransitionController : MonoBehaviour
 		{
 			// Clears the field before invoking so a callback that requests another transition
 			// keeps its new callback and is not cleared afterwards.
-			Action action = this.onWipeFinish;
+			Action callback = this.onWipeFinish;
 			this.onWipeFinish = null;
-			action();
+			callback();
 		}
 	}
 

@@ -16,9 +16,9 @@ public class UntitledGooseAPI
     /// Sends the message to the attached debugger and writes a fixed text to the console, not the
     /// message.
     /// </summary>
-    public static void Log(string m)
+    public static void Log(string message)
     {
-        OutputDebugString(m);
+        OutputDebugString(message);
         Console.WriteLine("test");
     }
 

@@ -27,7 +27,7 @@ public class WaitMenu : MonoBehaviour, IMenuScreen, IMenuMouseable {
         // indexes line up across both.
         this.littleMenu.menuCommands.Add(this.PerformAction);
         this.littleMenu.menuCommands.Add(this.GoToPauseMenu);
-        this.littleMenu.highlightElements.AddRange((System.Collections.Generic.IEnumerable<GameObject>)this.elements);
+        this.littleMenu.highlightElements.AddRange(this.elements);
         this.littleMenu.OnSelectionChange();
     }
 
@@ -67,11 +67,11 @@ public class WaitMenu : MonoBehaviour, IMenuScreen, IMenuMouseable {
         InGameUI.SetPauseMenuOpen(false);
         InGameUI.instance.enabled = false;
         MusicMachine.instance.musicDecider.PlayEndingRun();
-        TransitionController.RequestTransition(true, new System.Action(this.QuitGame), TransitionController.TransitionType.CircleWipe, false);
+        TransitionController.RequestTransition(true, this.QuitGame, TransitionController.TransitionType.CircleWipe, false);
     }
 
     public void QuitGame() {
-        Loading.UnloadGame(new System.Action(this.AfterUnloading));
+        Loading.UnloadGame(this.AfterUnloading);
     }
 
     public void AfterUnloading() {
@@ -87,7 +87,7 @@ public class WaitMenu : MonoBehaviour, IMenuScreen, IMenuMouseable {
         InGameUI.SetPauseMenuOpen(false);
         InGameUI.instance.enabled = false;
         MusicMachine.instance.musicDecider.PlayEndingRun();
-        TransitionController.RequestTransition(true, new System.Action(ResetGame), TransitionController.TransitionType.CircleWipe, true);
+        TransitionController.RequestTransition(true, ResetGame, TransitionController.TransitionType.CircleWipe, true);
     }
 
     public static void ResetGame() {

@@ -11,7 +11,7 @@ public class WorldCameraTarget : MonoBehaviour
 	/// Returns a point pulled toward this object: at or inside includeDistance it is the object
 	/// itself, and it blends back to the query position as distance rises to startBlendDistance.
 	/// </summary>
-	public bool ShouldInclude(Vector3 position, out Vector3 blendedPositon)
+	public bool ShouldInclude(Vector3 position, out Vector3 blendedPosition)
 	{
 		var worldPosition = transform.position;
 		var distanceMin = startBlendDistance;
@@ -25,12 +25,12 @@ public class WorldCameraTarget : MonoBehaviour
 		if (testDistSq > distanceMin * distanceMin)
 		{
 			// too far away
-			blendedPositon = position;
+			blendedPosition = position;
 			return false;
 		}
 		var testDist = Mathf.Sqrt(testDistSq);
 		var t = testDist <= includeDistance ? 1f : Mathf.InverseLerp(startBlendDistance, includeDistance, testDist);
-		blendedPositon = Vector3.Lerp(position, worldPosition, t);
+		blendedPosition = Vector3.Lerp(position, worldPosition, t);
 		return true;
 	}
 
